@@ -1,0 +1,29 @@
+using JsonFx.Json;
+
+/// <summary>
+/// JSON shape of the cloud save. characters rows are [prefKey, unlocked, level, progress], kept as
+/// strings.
+/// </summary>
+public class LanteviaSaveDataParams
+{
+	public int gold;
+	public int gems;
+	public string[] mailboxitems;
+	public string deviceID;
+	public string[][] characters = new string[0][];
+
+	public static string SerializeSaveData(object obj){
+		return JsonWriter.Serialize (obj);
+	}
+
+	/// <summary>
+	/// Returns an untyped JsonFx result, and callers cast it to what they expect.
+	/// </summary>
+	public static object DeserializeSaveData(string str){
+		return JsonReader.Deserialize (str);
+	}
+
+	public static LanteviaSaveDataParams DeserializeData(string str){
+		return JsonReader.Deserialize<LanteviaSaveDataParams> (str);
+	}
+}

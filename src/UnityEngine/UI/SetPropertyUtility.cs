@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace UnityEngine.UI
+{
+	internal static class SetPropertyUtility
+	{
+		/// <summary>
+		/// Returns true only when the value changed, comparing each channel exactly, so callers can
+		/// skip work when nothing changed.
+		/// </summary>
+		public static bool SetColor(ref Color currentValue, Color newValue)
+		{
+			if (currentValue.r == newValue.r && currentValue.g == newValue.g && currentValue.b == newValue.b && currentValue.a == newValue.a)
+				return false;
+			
+			currentValue = newValue;
+			return true;
+		}
+		
+		public static bool SetStruct<T>(ref T currentValue, T newValue) where T : struct
+		{
+			if (currentValue.Equals(newValue))
+				return false;
+
+			currentValue = newValue;
+			return true;
+		}
+		
+		public static bool SetClass<T>(ref T currentValue, T newValue) where T : class
+		{
+			// Two nulls count as equal. A null current value with a non-null new value counts as a
+			// change.
+			if ((currentValue == null && newValue == null) || (currentValue != null && currentValue.Equals(newValue)))
+				return false;
+
+			currentValue = newValue;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace dralano
+{
+	/// <summary>
+	/// Logs once at Start; the second message carries the plugin prefix.
+	/// </summary>
+	public class TestDefines : MonoBehaviour
+	{
+		// Use this for initialization
+		void Start ()
+		{
+			Debug.Log ("checking defines...");
+
+			LANRITORDebug.Log ("LANRITOR_FB_ENABLED is defined!");
+		}
+	}
+}
