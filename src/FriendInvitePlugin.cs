@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Facebook;
-using LPI.Common;
-using LPI.IO;
-using LPI.Plugins.Social;
 using Facebook.MiniJSON;
 using SimpleJSON;
 using System.Collections.Generic;
@@ -21,7 +18,7 @@ public class FriendInvitePlugin : MonoBehaviour
 	private void OnGUI() {
 		if (GUI.Button(new Rect (10, 10, 200, 50), "Start Plugin")) {
 			to[0] = "100000000000001";
-			LPIFacebookPlugin.StartPlugin (OnStartPluginSuccess, null, null);
+			LANRITORFacebookPlugin.StartPlugin (OnStartPluginSuccess, null, null);
 		}
 	}
 
@@ -34,7 +31,7 @@ public class FriendInvitePlugin : MonoBehaviour
 
 	private void OnStartPluginSuccess (object result)
 	{
-		LPIFacebookPlugin.Login(OnLoginSuccess, null, null);
+		LANRITORFacebookPlugin.Login(OnLoginSuccess, null, null);
 	}
 
 	private void OnGetFriends (FBResult result)
@@ -44,7 +41,7 @@ public class FriendInvitePlugin : MonoBehaviour
 
 	private void OnLoginSuccess (object result)
 	{
-		LPIFacebookPlugin.InviteFriends ("MESSAGE", 10, "DATA", "TITLE", OnInviteSuccess, OnInviteFail);
+		LANRITORFacebookPlugin.InviteFriends ("MESSAGE", 10, "DATA", "TITLE", OnInviteSuccess, OnInviteFail);
 	}
 
 	private void OnInviteSuccess (object result)
@@ -60,7 +57,7 @@ public class FriendInvitePlugin : MonoBehaviour
 			array.Add ((string)data["to"][i]);
 		}
 
-		LPIFacebookPlugin.AddToExcludedIDS (array.ToArray());
+		LANRITORFacebookPlugin.AddToExcludedIDS (array.ToArray());
 	}
 
 	private void OnInviteFail (object result)
@@ -99,7 +96,7 @@ public class FriendInvitePlugin : MonoBehaviour
 			Debug.Log(picture);
 
 			// The picture field is itself an object whose data.url holds the image address.
-			JObject picData = JSON.Parse(picture);
+			JSONNode picData = JSON.Parse(picture);
 			string friendPic = (string) picData["data"]["url"];
 
 			WWW www = new WWW(friendPic);

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using utilities;
 
 /// <summary>
 /// Persistent singleton that owns the display-name registration windows; other scripts reach it

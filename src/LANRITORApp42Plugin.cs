@@ -758,7 +758,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
             if (data is App42Exception) {
                 // The exception text is parsed as JSON to read appErrorCode. This relies on
                 // App42Exception's ToString producing JSON.
-                JObject noop_response = JObject.Parse(data.ToString());
+                JSONNode noop_response = JSONNode.Parse(data.ToString());
                 int errorCode = noop_response["appErrorCode"].AsInt;
                 // id already exists, no op is fine
                 if (errorCode == (int)(LANRITORApp42PluginErrorCode.DEVICE_TOKEN_NODE_ID_ALREADY_EXISTS)) {
@@ -801,7 +801,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
         // failure
         callBack.OnCallbackFail = (object data) => {
             if (data is App42Exception) {
-                JObject noop_response = JObject.Parse(data.ToString());
+                JSONNode noop_response = JSONNode.Parse(data.ToString());
                 int errorCode = noop_response["appErrorCode"].AsInt;
                 // device has no tokens still, i'd like to not error out here, noop
                 if (errorCode == (int)(LANRITORApp42PluginErrorCode.DEVICE_HAS_NO_TOKENS)) {

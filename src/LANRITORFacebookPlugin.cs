@@ -192,7 +192,7 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		// make sure there is internet connection before requesting
 		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
 			if(obj) {
-				FB.Login(LANRITORFacebookPluginConfig.STANDARD_PERMISSIONS_SCOPE, tempCallback);
+				FB.Login(LPIFacebookPluginConfig.STANDARD_PERMISSIONS_SCOPE, tempCallback);
 			} else {
 				OnLoginFail(new LANRITORNoInternetConnectionError());
 			}

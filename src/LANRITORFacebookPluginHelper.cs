@@ -19,7 +19,7 @@ public class LPIFBAppPermissions {
 	
 	
 	public bool IsRequiredPermissionsAllGranted() {
-		string[] arrPermissions = LANRITORFacebookPluginConfig.REQUIRED_PERMISSIONS_SCOPE.Split(LANRITORHelper.COMMA.ToCharArray());
+		string[] arrPermissions = LPIFacebookPluginConfig.REQUIRED_PERMISSIONS_SCOPE.Split(LANRITORHelper.COMMA.ToCharArray());
 		
 		for(int i=0;i<arrPermissions.Length;i++) {
 			if(IsPermissionGranted(arrPermissions[i]) == false)	{

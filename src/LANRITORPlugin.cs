@@ -43,7 +43,7 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin {
 	/// </summary>
 	public static MonoBehaviour LANRITORPluginMonobehaviourInstance;
 
-	protected void Awake (){
+	protected virtual void Awake (){
 		// Static fields outlive scene loads, so flags set by an earlier scene stay set.
 		if(LANRITORPluginMonobehaviourInstance==null){
 			LANRITORPluginMonobehaviourInstance = this;

@@ -6,13 +6,13 @@ public static class LPIFacebookPluginConfig
 {
     //Please configure your permission scopes required by your game.
     //You may changed the scope to SplitString for more permission scopes//Required for registration with GameSparks
-    public static readonly string REQUIRED_PERMISSIONS_SCOPE = LPIFacebookPlugin.PERMISSION_EMAIL;
+    public static readonly string REQUIRED_PERMISSIONS_SCOPE = LANRITORFacebookPlugin.PERMISSION_EMAIL;
 
 
     //Optional Permission
-    public static readonly string STANDARD_PERMISSIONS_SCOPE = LPIFacebookPlugin.PERMISSION_EMAIL + LPIHelper.COMMA +
-                                                               LPIFacebookPlugin.PERMISSION_PUBLISH + LPIHelper.COMMA +
-                                                               LPIFacebookPlugin.PERMISSION_USER_FRIENDS;
+    public static readonly string STANDARD_PERMISSIONS_SCOPE = LANRITORFacebookPlugin.PERMISSION_EMAIL + LANRITORHelper.COMMA +
+                                                               LANRITORFacebookPlugin.PERMISSION_PUBLISH + LANRITORHelper.COMMA +
+                                                               LANRITORFacebookPlugin.PERMISSION_USER_FRIENDS;
 
     /// <summary>
     /// Mutable static, unlike the readonly scopes, so it can be changed at runtime. Sets how many

@@ -9,7 +9,7 @@ namespace fennonor
 
         object obj;
         string strData;        
-        string url = "http://203.0.113.10/services/ksg/api/input.jsp";
+        [SerializeField] string url = "http://203.0.113.10/services/ksg/api/input.jsp";
 
         void Awake()
         {

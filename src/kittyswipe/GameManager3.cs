@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using fennonor;
+using utilities;
 
 namespace kittyswipe
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
+using utilities;
 
 namespace kittyswipe
 {
@@ -2434,7 +2435,7 @@ namespace kittyswipe
             {
                 Time.timeScale              = 1;
                 Audio.audioControlInstance.StopBGM("game");
-                Application.LoadLevel("game_normal");
+                Application.LoadLevel("game_timed");
                 return;
             }
 
@@ -2603,7 +2604,7 @@ namespace kittyswipe
         public void OnClikOkNoLife()
         {
             Time.timeScale = 1;
-            Application.LoadLevel("game_normal");
+            Application.LoadLevel("game_timed");
             ScrollViewWindow1._instance.UpdateTextValues();
             EventManager.RemoveListener(OnClickCloseNoLife);
             ScrollViewWindow1._instance.goCanvas.SetActive(true);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
+using utilities;
 
 namespace kittyswipe
 {

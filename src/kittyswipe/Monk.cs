@@ -66,7 +66,7 @@ namespace kittyswipe
         /// <summary>
 		/// Reloads the saved drop rate.
         /// </summary>
-        public virtual void UpdateDropRate()
+        public override void UpdateDropRate()
 		{
 			base.UpdateDropRate ();
 			// Reads the stored drop rate again after the base call, keeping -1 as the fallback

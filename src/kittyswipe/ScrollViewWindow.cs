@@ -313,8 +313,8 @@ namespace kittyswipe
 			intPlayerGold = SaveData.RetrieveGold ();
 			intPlayerGem = SaveData.RetrieveGem ();
 
-			// MISC boosters can never be picked here; they only show in their tab.
-			if(itemRef.catType == CAT.MISC)
+			// The first generic cat sits in slot 0 by itself; it can be neither bought nor removed.
+			if(itemRef.catType == CAT.GENERIC)
 			{
 				return;
 			}

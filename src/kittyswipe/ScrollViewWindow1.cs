@@ -268,8 +268,8 @@ namespace kittyswipe{
 			intPlayerGem = SaveData.RetrieveGem ();
 
 
-			// Clicks on cat0000 are ignored, so that cat can never be bought or removed.
-			if (itemRef.catType == CAT_TYPE.cat0000) {
+			// The first generic cat sits in slot 0 by itself; it can be neither bought nor removed.
+			if (itemRef.catType == CAT.GENERIC) {
 				return;
 			}
 

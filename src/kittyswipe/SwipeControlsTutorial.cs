@@ -1,4 +1,5 @@
 using UnityEngine;
+using utilities;
 
 namespace kittyswipe{
 	/// <summary>

@@ -1,0 +1,393 @@
+// Stand-in of the GameSparks game server (the cloud service behind the SDK), in-process and in memory: players by
+// device id, display names, the game's LogEvent scripts (getServerTime, getBitcoinSettings, getCustomSettings,
+// getPlayerMailBox, postScore) and the per-cycle high score leaderboards "highScoreLeaderBoard.cycle.<n>" built
+// from posted scores. The state is static, so it lives for the whole process and through scene loads. Requests are
+// queued and answered by GSStandInPump on a later frame. The host and tests use QueueMailboxPrize, PostScore, Reset.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using GameSparks.Core;
+
+namespace GameSparks
+{
+	public static class GSStandIn
+	{
+		private class Player
+		{
+			public string id;
+			public string deviceId;
+			public string displayName;
+		}
+
+		private class Score
+		{
+			public string playerId;
+			public long score;
+			public long order;	// when the best score was set; the earlier one ranks first on a tie
+		}
+
+		private class Pending
+		{
+			public int frame;
+			public Action deliver;
+		}
+
+		private const string LeaderboardPrefix = "highScoreLeaderBoard.cycle.";
+		// One leaderboard cycle (and a prize's time to claim) lasts a week.
+		private const long CycleSeconds = 7L * 24L * 60L * 60L;
+		// Prize-cycle settings handed out by getBitcoinSettings.
+		private const string GameName = "Kitty Swipe";
+		private const string RewardType = "GEM";
+		private const string RewardAmt = "100";
+
+		// client side: the SDK's connection and session
+		internal static bool started = false;
+		internal static bool availabilityAnnounced = false;
+		internal static string sessionPlayerId = null;
+		private static GSStandInPump pump;
+		private static readonly List<Pending> pending = new List<Pending>();
+
+		// server side
+		private static readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
+		private static readonly Dictionary<string, Dictionary<string, Score>> scoresByCycle = new Dictionary<string, Dictionary<string, Score>>();
+		private static readonly List<GSData> mailbox = new List<GSData>();
+		private static int cycleNumber = 0;
+		private static long cycleEnd = 0;
+		private static long scoreOrder = 0;
+		private static int mailCount = 0;
+
+		//============================================================
+		//		API for the host and tests
+		//============================================================
+
+		/// <summary>
+		/// Queues a prize in this device's player mailbox; the next getPlayerMailBox hands it over (as the mailbox item
+		/// fields id, name, rank, expiry, rewardType, rewardAmt, cycle, score) and drops it. rewardType is what the
+		/// game's mailbox takes: "GOLD", "GEM", "LIFE" or a cat's name.
+		/// </summary>
+		public static void QueueMailboxPrize(string rewardType, int rewardAmt, int rank = 1, int score = 0) {
+			mailCount++;
+			GSData item = new GSData()
+				.Set("id", "mail" + mailCount.ToString(CultureInfo.InvariantCulture))
+				.Set("rank", rank.ToString(CultureInfo.InvariantCulture))
+				.Set("expiry", (Now() + CycleSeconds).ToString(CultureInfo.InvariantCulture))
+				.Set("rewardType", rewardType)
+				.Set("rewardAmt", rewardAmt.ToString(CultureInfo.InvariantCulture))
+				.Set("cycle", CurrentCycle().ToString(CultureInfo.InvariantCulture))
+				.Set("score", score);
+			mailbox.Add(item);
+		}
+
+		/// <summary>Posts a score of another player (by name) to the current cycle's leaderboard; the best score counts.</summary>
+		public static void PostScore(string playerName, long score) {
+			string id = HexId("name:" + playerName);
+			Player player;
+			if(!players.TryGetValue(id, out player)) {
+				player = new Player();
+				player.id = id;
+				player.displayName = playerName;
+				players[id] = player;
+			}
+			RecordScore(id, CurrentCycle().ToString(CultureInfo.InvariantCulture), score);
+		}
+
+		/// <summary>Forgets every player, score and prize, ends the session and drops replies not yet delivered.</summary>
+		public static void Reset() {
+			players.Clear();
+			scoresByCycle.Clear();
+			mailbox.Clear();
+			pending.Clear();
+			sessionPlayerId = null;
+			cycleNumber = 0;
+			cycleEnd = 0;
+			scoreOrder = 0;
+			mailCount = 0;
+		}
+
+		//============================================================
+		//		SDK side: start, queue, delivery
+		//============================================================
+
+		internal static void EnsureStarted() {
+			if(pump == null) {
+				GameObject go = new GameObject("GameSparks");
+				pump = go.AddComponent<GSStandInPump>();
+				UnityEngine.Object.DontDestroyOnLoad(go);
+			}
+			started = true;
+		}
+
+		internal static void Enqueue(Action deliver) {
+			EnsureStarted();
+			Pending item = new Pending();
+			item.frame = Time.frameCount;
+			item.deliver = deliver;
+			pending.Add(item);
+		}
+
+		// Called by the pump once a frame: announces availability once, then answers every request sent on another
+		// (earlier) frame, in the order they were sent.
+		internal static void Deliver() {
+			if(!availabilityAnnounced) {
+				availabilityAnnounced = true;
+				Action<bool> onAvailable = GS.GameSparksAvailable;
+				if(onAvailable != null) {
+					try { onAvailable(true); }
+					catch(Exception e) { Debug.LogError("GameSparks: availability callback failed: " + e); }
+				}
+			}
+
+			int frame = Time.frameCount;
+			List<Pending> due = new List<Pending>();
+			foreach(Pending item in pending) {
+				if(item.frame != frame) due.Add(item);
+			}
+			foreach(Pending item in due) {
+				pending.Remove(item);
+			}
+			foreach(Pending item in due) {
+				try { item.deliver(); }
+				catch(Exception e) { Debug.LogError("GameSparks: response callback failed: " + e); }
+			}
+		}
+
+		//============================================================
+		//		server side: request handlers
+		//============================================================
+
+		internal static GSData DeviceAuthentication(string deviceId) {
+			if(string.IsNullOrEmpty(deviceId)) return Error(".AuthenticationResponse", "deviceId", "REQUIRED");
+
+			string id = HexId("device:" + deviceId);
+			Player player;
+			bool newPlayer = !players.TryGetValue(id, out player);
+			if(newPlayer) {
+				player = new Player();
+				player.id = id;
+				player.deviceId = deviceId;
+				players[id] = player;
+			}
+			sessionPlayerId = id;
+
+			return new GSData()
+				.Set("@class", ".AuthenticationResponse")
+				.Set("authToken", HexId("session:" + id + ":" + Now().ToString(CultureInfo.InvariantCulture)))
+				.Set("displayName", player.displayName)
+				.Set("newPlayer", newPlayer)
+				.Set("userId", id);
+		}
+
+		internal static GSData AccountDetails() {
+			Player player = SessionPlayer();
+			if(player == null) return NotAuthorized(".AccountDetailsResponse");
+
+			return new GSData()
+				.Set("@class", ".AccountDetailsResponse")
+				.Set("displayName", player.displayName)
+				.Set("userId", player.id);
+		}
+
+		internal static GSData ChangeUserDetails(string displayName) {
+			Player player = SessionPlayer();
+			if(player == null) return NotAuthorized(".ChangeUserDetailsResponse");
+
+			if(displayName != null) player.displayName = displayName;
+			return new GSData().Set("@class", ".ChangeUserDetailsResponse");
+		}
+
+		internal static GSData LogEvent(string eventKey, Dictionary<string, string> attributes) {
+			Player player = SessionPlayer();
+			if(player == null) return NotAuthorized(".LogEventResponse");
+
+			GSData scriptData = new GSData();
+			switch(eventKey) {
+				case "getServerTime":
+					scriptData.Set("serverTime", Now());
+					break;
+
+				case "getBitcoinSettings": {
+					int cycle = CurrentCycle();
+					scriptData.Set("appSettings", new GSData()
+						.Set("gameName", GameName)
+						.Set("currLeaderBoard", cycle.ToString(CultureInfo.InvariantCulture))
+						.Set("cycleEndTimestamp", cycleEnd.ToString(CultureInfo.InvariantCulture))
+						.Set("rewardAmt", RewardAmt)
+						.Set("rewardType", RewardType));
+					break;
+				}
+
+				case "getCustomSettings":
+					// The version the server expects is this build's own, so the title page's version gate passes.
+					scriptData.Set("customSettings", new GSData()
+						.Set("gameVersion", Application.version));
+					break;
+
+				case "getPlayerMailBox": {
+					List<GSData> items = new List<GSData>();
+					foreach(GSData item in mailbox) {
+						items.Add(item.Set("name", player.displayName));
+					}
+					mailbox.Clear();
+					scriptData.Set("mailbox", items);
+					break;
+				}
+
+				case "postScore": {
+					string scoreText;
+					long score;
+					if(!attributes.TryGetValue("score", out scoreText) || !long.TryParse(scoreText, NumberStyles.Integer, CultureInfo.InvariantCulture, out score)) {
+						return Error(".LogEventResponse", "score", "REQUIRED");
+					}
+					string cycle;
+					if(!attributes.TryGetValue("cycle", out cycle) || string.IsNullOrEmpty(cycle)) {
+						cycle = CurrentCycle().ToString(CultureInfo.InvariantCulture);
+					}
+					RecordScore(player.id, cycle, score);
+					break;
+				}
+
+				default:
+					return Error(".LogEventResponse", "eventKey", "INVALID");
+			}
+
+			return new GSData()
+				.Set("@class", ".LogEventResponse")
+				.Set("scriptData", scriptData);
+		}
+
+		internal static GSData LeaderboardData(string shortCode, long offset, long entryCount) {
+			if(SessionPlayer() == null) return NotAuthorized(".LeaderboardDataResponse");
+
+			// A cycle's board exists once a score has been posted to it.
+			List<Score> ranked = Ranked(shortCode);
+			if(ranked == null) return Error(".LeaderboardDataResponse", "leaderboardShortCode", "INVALID");
+
+			List<GSData> rows = new List<GSData>();
+			long start = Math.Max(0L, offset);
+			for(long i = start; i < ranked.Count && i < start + entryCount; i++) {
+				rows.Add(Row(ranked[(int) i], i + 1));
+			}
+
+			return new GSData()
+				.Set("@class", ".LeaderboardDataResponse")
+				.Set("leaderboardShortCode", shortCode)
+				.Set("data", rows);
+		}
+
+		// The session player's own row on each board, keyed by the board's short code; null when the player has none.
+		internal static GSData LeaderboardEntries(List<string> shortCodes) {
+			Player player = SessionPlayer();
+			if(player == null) return NotAuthorized(".GetLeaderboardEntriesResponse");
+
+			GSData reply = new GSData().Set("@class", ".GetLeaderboardEntriesResponse");
+			foreach(string shortCode in shortCodes) {
+				GSData row = null;
+				List<Score> ranked = Ranked(shortCode);
+				if(ranked != null) {
+					for(int i = 0; i < ranked.Count; i++) {
+						if(ranked[i].playerId == player.id) {
+							row = Row(ranked[i], i + 1);
+							break;
+						}
+					}
+				}
+				reply.Set(shortCode, row);
+			}
+			return reply;
+		}
+
+		//============================================================
+		//		server side: helpers
+		//============================================================
+
+		private static Player SessionPlayer() {
+			Player player;
+			if(sessionPlayerId == null || !players.TryGetValue(sessionPlayerId, out player)) return null;
+			return player;
+		}
+
+		private static long Now() {
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		// The running cycle's number; the first starts when the server is first asked, and a new one begins each time
+		// the running one ends.
+		private static int CurrentCycle() {
+			long now = Now();
+			if(cycleNumber == 0) {
+				cycleNumber = 1;
+				cycleEnd = now + CycleSeconds;
+			}
+			while(now >= cycleEnd) {
+				cycleNumber++;
+				cycleEnd += CycleSeconds;
+			}
+			return cycleNumber;
+		}
+
+		private static void RecordScore(string playerId, string cycle, long score) {
+			Dictionary<string, Score> scores;
+			if(!scoresByCycle.TryGetValue(cycle, out scores)) {
+				scores = new Dictionary<string, Score>();
+				scoresByCycle[cycle] = scores;
+			}
+			Score best;
+			if(!scores.TryGetValue(playerId, out best)) {
+				best = new Score();
+				best.playerId = playerId;
+				best.score = score;
+				best.order = ++scoreOrder;
+				scores[playerId] = best;
+			} else if(score > best.score) {
+				best.score = score;
+				best.order = ++scoreOrder;
+			}
+		}
+
+		// The board's scores, best first; null when the short code names no board with scores.
+		private static List<Score> Ranked(string shortCode) {
+			if(shortCode == null || !shortCode.StartsWith(LeaderboardPrefix, StringComparison.Ordinal)) return null;
+			Dictionary<string, Score> scores;
+			if(!scoresByCycle.TryGetValue(shortCode.Substring(LeaderboardPrefix.Length), out scores) || scores.Count == 0) return null;
+
+			List<Score> ranked = new List<Score>(scores.Values);
+			ranked.Sort((a, b) => (a.score != b.score) ? b.score.CompareTo(a.score) : a.order.CompareTo(b.order));
+			return ranked;
+		}
+
+		private static GSData Row(Score entry, long rank) {
+			Player player;
+			players.TryGetValue(entry.playerId, out player);
+			return new GSData()
+				.Set("userId", entry.playerId)
+				.Set("userName", (player != null) ? player.displayName : null)
+				.Set("score", entry.score)
+				.Set("rank", rank);
+		}
+
+		private static GSData Error(string responseClass, string key, string value) {
+			return new GSData()
+				.Set("@class", responseClass)
+				.Set("error", new GSData().Set(key, value));
+		}
+
+		private static GSData NotAuthorized(string responseClass) {
+			return Error(responseClass, "authentication", "NOTAUTHORIZED");
+		}
+
+		// A GameSparks-like 24 hex digit id, the same for the same seed.
+		private static string HexId(string seed) {
+			using(SHA1 sha = SHA1.Create()) {
+				byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(seed));
+				StringBuilder hex = new StringBuilder();
+				for(int i = 0; i < 12; i++) {
+					hex.Append(hash[i].ToString("x2", CultureInfo.InvariantCulture));
+				}
+				return hex.ToString();
+			}
+		}
+	}
+}
