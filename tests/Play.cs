@@ -12,13 +12,21 @@ namespace KittySwipe.Tests
 	public sealed class Play : IDisposable
 	{
 		public readonly Game Game;
-		public readonly string Data = Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N"));
+		public readonly string Data;
+		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false)
+		public Play (string scene = null, bool philippines = false, string data = null)
 		{
+			Data = data ?? NewData ();
 			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines });
+			// What a fresh process starts with: the save read from this player's folder, no back listeners.
+			kittyswipe.SaveData.Load ();
+			kittyswipe.EventManager.Clear ();
+			kittyswipe.EventManager.canDoEvent = true;
 			Game.Start ();
 		}
+		/// Keeps the data folder for a second start of the same player.
+		public bool Keep;
 		public void Wait (float seconds) { Game.Wait (seconds); }
 		public void Do (string command) { Game.Command (command); }
 		public string Show () { return Game.Show (); }
@@ -28,7 +36,7 @@ namespace KittySwipe.Tests
 		{
 			Game.Dispose ();
 			Engine.Reset ();
-			try { Directory.Delete (Data, true); } catch (IOException) { }
+			if (!Keep) try { Directory.Delete (Data, true); } catch (IOException) { }
 		}
 	}
 }
