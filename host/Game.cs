@@ -16,11 +16,14 @@ namespace KittySwipeHost
 		public string Scene;
 		public string Data;
 		public bool Philippines;
+		/// The device is online: the connectivity check reaches a server on this machine (the Lantevia stand-in).
+		public bool Online;
 	}
 
 	public sealed class Game : IDisposable
 	{
 		public const float Step = 1f / 30f;
+		static readonly string offlineCheck = LANRITORPlugin.URL_GOOGLE_COM;
 		readonly Options options;
 		public Lantevia.LanteviaServer Lantevia { get; private set; }
 		public bool Quit { get { return Engine.QuitRequested; } }
@@ -33,6 +36,8 @@ namespace KittySwipeHost
 			Directory.CreateDirectory (Engine.DataPath);
 			Lantevia = new Lantevia.LanteviaServer ();
 			Lantevia.Start ();
+			Application.internetReachability = options.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+			LANRITORPlugin.URL_GOOGLE_COM = options.Online ? Lantevia.Url : offlineCheck;
 			Scenes.Register (this, options);
 		}
 
@@ -70,8 +75,10 @@ namespace KittySwipeHost
 		{
 			int dot = target.LastIndexOf ('.');
 			string type = target.Substring (0, dot), method = target.Substring (dot + 1);
-			Behaviour b = Engine.Live.FirstOrDefault (x => x.GetType ().Name == type && x.gameObject.activeInHierarchy)
-				?? Engine.Live.FirstOrDefault (x => x.GetType ().Name == type);
+			// "Type#n" picks the n-th live one of several (1-based, in scene order).
+			int n = Nth (ref type);
+			Behaviour b = Engine.Live.Where (x => x.GetType ().Name == type && x.gameObject.activeInHierarchy).Skip (n - 1).FirstOrDefault ()
+				?? Engine.Live.Where (x => x.GetType ().Name == type).Skip (n - 1).FirstOrDefault ();
 			if (b == null) throw new ArgumentException ("no live " + type);
 			MethodInfo m = b.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
 				.Where (x => x.Name == method && x.GetParameters ().Length == (arg == null ? 0 : 1)).FirstOrDefault ();
@@ -82,12 +89,21 @@ namespace KittySwipeHost
 			return r;
 		}
 
+		static int Nth (ref string name)
+		{
+			int hash = name.LastIndexOf ('#');
+			if (hash < 0 || !int.TryParse (name.Substring (hash + 1), out int n)) return 1;
+			name = name.Substring (0, hash);
+			return n;
+		}
+
 		static object Convert (string s, Type t)
 		{
 			if (t == typeof (string)) return s;
 			if (t.IsEnum) return Enum.Parse (t, s, true);
-			if (t == typeof (GameObject)) return Engine.AllObjects.First (g => g.name == s);
-			if (typeof (Component).IsAssignableFrom (t)) return Engine.AllObjects.First (g => g.name == s).GetComponent (t);
+			int n = Nth (ref s);
+			if (t == typeof (GameObject)) return Engine.AllObjects.Where (g => g.name == s).Skip (n - 1).First ();
+			if (typeof (Component).IsAssignableFrom (t)) return Engine.AllObjects.Where (g => g.name == s && g.GetComponent (t) != null).Skip (n - 1).First ().GetComponent (t);
 			return System.Convert.ChangeType (s, t, CultureInfo.InvariantCulture);
 		}
 

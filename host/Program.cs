@@ -15,6 +15,7 @@ namespace KittySwipeHost
 				case "--scene": options.Scene = args[++i]; break;
 				case "--data": options.Data = args[++i]; break;
 				case "--philippines": options.Philippines = true; break;
+				case "--online": options.Online = true; break;
 				default: Console.Error.WriteLine ("unknown option " + args[i]); return 2;
 				}
 			}

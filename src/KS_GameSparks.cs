@@ -319,7 +319,7 @@ public class KS_GameSparks : MonoBehaviour {
 		}
 
 		if(!string.IsNullOrEmpty(playerData.DisplayName)) {
-			Debug.Log("ks gamesparks: player name alreprivateady set");
+			Debug.Log("ks gamesparks: player name already set");
 			if(onAccountExists != null) { onAccountExists(); return; }
 		} else {
 			Debug.Log("ks gamesparks: player name not set, need to ask for player name");

@@ -12,8 +12,8 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin {
 
 	public static readonly string NO_INTERNET = "ERROR, not connected to the internet";
 
-	// url constants
-	public static readonly string URL_GOOGLE_COM = "http://google.com";
+	// url constants; the connectivity check's address is a setting the scene may point at another server
+	public static string URL_GOOGLE_COM = "http://google.com";
 	public static readonly string URL_PIXABAY = "http://pixabay.com/static/uploads/photo/2010/12/02/matterhorn-968_150.jpg";
 
 	// Plugins public properties

@@ -15,10 +15,10 @@ namespace KittySwipe.Tests
 		public readonly string Data;
 		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false, string data = null)
+		public Play (string scene = null, bool philippines = false, string data = null, bool online = false)
 		{
 			Data = data ?? NewData ();
-			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines });
+			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online });
 			// What a fresh process starts with: the save read from this player's folder, no back listeners.
 			kittyswipe.SaveData.Load ();
 			kittyswipe.EventManager.Clear ();

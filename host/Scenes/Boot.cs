@@ -1,10 +1,12 @@
-// Builders of the boot scenes: splashscreen (with the persistent objects), the cutscene's stand-in and the title page.
+// Builders of the boot scenes: splashscreen (with the persistent objects and their windows), the cutscene's stand-in
+// and the title page.
 using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using kittyswipe;
 using fennonor;
+using K = KittySwipeHost.LobbyKit;
 
 namespace KittySwipeHost
 {
@@ -28,16 +30,23 @@ namespace KittySwipeHost
 
 			Obj ("LANRITORPlugin", typeof (LANRITORPlugin), typeof (LANRITORFacebookPlugin));
 			Audio_ ();
-			Obj ("GameSparksManager", typeof (GameSparksManager), typeof (KS_GameSparks), typeof (KS_GameSparksAccountUIProxy), typeof (KS_GameSparksLeaderboardUIProxy));
-			Obj ("EventManager", typeof (EventManager));
+			GameSparksWindows (Obj ("GameSparksManager", typeof (GameSparksManager), typeof (KS_GameSparks), typeof (KS_GameSparksAccountUIProxy), typeof (KS_GameSparksLeaderboardUIProxy)));
+			EventManagerPopups (Obj ("EventManager", typeof (EventManager)).GetComponent<EventManager> ());
 			Obj ("FennoNor", typeof (FennoNor));
 			GameObject lantevia = Obj ("LanteviaHandler", typeof (LanteviaHandler));
 			Set (lantevia.GetComponent<LanteviaHandler> (), "url", game.Lantevia.Url);
 			GameObject save = Obj ("LanteviaHandlerSaveData", typeof (LanteviaHandlerSaveData));
 			Set (save.GetComponent<LanteviaHandlerSaveData> (), "url", game.Lantevia.Url);
-			Obj ("LanteviaRegistration", typeof (LanteviaRegistration));
+			LanteviaRegistration registration = Obj ("LanteviaRegistration", typeof (LanteviaRegistration)).GetComponent<LanteviaRegistration> ();
+			// The lure's gold prize popup, with its text inside.
+			registration.goGoldReward = K.Node (registration.gameObject, "goGoldRewardPopup", false);
+			registration.txtGoldReward = K.Label (registration.goGoldReward, "txtGoldReward");
+			K.Btn (registration.goGoldReward, "okButton", registration.OnClickOkGoldReward, "OK");
+			// The code entry window holds the terms toggle.
+			registration.goVerify = K.Node (registration.gameObject, "goVerifyWindow", false);
+			registration.toggleTerms = K.Node (registration.goVerify, "toggleTerms").AddComponent<Toggle> ();
 			Obj ("GeographicLocation", typeof (GeographicLocation)).GetComponent<GeographicLocation> ().isPhilippines = options.Philippines;
-			Obj ("InAppShop", typeof (InAppShop));
+			InAppShopWindows (Obj ("InAppShop", typeof (InAppShop), typeof (InAppShopWindow)));
 			Obj ("StartUp", typeof (StartUp));
 			GoogleAnalyticsController ga = Obj ("GoogleAnalyticsController", typeof (GoogleAnalyticsController)).GetComponent<GoogleAnalyticsController> ();
 			ga.googleAnalytics = Engine.Prefab (new GameObject ("GAv3", typeof (GoogleAnalyticsV3)));
@@ -55,6 +64,135 @@ namespace KittySwipeHost
 				for (int i = 0; i < count; i++) holder.AddComponent<AudioSource> ().clip = Resources.Load<AudioClip> (name + i);
 				Set (audio, name, holder);
 			}
+		}
+
+		/// The display-name windows of the account proxy and the leaderboard row prefab of the leaderboard proxy.
+		static void GameSparksWindows (GameObject go)
+		{
+			var account = go.GetComponent<KS_GameSparksAccountUIProxy> ();
+			account.windowAskAccountInfo = K.Node (go, "windowAskAccountInfo", false);
+			K.Label (account.windowAskAccountInfo, "title", "Enter your display name");
+			// The name field: the player's typing reaches the game's CustomInputField through the field's input events.
+			GameObject field = K.Node (account.windowAskAccountInfo, "displayName");
+			account.displayName = field.AddComponent<CustomInputField> ();
+			Set (account.displayName, "m_TextComponent", K.Label (field, "text"));
+			Set (account.displayName, "m_Placeholder", K.Label (field, "placeholder", "Name"));
+			Set (account.displayName, "m_CharacterLimit", 12);
+			CustomInputField custom = account.displayName;
+			field.AddComponent<InputField> ().onValueChanged.AddListener (t => custom.text = t);
+			account.errorText = K.Label (account.windowAskAccountInfo, "errorText");
+			K.Btn (account.windowAskAccountInfo, "submitButton", account.OnSubmitAccountDetails, "Submit");
+			account.cancelButton = K.Btn (account.windowAskAccountInfo, "cancelButton", account.OnCancelSubmit, "Cancel");
+			account.windowSuccess = K.Node (go, "windowSuccess", false);
+			K.Label (account.windowSuccess, "title", "Welcome");
+			account.successWindowUsername = K.Label (account.windowSuccess, "successWindowUsername");
+			K.Btn (account.windowSuccess, "okButton", account.OnSuccessfulRegistration, "OK");
+			account.windowGenericMessage = K.Node (go, "windowGenericMessage", false);
+			account.messageText = K.Label (account.windowGenericMessage, "messageText");
+			K.Btn (account.windowGenericMessage, "okButton", account.OnMessageOK, "OK");
+			account.goLoading = K.Node (go, "goLoading", false);
+
+			var board = go.GetComponent<KS_GameSparksLeaderboardUIProxy> ();
+			var row = new GameObject ("leaderboardItem", typeof (LeaderboardItemScript));
+			var item = row.GetComponent<LeaderboardItemScript> ();
+			item.txtPlayerRank = K.Label (row, "txtPlayerRank");
+			item.txtPlayerName = K.Label (row, "txtPlayerName");
+			item.txtPlayerScore = K.Label (row, "txtPlayerScore");
+			item.txtPlayerReward = K.Label (row, "txtPlayerReward");
+			// The row prefab is an asset: it stays through the scene loads as the proxy does.
+			UnityEngine.Object.DontDestroyOnLoad (Engine.Prefab (row));
+			board.goLeaderBoardItem = row;
+		}
+
+		/// The retry/quit popup and the version gate's update popup.
+		static void EventManagerPopups (EventManager events)
+		{
+			GameObject go = events.gameObject;
+			events.goNoInternetConnection = K.Node (go, "goNoInternetConnectionPopup", false);
+			K.Label (events.goNoInternetConnection, "message", "Can't reach the server. Check your connection.");
+			K.Btn (events.goNoInternetConnection, "retryButton", events.OnClickRetry, "Retry");
+			K.Btn (events.goNoInternetConnection, "quitButton", events.OnClickQuitConnection, "Quit");
+			events.goUpdateVersion = K.Node (go, "goUpdateVersionPopup", false);
+			K.Label (events.goUpdateVersion, "message", "A new version of Kitty Swipe is out.");
+			K.Btn (events.goUpdateVersion, "updateButton", events.OnClickUpdate, "Update");
+			events.storeUrl = "https://play.google.com/store/apps/details?id=com.norroto.meldavan";
+		}
+
+		/// The in-app shop lives on from the splash screen: its canvas with the gold, gem and life tabs, the purchase
+		/// window and the not-enough popups.
+		static void InAppShopWindows (GameObject go)
+		{
+			var shop = go.GetComponent<InAppShop> ();
+			var window = go.GetComponent<InAppShopWindow> ();
+			GameObject canvas = K.Node (go, "goCanvas", false);
+			Set (shop, "goCanvas", canvas);
+			GameObject panel = K.Node (canvas, "goInAppShopPanel");
+			Set (shop, "goInAppShop", panel);
+			shop.goldText = K.Label (panel, "goldText");
+			shop.gemText = K.Label (panel, "gemText");
+			shop.lifeText = K.Label (panel, "lifeText");
+			shop.lifeTimerText = K.Label (panel, "lifeTimerText");
+			shop.txtGoldAnim = K.Hidden (panel, "txtGoldAnim");
+			shop.txtGemAnim = K.Hidden (panel, "txtGemAnim");
+			shop.txtLifeAnim = K.Hidden (panel, "txtLifeAnim");
+			shop.currencyBg = new[] { K.Img (panel, "goldBg", null), K.Img (panel, "gemBg", null), K.Img (panel, "lifeBg", null) };
+			shop.greenColor = new Color (0, 1, 0, 0); shop.greenColorSolid = new Color (0, 1, 0, 1);
+			shop.redColor = new Color (1, 0, 0, 0); shop.redColorSolid = new Color (1, 0, 0, 1);
+			shop.solid = new Color (1, 1, 1, 1); shop.transparent = new Color (1, 1, 1, 0);
+			string[] tabs = { "Gold", "Gem", "Life" };
+			Set (shop, "spriteActiveTab", new[] { Art ("tabGoldActive"), Art ("tabGemActive"), Art ("tabLifeActive") });
+			Set (shop, "spriteInactiveTab", new[] { Art ("tabGold"), Art ("tabGem"), Art ("tabLife") });
+			Set (shop, "tabHeaderInApp", new[] { K.ImgBtn (panel, "tabGold", shop.OnClickInAppGold, "tabGold"),
+				K.ImgBtn (panel, "tabGem", shop.OnClickInAppGem, "tabGem"), K.ImgBtn (panel, "tabLife", shop.OnClickInAppLife, "tabLife") });
+			var contents = new GameObject[3];
+			for (int t = 0; t < 3; t++) contents[t] = K.Node (panel, tabs[t].ToLowerInvariant () + "Items", false);
+			Set (shop, "tabContentInApp", contents);
+
+			// The items: gems for cash (after the free ad), gold and lives for gems; prices and amounts are InAppShopWindow's tables.
+			window.inAppDesc = new[] { "10 free gems for watching an ad", "50 gems", "130 gems", "300 gems", "1,700 gems", "3,500 gems",
+				"2,000 gold", "12,000 gold", "25,000 gold", "65,000 gold", "140,000 gold", "300,000 gold",
+				"Refill all lives", "Infinite lives for 15 minutes" };
+			window.imgIcons = new Sprite[14];
+			for (int i = 0; i < 14; i++) window.imgIcons[i] = Art ("icon_" + (INAPP_ITEM)i);
+			window.imgCurrIcon = new[] { Art ("icon_gold"), Art ("icon_gem") };
+			GameObject free = K.Btn (contents[1], "goBtnFree", shop.OnClickAds, "Watch an ad: +10 gems").gameObject;
+			Set (shop, "goBtnFree", free);
+			shop.txtAdGemTimer = K.Label (free, "txtAdGemTimer");
+			for (int i = 1; i < 14; i++) {
+				var it = (INAPP_ITEM)i;
+				int tab = i < 6 ? 1 : i < 12 ? 0 : 2;
+				CURRENCY curr = i < 6 ? CURRENCY.CASH : CURRENCY.GEM;
+				ITEM_TYPE type = i < 6 ? ITEM_TYPE.GEM : i < 12 ? ITEM_TYPE.GOLD : ITEM_TYPE.LIFE;
+				GameObject b = K.Node (contents[tab], it.ToString ());
+				var item = b.AddComponent<InAppItem> ();
+				item.inappItem = it; item.curr = curr; item.itemType = type;
+				b.AddComponent<Text> ().text = window.inAppDesc[i];
+				b.AddComponent<Button> ().onClick.AddListener (item.OnClickInApp);
+			}
+			K.Btn (panel, "closeButton", shop.OnClickClose, "Close");
+
+			window.goHolder = K.Node (canvas, "purchaseWindow", false);
+			window.txtDescription = K.Label (window.goHolder, "txtDescription");
+			window.imgShopIcon = K.Img (window.goHolder, "imgShopIcon", null);
+			window.txtValue = K.Label (window.goHolder, "txtValue");
+			window.imgCurr = K.Img (window.goHolder, "imgCurr", null);
+			window.txtPrice = K.Label (window.goHolder, "txtPrice");
+			K.Btn (window.goHolder, "buyButton", window.OnBuy, "Buy");
+			K.Btn (window.goHolder, "closeButton", window.OnCloseWindow, "Close");
+			window.goSuccessPurchase = K.Node (canvas, "goSuccessPurchasePopup", false);
+			K.Label (window.goSuccessPurchase, "message", "Thank you for your purchase!");
+			K.Btn (window.goSuccessPurchase, "okButton", window.OnClickCloseConfirm, "OK");
+
+			GameObject notEnough = K.Node (canvas, "goNotEnoughGemsPopup", false);
+			Set (shop, "goNotEnough", notEnough);
+			K.Label (notEnough, "message", "Not enough gems.");
+			K.Btn (notEnough, "getGemsButton", shop.OnClickInAppGem, "Get gems");
+			K.Btn (notEnough, "closeButton", shop.OnClickCloseNoCurrency, "Close");
+			GameObject notEnoughGold = K.Node (canvas, "goNotEnoughGoldPopup", false);
+			Set (shop, "goNotEnoughGold", notEnoughGold);
+			K.Label (notEnoughGold, "message", "Not enough gold.");
+			K.Btn (notEnoughGold, "getGoldButton", shop.OnClickInAppGold, "Get gold");
+			K.Btn (notEnoughGold, "closeButton", shop.OnClickCloseNoCurrency, "Close");
 		}
 
 		/// The cutscene's script is not in the repository: this stand-in plays for a few seconds, then loads the title page.
@@ -75,13 +213,13 @@ namespace KittySwipeHost
 		{
 			GameObject go = Obj ("TitlePage", typeof (kittyswipe.TitlePage));
 			var title = go.GetComponent<kittyswipe.TitlePage> ();
+			K.Img (go, "logo", "logo_kittyswipe");
+			K.Btn (go, "startButton", title.OnClickStart, "Start");
 			title.goLoading = Child (go, "goLoading");
 			title.goLoading.SetActive (false);
 			title.goSlider = Add<Slider> (title.goLoading, "goSlider");
-			Obj ("Background", typeof (TitlePageBackgroundAnimationController));
-			Obj ("UvAnimation", typeof (UvAnimation));
-			Obj ("LolaNidora", typeof (LolaNidoraLobbyTween));
-			Obj ("Airplane", typeof (AirplaneTween));
+			K.Tips (title.goLoading);
+			TitleDecor ();
 		}
 	}
 }

@@ -2352,6 +2352,7 @@ namespace kittyswipe
             isSwipeEnabled                              = false;
             btnPause.enabled                            = false;
             SwipeControlsTimed.OnSwipe                  -= Score;
+            EventManager.RemoveListener(OnClickPause);
             goTimesup.SetActive                         (true);
 
             LeanTween.alpha(goTimesup.GetComponent<RectTransform>(), 1.0f, 0.5f).setOnComplete(OnGameOver).setEase(LeanTweenType.linear);

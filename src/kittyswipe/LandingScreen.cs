@@ -392,6 +392,7 @@ namespace kittyswipe
 		//leaderboard
 		public void OnClickLeaderboard(){
 			EventManager.canDoEvent = false;
+			EventManager.RemoveListener(OnShowQuitWindow);
 			DisableButtons();
             CheckLeaderBoardPlayer();
         }

@@ -583,7 +583,6 @@ namespace kittyswipe
 
 		public void OnClickOkCat ()
 		{
-			EventManager.AddListener (LandingScreen.Instance.OnShowQuitWindow);
 			EventManager.AddListener (OnClickBack);
 			goCatUI.SetActive (false);
 			goCat.SetActive (false);

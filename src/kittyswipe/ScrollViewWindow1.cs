@@ -444,6 +444,7 @@ namespace kittyswipe{
 			goCanvas.SetActive (false);
 
 			StampWindow.instance.goStampWindow.SetActive(true);
+			EventManager.AddListener(StampWindow.instance.OnClickClose);
 		}
 
 

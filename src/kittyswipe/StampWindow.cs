@@ -78,6 +78,7 @@ namespace kittyswipe
 
         public void OnClickPlay()
         {
+            EventManager.RemoveListener(OnClickClose);
             EventManager.AddListener(ScrollViewWindow1._instance.OnClickClose);
 
             this.goStampWindow.SetActive(false);

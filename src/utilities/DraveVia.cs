@@ -20,9 +20,9 @@ namespace utilities
 		public static void BusinessEvent(string strCurrency, int intAmount, string strItemType, string strCartType)
 		{
 			Debug.Log("Sending Business Event: " + strItemType + "_" + intAmount + " - " + intAmount);
-			// The amount is sent in hundredths, so 5 becomes 500. The item type sent is always
+			// The amount comes in cents, as GameAnalytics takes it. The item type sent is always
 			// "GEM", and strItemType goes in the item-id slot.
-			GameAnalytics.NewBusinessEvent(strCurrency, intAmount * 100, "GEM", strItemType, strCartType);
+			GameAnalytics.NewBusinessEvent(strCurrency, intAmount, "GEM", strItemType, strCartType);
 		}
 
 		public static void ResourceEvent(GA_Resource.GAResourceFlowType flowType, string strCurrency, float fltAmount, string strItemType, string strItemId)

@@ -165,16 +165,21 @@ namespace UnityEngine
 	public static class Resources
 	{
 		/// Art is missing: every load answers a blank placeholder of the asked type, named after the path.
-		public static Object Load (string path) { return Load (path, typeof (Object)); }
+		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object> ();
+		/// The host puts a prefab of the project's Resources folder at its path.
+		public static void Add (string path, Object asset) { assets[path] = asset; }
+		/// Untyped: the prefab at that path, else blank art (the missing pictures are loaded this way).
+		public static Object Load (string path) { return assets.TryGetValue (path, out Object o) && o ? o : Load (path, typeof (Texture2D)); }
 		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
 		public static Object Load (string path, Type type)
 		{
+			if (assets.TryGetValue (path, out Object asset) && asset && type.IsInstanceOfType (asset)) return asset;
 			string name = path.Split ('/').Last ();
 			if (type == typeof (TextAsset)) {
 				string file = Path.Combine (AppContext.BaseDirectory, "Assets", "Resources", path + ".txt");
 				return File.Exists (file) ? new TextAsset (File.ReadAllText (file)) { name = name } : null;
 			}
-			if (type == typeof (Sprite)) return Sprite.Create (new Texture2D (256, 256), new Rect (0, 0, 256, 256), new Vector2 (0.5f, 0.5f));
+			if (type == typeof (Sprite)) return Sprite.Create (new Texture2D (256, 256) { name = name }, new Rect (0, 0, 256, 256), new Vector2 (0.5f, 0.5f));
 			if (type == typeof (Texture2D) || type == typeof (Texture)) return new Texture2D (256, 256) { name = name };
 			if (type == typeof (AudioClip)) return new AudioClip { name = name };
 			if (type == typeof (GameObject) || type == typeof (Object)) return Engine.Prefab (new GameObject (name));

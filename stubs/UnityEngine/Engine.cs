@@ -163,7 +163,8 @@ namespace UnityEngine
 			if (m == null) return false;
 			try {
 				var ps = m.GetParameters ();
-				object arg = ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType (value) ? Convert.ChangeType (value, ps[0].ParameterType) : value;
+				object arg = ps.Length == 1 && value != null && !ps[0].ParameterType.IsInstanceOfType (value)
+					? (ps[0].ParameterType.IsEnum ? Enum.ToObject (ps[0].ParameterType, value) : Convert.ChangeType (value, ps[0].ParameterType)) : value;
 				object r = m.Invoke (b, ps.Length == 1 ? new[] { arg } : null);
 				if (r is IEnumerator e && b is MonoBehaviour mb) StartCoroutine (mb, e, name);
 			} catch (TargetInvocationException ex) {
@@ -390,6 +391,7 @@ namespace UnityEngine
 						foreach (object e in list) copy.Add (e != null && map.TryGetValue (e, out object m) ? m : e);
 						f.SetValue (target, copy);
 					} else if (v is Array prim) f.SetValue (target, prim.Clone ());
+					else if (v is Events.UnityEventBase ue) f.SetValue (target, ue.CopyFor (o => map.TryGetValue (o, out object m) ? m : null));
 				}
 		}
 	}

@@ -14,7 +14,9 @@ namespace UnityEngine
 		internal bool destroyed;
 		internal int id = nextId++;
 		internal void NewId () { id = nextId++; }
-		public string name { get; set; }
+		string nameValue;
+		/// A component's name is its GameObject's, as in Unity.
+		public string name { get { return this is Component c && c.go != null ? c.go.name : nameValue; } set { if (this is Component c && c.go != null) c.go.name = value; else nameValue = value; } }
 
 		public int GetInstanceID () { return id; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
@@ -70,7 +72,7 @@ namespace UnityEngine
 		{
 			var found = new List<Object> ();
 			foreach (GameObject go in Engine.Objects) {
-				if (!go || !go.activeInHierarchy) continue;
+				if (!go || go.prefab || !go.activeInHierarchy) continue;
 				if (type.IsAssignableFrom (typeof (GameObject))) found.Add (go);
 				foreach (Component c in go.components)
 					if (c && type.IsInstanceOfType (c) && (!(c is Behaviour b) || b.enabled)) found.Add (c);
@@ -164,15 +166,15 @@ namespace UnityEngine
 		{
 			if (name.Contains ("/")) {
 				string[] parts = name.Trim ('/').Split ('/');
-				GameObject root = Engine.Objects.FirstOrDefault (g => g && g.activeInHierarchy && g.transform.parent == null && g.name == parts[0]);
+				GameObject root = Engine.Objects.FirstOrDefault (g => g && !g.prefab && g.activeInHierarchy && g.transform.parent == null && g.name == parts[0]);
 				Transform t = root?.transform.Find (string.Join ("/", parts.Skip (1)));
 				return parts.Length == 1 ? root : (t != null && t.gameObject.activeInHierarchy ? t.gameObject : null);
 			}
-			return Engine.Objects.FirstOrDefault (g => g && g.activeInHierarchy && g.name == name);
+			return Engine.Objects.FirstOrDefault (g => g && !g.prefab && g.activeInHierarchy && g.name == name);
 		}
 		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
 		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.Objects.Where (g => g && g.activeInHierarchy && g.tag == tag).ToArray (); }
+		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.Objects.Where (g => g && !g.prefab && g.activeInHierarchy && g.tag == tag).ToArray (); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -45,10 +45,13 @@ namespace UnityEngine
 			Controls = drawing;
 			pressed.Clear ();
 		}
+		/// A label drawn again in the same frame is listed and pressed as "Label #2", "Label #3"...
 		internal static bool ButtonControl (string text)
 		{
-			drawing.Add ("button: " + text);
-			return enabled && pressed.Remove (text);
+			int n = drawing.Count (c => c == "button: " + text || c.StartsWith ("button: " + text + " #")) + 1;
+			string name = n > 1 ? text + " #" + n : text;
+			drawing.Add ("button: " + name);
+			return enabled && pressed.Remove (name);
 		}
 		internal static void LabelControl (string text) { drawing.Add ("label: " + text); lastLabel = text; }
 		internal static string FieldControl (string text)

@@ -32,6 +32,13 @@ namespace UnityEngine.Events
 	public class UnityEventBase
 	{
 		public int GetPersistentEventCount () { return 0; }
+		/// Instantiate gives a clone its own event, whose listeners on objects of the clone call the clone's (as Unity's persistent calls).
+		internal virtual UnityEventBase CopyFor (Func<object, object> map) { return this; }
+		internal static T Repoint<T> (T call, Func<object, object> map) where T : Delegate
+		{
+			object target = call.Target == null ? null : map (call.Target);
+			return target == null ? call : (T)Delegate.CreateDelegate (typeof (T), target, call.Method);
+		}
 	}
 	[Serializable]
 	public class UnityEvent : UnityEventBase
@@ -42,6 +49,12 @@ namespace UnityEngine.Events
 		public void RemoveAllListeners () { calls.Clear (); }
 		public int ListenerCount { get { return calls.Count; } }
 		public void Invoke () { foreach (UnityAction c in calls.ToArray ()) c (); }
+		internal override UnityEventBase CopyFor (Func<object, object> map)
+		{
+			var copy = (UnityEvent)Activator.CreateInstance (GetType ());
+			foreach (UnityAction c in calls) copy.calls.Add (Repoint (c, map));
+			return copy;
+		}
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
@@ -51,6 +64,12 @@ namespace UnityEngine.Events
 		public void RemoveListener (UnityAction<T0> call) { calls.Remove (call); }
 		public void RemoveAllListeners () { calls.Clear (); }
 		public void Invoke (T0 arg) { foreach (UnityAction<T0> c in calls.ToArray ()) c (arg); }
+		internal override UnityEventBase CopyFor (Func<object, object> map)
+		{
+			var copy = (UnityEvent<T0>)Activator.CreateInstance (GetType ());
+			foreach (UnityAction<T0> c in calls) copy.calls.Add (Repoint (c, map));
+			return copy;
+		}
 	}
 }
 

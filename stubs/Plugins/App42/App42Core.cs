@@ -120,6 +120,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		public const int SESSION_NOT_FOUND = 2003;
 
 		public const int FILE_NOT_FOUND = 2100;
+		public const int FILE_ALREADY_EXISTS = 2101;
 
 		public const int DOCUMENT_NOT_FOUND = 2600;
 		public const int DOCUMENT_NOT_JSON = 2601;
@@ -204,7 +205,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 		// session id -> user name
 		public readonly Dictionary<string, string> sessions = new Dictionary<string, string>();
 		public readonly List<App42DocumentRecord> documents = new List<App42DocumentRecord>();
-		// Nothing in the game uploads a file, so this stays empty and GetFileByUser answers FILE_NOT_FOUND.
+		// Nothing in the game uploads a file: the files are put here as the App42 console does (UploadFileForUser).
 		public readonly List<App42FileRecord> files = new List<App42FileRecord>();
 		public readonly List<App42DeviceRecord> devices = new List<App42DeviceRecord>();
 		public readonly List<App42PushRecord> pushes = new List<App42PushRecord>();

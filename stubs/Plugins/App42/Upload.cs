@@ -1,5 +1,5 @@
-// Stand-in of the App42 (ShepHertz) backend SDK's upload service: looks up the files stored for a
-// user in the app's in-process store (see App42Core.cs) and answers them with their URLs.
+// Stand-in of the App42 (ShepHertz) backend SDK's upload service: stores files for a user and looks them
+// up in the app's in-process store (see App42Core.cs), answering them with their URLs.
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
@@ -73,6 +73,30 @@ namespace com.shephertz.app42.paas.sdk.csharp.upload
 		internal UploadService(App42App app)
 		{
 			this.app = app;
+		}
+
+		/// <summary>
+		/// Stores a file for the user (as the App42 console does); the answer holds its URL. A name the user
+		/// has already fails with App42BadParameterException FILE_ALREADY_EXISTS (2101).
+		/// </summary>
+		public void UploadFileForUser(string name, string userName, System.IO.Stream inputStream, string fileType, string description, App42CallBack callBack)
+		{
+			Upload result = null;
+			App42Exception error = null;
+			lock (app) {
+				if (app.files.Exists(file => file.name == name && file.userName == userName)) {
+					error = new App42BadParameterException(App42Code.FILE_ALREADY_EXISTS, "Bad Request", "File with the name '" + name + "' for the user '" + userName + "' already exists.");
+				}
+				else {
+					App42FileRecord record = new App42FileRecord();
+					record.userName = userName;
+					record.name = name;
+					record.url = "https://cdn.app42.example/" + System.Uri.EscapeDataString(userName) + "/" + System.Uri.EscapeDataString(name);
+					app.files.Add(record);
+					result = new Upload(new List<App42FileRecord> { record });
+				}
+			}
+			App42App.Answer(callBack, result, error);
 		}
 
 		/// <summary>The file of that name stored for that user; none is an error.</summary>

@@ -2,7 +2,7 @@
 // HideUnityDelegate, Facebook.HttpMethod): in-process and plain. A local stand-in user with a few stand-in friends
 // signs in at once and grants the permissions asked for; FB.API answers the Graph paths the plugin sends
 // (/me, /me/permissions, DELETE /me/permissions/<name>, /me/friends, /me/invitable_friends, /<id>/picture) from
-// that state; Feed and AppRequest answer with a new post id / request id. Callbacks run at once.
+// that state; Feed and AppRequest answer with a new post id / request id and log what was sent. Callbacks run at once.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -182,6 +182,7 @@ public static class FB
 		postCount++;
 		JObject reply = new JObject();
 		reply["post_id"] = target + "_" + postCount;
+		Debug.Log("[FB] Feed post " + reply["post_id"] + ": \"" + linkName + "\" " + link + " (" + linkCaption + "; " + linkDescription + "; picture " + picture + ")");
 		Answer(callback, Success(reply));
 	}
 
@@ -221,6 +222,7 @@ public static class FB
 		JObject reply = new JObject();
 		reply["request"] = (900000000000000L + requestCount).ToString();
 		reply["to"] = new JArray(recipients.ToArray());
+		Debug.Log("[FB] AppRequest " + reply["request"] + " \"" + message + "\" to " + string.Join(",", recipients.ToArray()));
 		Answer(callback, Success(reply));
 	}
 
@@ -345,7 +347,7 @@ public static class FB
 
 		JObject reply = new JObject();
 		reply["data"] = PictureData(user, width, height);
-		return new FBResult(reply.ToString(Formatting.None), null, new Texture2D(width, height));
+		return new FBResult(reply.ToString(Formatting.None), null, new Texture2D(width, height) { name = user.id + "/picture" });
 	}
 
 	static JObject PictureData(StandInUser user, int width, int height)

@@ -17,7 +17,7 @@ namespace GameSparks.Core
 		}
 
 		public static bool Authenticated {
-			get { return GSStandIn.sessionPlayerId != null; }
+			get { return GSStandIn.SessionPlayerId != null; }
 		}
 
 		/// <summary>Raised with true on the frame after the stand-in starts.</summary>

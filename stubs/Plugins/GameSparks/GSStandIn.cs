@@ -1,15 +1,19 @@
-// Stand-in of the GameSparks game server (the cloud service behind the SDK), in-process and in memory: players by
-// device id, display names, the game's LogEvent scripts (getServerTime, getBitcoinSettings, getCustomSettings,
+// Stand-in of the GameSparks game server (the cloud service behind the SDK), in-process: players by device id,
+// display names, the game's LogEvent scripts (getServerTime, getBitcoinSettings, getCustomSettings,
 // getPlayerMailBox, postScore) and the per-cycle high score leaderboards "highScoreLeaderBoard.cycle.<n>" built
-// from posted scores. The state is static, so it lives for the whole process and through scene loads. Requests are
-// queued and answered by GSStandInPump on a later frame. The host and tests use QueueMailboxPrize, PostScore, Reset.
+// from posted scores. The server keeps its state in a file of the data folder (gamesparks-server.json), as a real
+// server keeps it between the game's runs; a new data folder is another device with its own server and session.
+// Requests are queued and answered by GSStandInPump on a later frame. The host and tests use QueueMailboxPrize,
+// PostScore, Reset.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 using GameSparks.Core;
+using Newtonsoft.Json.Linq;
 
 namespace GameSparks
 {
@@ -47,6 +51,9 @@ namespace GameSparks
 		internal static bool started = false;
 		internal static bool availabilityAnnounced = false;
 		internal static string sessionPlayerId = null;
+		internal static string SessionPlayerId {
+			get { Sync(); return sessionPlayerId; }
+		}
 		private static GSStandInPump pump;
 		private static readonly List<Pending> pending = new List<Pending>();
 
@@ -58,6 +65,8 @@ namespace GameSparks
 		private static long cycleEnd = 0;
 		private static long scoreOrder = 0;
 		private static int mailCount = 0;
+		// the data folder whose state file the server state was read from
+		private static string statePath = null;
 
 		//============================================================
 		//		API for the host and tests
@@ -69,6 +78,7 @@ namespace GameSparks
 		/// game's mailbox takes: "GOLD", "GEM", "LIFE" or a cat's name.
 		/// </summary>
 		public static void QueueMailboxPrize(string rewardType, int rewardAmt, int rank = 1, int score = 0) {
+			Sync();
 			mailCount++;
 			GSData item = new GSData()
 				.Set("id", "mail" + mailCount.ToString(CultureInfo.InvariantCulture))
@@ -79,10 +89,12 @@ namespace GameSparks
 				.Set("cycle", CurrentCycle().ToString(CultureInfo.InvariantCulture))
 				.Set("score", score);
 			mailbox.Add(item);
+			SaveState();
 		}
 
 		/// <summary>Posts a score of another player (by name) to the current cycle's leaderboard; the best score counts.</summary>
 		public static void PostScore(string playerName, long score) {
+			Sync();
 			string id = HexId("name:" + playerName);
 			Player player;
 			if(!players.TryGetValue(id, out player)) {
@@ -92,10 +104,12 @@ namespace GameSparks
 				players[id] = player;
 			}
 			RecordScore(id, CurrentCycle().ToString(CultureInfo.InvariantCulture), score);
+			SaveState();
 		}
 
 		/// <summary>Forgets every player, score and prize, ends the session and drops replies not yet delivered.</summary>
 		public static void Reset() {
+			Sync();
 			players.Clear();
 			scoresByCycle.Clear();
 			mailbox.Clear();
@@ -105,6 +119,7 @@ namespace GameSparks
 			cycleEnd = 0;
 			scoreOrder = 0;
 			mailCount = 0;
+			SaveState();
 		}
 
 		//============================================================
@@ -112,6 +127,7 @@ namespace GameSparks
 		//============================================================
 
 		internal static void EnsureStarted() {
+			Sync();
 			if(pump == null) {
 				GameObject go = new GameObject("GameSparks");
 				pump = go.AddComponent<GSStandInPump>();
@@ -131,6 +147,7 @@ namespace GameSparks
 		// Called by the pump once a frame: announces availability once, then answers every request sent on another
 		// (earlier) frame, in the order they were sent.
 		internal static void Deliver() {
+			Sync();
 			if(!availabilityAnnounced) {
 				availabilityAnnounced = true;
 				Action<bool> onAvailable = GS.GameSparksAvailable;
@@ -159,6 +176,7 @@ namespace GameSparks
 		//============================================================
 
 		internal static GSData DeviceAuthentication(string deviceId) {
+			Sync();
 			if(string.IsNullOrEmpty(deviceId)) return Error(".AuthenticationResponse", "deviceId", "REQUIRED");
 
 			string id = HexId("device:" + deviceId);
@@ -169,6 +187,7 @@ namespace GameSparks
 				player.id = id;
 				player.deviceId = deviceId;
 				players[id] = player;
+				SaveState();
 			}
 			sessionPlayerId = id;
 
@@ -195,6 +214,7 @@ namespace GameSparks
 			if(player == null) return NotAuthorized(".ChangeUserDetailsResponse");
 
 			if(displayName != null) player.displayName = displayName;
+			SaveState();
 			return new GSData().Set("@class", ".ChangeUserDetailsResponse");
 		}
 
@@ -231,6 +251,7 @@ namespace GameSparks
 						items.Add(item.Set("name", player.displayName));
 					}
 					mailbox.Clear();
+					SaveState();
 					scriptData.Set("mailbox", items);
 					break;
 				}
@@ -246,6 +267,7 @@ namespace GameSparks
 						cycle = CurrentCycle().ToString(CultureInfo.InvariantCulture);
 					}
 					RecordScore(player.id, cycle, score);
+					SaveState();
 					break;
 				}
 
@@ -304,6 +326,7 @@ namespace GameSparks
 		//============================================================
 
 		private static Player SessionPlayer() {
+			Sync();
 			Player player;
 			if(sessionPlayerId == null || !players.TryGetValue(sessionPlayerId, out player)) return null;
 			return player;
@@ -317,6 +340,7 @@ namespace GameSparks
 		// the running one ends.
 		private static int CurrentCycle() {
 			long now = Now();
+			int before = cycleNumber;
 			if(cycleNumber == 0) {
 				cycleNumber = 1;
 				cycleEnd = now + CycleSeconds;
@@ -325,6 +349,7 @@ namespace GameSparks
 				cycleNumber++;
 				cycleEnd += CycleSeconds;
 			}
+			if(cycleNumber != before) SaveState();
 			return cycleNumber;
 		}
 
@@ -376,6 +401,100 @@ namespace GameSparks
 
 		private static GSData NotAuthorized(string responseClass) {
 			return Error(responseClass, "authentication", "NOTAUTHORIZED");
+		}
+
+		//============================================================
+		//		server side: the state file
+		//============================================================
+
+		private static string StateFile(string folder) {
+			return Path.Combine(folder, "gamesparks-server.json");
+		}
+
+		// When the data folder is another one (another device or install), or the SDK's object is gone (the engine was
+		// reset: the app starts again), the server state is read from the folder's file and the SDK's session and its
+		// undelivered replies are dropped.
+		private static void Sync() {
+			string folder = Application.persistentDataPath;
+			bool restarted = !ReferenceEquals(pump, null) && pump == null;
+			if(folder == statePath && !restarted) return;
+			if(restarted) pump = null;
+			statePath = folder;
+			players.Clear();
+			scoresByCycle.Clear();
+			mailbox.Clear();
+			pending.Clear();
+			sessionPlayerId = null;
+			availabilityAnnounced = false;
+			cycleNumber = 0;
+			cycleEnd = 0;
+			scoreOrder = 0;
+			mailCount = 0;
+			string file = StateFile(folder);
+			if(!File.Exists(file)) return;
+			try {
+				JObject state = JObject.Parse(File.ReadAllText(file));
+				cycleNumber = (int) state["cycleNumber"];
+				cycleEnd = (long) state["cycleEnd"];
+				scoreOrder = (long) state["scoreOrder"];
+				mailCount = (int) state["mailCount"];
+				foreach(JObject p in state["players"]) {
+					Player player = new Player();
+					player.id = (string) p["id"];
+					player.deviceId = (string) p["deviceId"];
+					player.displayName = (string) p["displayName"];
+					players[player.id] = player;
+				}
+				foreach(JProperty cycle in ((JObject) state["scores"]).Properties()) {
+					Dictionary<string, Score> scores = new Dictionary<string, Score>();
+					foreach(JObject e in cycle.Value) {
+						Score entry = new Score();
+						entry.playerId = (string) e["playerId"];
+						entry.score = (long) e["score"];
+						entry.order = (long) e["order"];
+						scores[entry.playerId] = entry;
+					}
+					scoresByCycle[cycle.Name] = scores;
+				}
+				foreach(JObject m in state["mailbox"]) {
+					GSData item = new GSData();
+					foreach(JProperty field in m.Properties()) {
+						item.Set(field.Name, ((JValue) field.Value).Value);
+					}
+					mailbox.Add(item);
+				}
+			} catch(Exception e) {
+				Debug.LogError("GameSparks: can't read the server state " + file + ": " + e.Message);
+			}
+		}
+
+		private static void SaveState() {
+			if(statePath == null) return;
+			JArray playerList = new JArray();
+			foreach(Player player in players.Values) {
+				playerList.Add(new JObject(new JProperty("id", player.id), new JProperty("deviceId", player.deviceId), new JProperty("displayName", player.displayName)));
+			}
+			JObject scores = new JObject();
+			foreach(KeyValuePair<string, Dictionary<string, Score>> cycle in scoresByCycle) {
+				JArray entries = new JArray();
+				foreach(Score entry in cycle.Value.Values) {
+					entries.Add(new JObject(new JProperty("playerId", entry.playerId), new JProperty("score", entry.score), new JProperty("order", entry.order)));
+				}
+				scores[cycle.Key] = entries;
+			}
+			JArray mail = new JArray();
+			foreach(GSData item in mailbox) {
+				mail.Add(JObject.Parse(item.ToJSON()));
+			}
+			JObject state = new JObject(
+				new JProperty("cycleNumber", cycleNumber),
+				new JProperty("cycleEnd", cycleEnd),
+				new JProperty("scoreOrder", scoreOrder),
+				new JProperty("mailCount", mailCount),
+				new JProperty("players", playerList),
+				new JProperty("scores", scores),
+				new JProperty("mailbox", mail));
+			File.WriteAllText(StateFile(statePath), state.ToString());
 		}
 
 		// A GameSparks-like 24 hex digit id, the same for the same seed.

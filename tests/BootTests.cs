@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace KittySwipe.Tests
+{
+	public class BootTests
+	{
+		/// The scenes the frames ran in, in order.
+		static List<string> Scenes ()
+		{
+			var seen = new List<string> ();
+			Engine.FrameEnded += () => { if (seen.LastOrDefault () != Engine.LoadedScene) seen.Add (Engine.LoadedScene); };
+			return seen;
+		}
+
+		[Fact]
+		public void FirstStartPlaysTheCutsceneBeforeTheTitleAndASecondStartGoesStraightToTheTitle ()
+		{
+			string data;
+			using (var play = LobbyRun.NewPlay ()) {
+				List<string> first = Scenes ();
+				play.Wait (13f);
+				Assert.Equal (new[] { "splashscreen", "cutscene", "titlepage" }, first);
+				play.Keep = true;
+				data = play.Data;
+			}
+			using (var again = LobbyRun.NewPlay (data)) {
+				List<string> second = Scenes ();
+				again.Wait (10f);
+				Assert.Equal (new[] { "splashscreen", "titlepage" }, second);
+			}
+		}
+
+		[Fact]
+		public void TitlePageAsksForANameRefusesBadOnesKeepsAGoodOneOnTheServerAndStartsTheLobby ()
+		{
+			string data;
+			using (var play = LobbyRun.NewPlay ()) {
+				play.Wait (13f);
+				var account = KS_GameSparksAccountUIProxy.instance;
+				Assert.True (account.windowAskAccountInfo.activeSelf);
+				foreach (var (name, message) in new[] { ("ab", "Username must be at least three (3) characters."), ("Mi mi", "Invalid Character: Space") }) {
+					play.Do ("type displayName " + name);
+					play.Do ("click KS_GameSparksAccountUIProxy.OnSubmitAccountDetails");
+					Assert.Equal (message, account.errorText.text);
+					Assert.True (account.windowAskAccountInfo.activeSelf);
+				}
+				play.Do ("type displayName Mimi");
+				play.Do ("click KS_GameSparksAccountUIProxy.OnSubmitAccountDetails");
+				play.Wait (0.5f);
+				Assert.Equal ("Mimi", account.successWindowUsername.text);
+				play.Do ("click KS_GameSparksAccountUIProxy.OnSuccessfulRegistration");
+				play.Do ("click TitlePage.OnClickStart");
+				play.Wait (5f);
+				Assert.Equal ("landing_screen2", Application.loadedLevelName);
+				play.Keep = true;
+				data = play.Data;
+			}
+			// The server kept the name: the next start asks for none.
+			using (var again = LobbyRun.NewPlay (data)) {
+				again.Wait (10f);
+				Assert.Equal ("titlepage", Application.loadedLevelName);
+				Assert.False (KS_GameSparksAccountUIProxy.instance.windowAskAccountInfo.activeSelf);
+				Assert.Equal ("Mimi", KS_GameSparks.GetPlayerName ());
+			}
+		}
+	}
+}
