@@ -15,14 +15,17 @@ namespace KittySwipe.Tests
 		public readonly string Data;
 		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false, string data = null, bool online = false)
+		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1)
 		{
 			Data = data ?? NewData ();
 			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online });
-			// What a fresh process starts with: the save read from this player's folder, no back listeners.
+			// What a fresh process starts with: the cat catalogue as built, the save read from this player's folder, no back listeners.
+			typeof (kittyswipe.CatLookup).TypeInitializer.Invoke (null, null);
 			kittyswipe.SaveData.Load ();
 			kittyswipe.EventManager.Clear ();
 			kittyswipe.EventManager.canDoEvent = true;
+			// The same draws every run, so a round plays the same cards.
+			UnityEngine.Random.InitState (seed);
 			Game.Start ();
 		}
 		/// Keeps the data folder for a second start of the same player.
