@@ -19,14 +19,14 @@ namespace KittySwipe.Tests
 		public void FirstStartPlaysTheCutsceneBeforeTheTitleAndASecondStartGoesStraightToTheTitle ()
 		{
 			string data;
-			using (var play = LobbyRun.NewPlay ()) {
+			using (var play = new Play ()) {
 				List<string> first = Scenes ();
 				play.Wait (13f);
 				Assert.Equal (new[] { "splashscreen", "cutscene", "titlepage" }, first);
 				play.Keep = true;
 				data = play.Data;
 			}
-			using (var again = LobbyRun.NewPlay (data)) {
+			using (var again = new Play (data: data)) {
 				List<string> second = Scenes ();
 				again.Wait (10f);
 				Assert.Equal (new[] { "splashscreen", "titlepage" }, second);
@@ -37,7 +37,7 @@ namespace KittySwipe.Tests
 		public void TitlePageAsksForANameRefusesBadOnesKeepsAGoodOneOnTheServerAndStartsTheLobby ()
 		{
 			string data;
-			using (var play = LobbyRun.NewPlay ()) {
+			using (var play = new Play ()) {
 				play.Wait (13f);
 				var account = KS_GameSparksAccountUIProxy.instance;
 				Assert.True (account.windowAskAccountInfo.activeSelf);
@@ -59,7 +59,7 @@ namespace KittySwipe.Tests
 				data = play.Data;
 			}
 			// The server kept the name: the next start asks for none.
-			using (var again = LobbyRun.NewPlay (data)) {
+			using (var again = new Play (data: data)) {
 				again.Wait (10f);
 				Assert.Equal ("titlepage", Application.loadedLevelName);
 				Assert.False (KS_GameSparksAccountUIProxy.instance.windowAskAccountInfo.activeSelf);

@@ -11,6 +11,7 @@ using kittyswipe;
 using KittySwipeHost;
 using UnityEngine;
 using UnityEngine.UI;
+using Random = UnityEngine.Random;
 using Xunit;
 
 namespace KittySwipe.Tests
@@ -20,34 +21,10 @@ namespace KittySwipe.Tests
 	{
 		/// A new run of the app in this test process: the static state these paths leave behind starts over, and the
 		/// cat catalogs are read again (against an empty data folder: the new player's).
-		static void FreshStatics ()
-		{
-			const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-			KS_GameSparks.isInitialized = false;
-			KS_GameSparks.gameSettings = null;
-			foreach (string f in new[] { "playerData", "playerLeaderboardRanking", "customSettings" }) typeof (KS_GameSparks).GetField (f, all).SetValue (null, null);
-			foreach (string f in new[] { "leaderboardData", "mailboxItems" }) ((IList)typeof (KS_GameSparks).GetField (f, all).GetValue (null)).Clear ();
-			foreach (string f in new[] { "isLoadingLeaderboard", "isLeaderboardLoaded" }) typeof (KS_GameSparksLeaderboardUIProxy).GetField (f, all).SetValue (null, false);
-			typeof (KS_GameSparksLeaderboardUIProxy).GetField ("intLeaderboardOffset", all).SetValue (null, 0);
-			typeof (KS_GameSparksLeaderboardUIProxy).GetField ("fltGridSize", all).SetValue (null, 100f);
-			string empty = Path.Combine (Path.GetTempPath (), "ks-fresh-" + Guid.NewGuid ().ToString ("N"));
-			Engine.DataPath = empty;
-			foreach (FieldInfo f in typeof (CatLookup).GetFields (all))
-				if (f.GetValue (null) is Cats[] cats)
-					for (int i = 0; i < cats.Length; i++) cats[i] = (Cats)Activator.CreateInstance (cats[i].GetType ());
-			Directory.Delete (empty, true);
-		}
-
-		public static Play NewPlay (string data = null)
-		{
-			FreshStatics ();
-			return new Play (data: data);
-		}
-
 		/// The lobby, loaded once the splash screen's objects are up; with a name, registered on the title page first.
 		public static Play Lobby (string name = null, Action before = null)
 		{
-			Play play = NewPlay ();
+			Play play = new Play ();
 			if (name == null) {
 				play.Wait (1f);
 				before?.Invoke ();
@@ -77,7 +54,7 @@ namespace KittySwipe.Tests
 		[Fact]
 		public void LobbyShowsTheSavedStatusAndStartsTheRightRoundOrTheNoEnergyWindow ()
 		{
-			using (var play = LobbyRun.NewPlay ()) {
+			using (var play = new Play ()) {
 				play.Wait (1f);
 				ObscuredPrefs.SetInt ("goldFish", 4500);
 				ObscuredPrefs.SetInt ("diamond", 120);
@@ -142,7 +119,7 @@ namespace KittySwipe.Tests
 				play.Keep = true;
 				data = play.Data;
 			}
-			using (var again = LobbyRun.NewPlay (data)) {
+			using (var again = new Play (data: data)) {
 				again.Wait (1f);
 				again.Do ("load landing_screen2");
 				again.Wait (0.5f);
@@ -255,13 +232,14 @@ namespace KittySwipe.Tests
 		}
 
 		/// Lures from the confirmation to the cat's card and back to the closed door.
-		static Cats Lure (Play play)
+		static Cats Lure (Play play, Func<int, bool> roll = null)
 		{
 			play.Do ("click Recruitment.OnClickLure");
 			Assert.True (Open ("goLureConfirmationPopup"));
 			play.Do ("click Recruitment.OnClickOk");
 			play.Wait (2.5f);
 			Assert.True (Open ("goTapToOpen"));
+			if (roll != null) Roll (roll);
 			play.Do ("click Recruitment.OnClickTap");
 			play.Wait (2.5f);
 			Assert.True (Open ("goCatUIPanel"));
@@ -272,29 +250,39 @@ namespace KittySwipe.Tests
 			return cat;
 		}
 
+		/// Seeds the lure's roll (0..99 after the tutorial: a cat below 80, 5,000 gold from 85 to 94).
+		static void Roll (Func<int, bool> wanted)
+		{
+			Random.InitState (Enumerable.Range (0, 1000).First (s => { Random.InitState (s); return wanted (Random.Range (0, 100)); }));
+		}
+
 		[Fact]
-		public void LureSpendsItsCostAndGivesANewCatThenProgressForAnOwnedOne ()
+		public void LureSpendsItsCostAndGivesANewCatProgressForAnOwnedOneOrGold ()
 		{
 			using (var play = LobbyRun.Lobby ()) {
-				SaveData.SaveGem (60);
+				SaveData.SaveGem (100);
 				play.Do ("click LandingScreen.OnClickShop");
 				play.Wait (1.5f);
 				Assert.True (Open ("goLureButton"));
 				Cats first = Lure (play);
 				Assert.True (ObscuredPrefs.GetBool (first.description));
-				Assert.Equal (35, Gems);
+				Assert.Equal (75, Gems);
 
+				ObscuredPrefs.SetInt ("tutorial", 1);
 				foreach (Cats cat in CatLookup.CAT_PLAYGROUND_REF) ObscuredPrefs.SetBool (cat.description, true);
+				Cats second = Lure (play, r => r < 80);
+				Assert.Equal (25, ObscuredPrefs.GetInt (second.description + "progress"));
+				Assert.Equal (50, Gems);
+
 				play.Do ("click Recruitment.OnClickLure");
 				play.Do ("click Recruitment.OnClickOk");
 				play.Wait (2.5f);
+				Roll (r => r >= 85 && r < 95);
 				play.Do ("click Recruitment.OnClickTap");
 				play.Wait (2.5f);
-				Assert.True (Open ("goOld"));
-				Cats second = play.Find<Recruitment> ().catPublic;
-				Assert.Equal (25, ObscuredPrefs.GetInt (second.description + "progress"));
-				Assert.Equal (10, Gems);
-				play.Do ("click Recruitment.OnClickOkCat");
+				Assert.Equal ("5,000 gold", fennonor.LanteviaRegistration.instance.txtGoldReward.text);
+				Assert.Equal (new[] { 5000, 25 }, new[] { SaveData.RetrieveGold (), Gems });
+				play.Do ("click LanteviaRegistration.OnClickOkGoldReward");
 				play.Wait (1.5f);
 				play.Do ("back");
 				play.Wait (1f);
@@ -306,7 +294,7 @@ namespace KittySwipe.Tests
 		[Fact]
 		public void RateUsPromptsAfterEnoughPlaysAndOpensTheStoreOnce ()
 		{
-			using (var play = LobbyRun.NewPlay ()) {
+			using (var play = new Play ()) {
 				play.Wait (1f);
 				int urls = Application.OpenedURLs.Count;
 				foreach (int plays in new[] { 3, 0, 10, 20 }) {

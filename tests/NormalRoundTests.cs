@@ -164,28 +164,22 @@ namespace KittySwipe.Tests
 		[Fact]
 		public void AMatchedBombCatTakesAWrongItemOffTheNextBoard ()
 		{
-			Cats bomb = CatLookup.GetCatByName (CAT.BOMB);
-			float rate = bomb.appearanceRate;
-			try {
-				bomb.appearanceRate = 100f;
-				using (Play play = Normal (("Tidora", 1))) {
-					play.Do ("click PickerTap.Row Tidora");
-					GameManager3 gm = StartRound (play);
-					Assert.Equal (CAT.BOMB, gm.targetGO.GetComponent<Card> ().type);
-					Swipe (play, gm, 1);
-					int[] gone = Enumerable.Range (0, 4).Where (d => !gm.suitsParent[d].transform.GetChild (0).gameObject.activeSelf).ToArray ();
-					Assert.Single (gone);
-					Assert.Equal (SUIT.BADSUIT, gm.suitsParent[gone[0]].GetComponentInChildren<Suit> (true).suitValue);
+			using (Play play = Normal (("Tidora", 1))) {
+				CatLookup.GetCatByName (CAT.BOMB).appearanceRate = 100f;
+				play.Do ("click PickerTap.Row Tidora");
+				GameManager3 gm = StartRound (play);
+				Assert.Equal (CAT.BOMB, gm.targetGO.GetComponent<Card> ().type);
+				Swipe (play, gm, 1);
+				int[] gone = Enumerable.Range (0, 4).Where (d => !gm.suitsParent[d].transform.GetChild (0).gameObject.activeSelf).ToArray ();
+				Assert.Single (gone);
+				Assert.Equal (SUIT.BADSUIT, gm.suitsParent[gone[0]].GetComponentInChildren<Suit> (true).suitValue);
 
-					GameObject card = gm.targetGO;
-					int score = gm.intScore;
-					play.Do ("swipe " + dirs[gone[0]]);
-					Assert.Same (card, gm.targetGO);
-					Assert.Equal (score, gm.intScore);
-					Assert.Equal (3, gm.intBoostShieldDur);
-				}
-			} finally {
-				bomb.appearanceRate = rate;
+				GameObject card = gm.targetGO;
+				int score = gm.intScore;
+				play.Do ("swipe " + dirs[gone[0]]);
+				Assert.Same (card, gm.targetGO);
+				Assert.Equal (score, gm.intScore);
+				Assert.Equal (3, gm.intBoostShieldDur);
 			}
 		}
 

@@ -1,6 +1,9 @@
 // Test helper: a fresh player (own data folder) in the host, started at a scene.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using KittySwipeHost;
 using UnityEngine;
 using Xunit;
@@ -18,16 +21,63 @@ namespace KittySwipe.Tests
 		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1)
 		{
 			Data = data ?? NewData ();
+			FreshStatics ();
 			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online });
-			// What a fresh process starts with: the cat catalogue as built, the save read from this player's folder, no back listeners.
-			typeof (kittyswipe.CatLookup).TypeInitializer.Invoke (null, null);
+			// What a fresh process starts with: the save read from this player's folder.
 			kittyswipe.SaveData.Load ();
-			kittyswipe.EventManager.Clear ();
-			kittyswipe.EventManager.canDoEvent = true;
 			// The same draws every run, so a round plays the same cards.
 			UnityEngine.Random.InitState (seed);
 			Game.Start ();
 		}
+		/// The game's static fields as a fresh process has them, taken before the first player starts: arrays of plain
+		/// objects (the cat catalogues) are rebuilt with new instances, collections start with their first items again.
+		static readonly List<KeyValuePair<FieldInfo, Func<object>>> initial = Snapshot ();
+
+		static List<KeyValuePair<FieldInfo, Func<object>>> Snapshot ()
+		{
+			var list = new List<KeyValuePair<FieldInfo, Func<object>>> ();
+			foreach (Type t in typeof (kittyswipe.SaveData).Assembly.GetTypes ()) {
+				if (t.ContainsGenericParameters) continue;
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (f.IsLiteral || f.IsInitOnly) continue;
+					object v = f.GetValue (null);
+					Func<object> fresh = () => v;
+					if (v is Array a && !a.GetType ().GetElementType ().IsValueType && a.GetType ().GetElementType () != typeof (string)) {
+						Type[] types = a.Cast<object> ().Select (e => e?.GetType ()).ToArray ();
+						Type element = a.GetType ().GetElementType ();
+						fresh = () => {
+							Array copy = Array.CreateInstance (element, types.Length);
+							for (int i = 0; i < types.Length; i++) if (types[i] != null) copy.SetValue (Activator.CreateInstance (types[i]), i);
+							return copy;
+						};
+					} else if (v is System.Collections.ICollection c && v.GetType ().IsGenericType) {
+						object[] items = c.Cast<object> ().ToArray ();
+						Type type = v.GetType ();
+						fresh = () => {
+							object copy = Activator.CreateInstance (type);
+							foreach (object item in items) {
+								object[] args = Pair (item);
+								type.GetMethods ().First (m => m.Name == "Add" && m.GetParameters ().Length == args.Length).Invoke (copy, args);
+							}
+							return copy;
+						};
+					}
+					list.Add (new KeyValuePair<FieldInfo, Func<object>> (f, fresh));
+				}
+			}
+			return list;
+		}
+		static object[] Pair (object item)
+		{
+			Type t = item.GetType ();
+			if (t.IsGenericType && t.GetGenericTypeDefinition () == typeof (KeyValuePair<,>)) return new[] { t.GetProperty ("Key").GetValue (item), t.GetProperty ("Value").GetValue (item) };
+			return new[] { item };
+		}
+		static void FreshStatics ()
+		{
+			foreach (var entry in initial) entry.Key.SetValue (null, entry.Value ());
+		}
+
 		/// Keeps the data folder for a second start of the same player.
 		public bool Keep;
 		public void Wait (float seconds) { Game.Wait (seconds); }
