@@ -65,6 +65,8 @@ namespace KittySwipeHost
 			case "press": GUI.Press (arg); Frames (1); break;
 			case "type": Type (parts[1], parts.Length > 2 ? parts[2] : ""); Frames (1); break;
 			case "load": Application.LoadLevel (parts[1]); Frames (1); break;
+			case "prize": GameSparks.GSStandIn.QueueMailboxPrize (parts[1], int.Parse (parts[2])); break;
+			case "score": GameSparks.GSStandIn.PostScore (parts[1], long.Parse (parts[2])); break;
 			case "quit": Engine.QuitRequested = true; break;
 			default: throw new ArgumentException ("unknown command " + parts[0]);
 			}
@@ -107,11 +109,13 @@ namespace KittySwipeHost
 			return System.Convert.ChangeType (s, t, CultureInfo.InvariantCulture);
 		}
 
-		/// Fills an input field by its object's name; otherwise an OnGUI text field.
+		/// Fills an input field (the UI's or the game's own) by its object's name; otherwise an OnGUI text field.
 		void Type (string field, string text)
 		{
-			InputField input = Engine.Live.OfType<InputField> ().FirstOrDefault (f => f.gameObject.name == field && f.gameObject.activeInHierarchy);
-			if (input != null) input.text = text; else GUI.Type (field, text);
+			Behaviour input = Engine.Live.FirstOrDefault (f => (f is InputField || f is CustomInputField) && f.gameObject.name == field && f.gameObject.activeInHierarchy);
+			if (input is InputField uiField) uiField.text = text;
+			else if (input is CustomInputField gameField) gameField.text = text;
+			else GUI.Type (field, text);
 		}
 
 		/// The scene as a player sees it: the active objects' texts, buttons, images and open panels.
@@ -131,7 +135,7 @@ namespace KittySwipeHost
 			Image image = go.GetComponent<Image> ();
 			if (image != null && image.enabled && image.sprite != null) parts.Append (" [" + image.sprite.name + (image.fillAmount < 1f ? " " + image.fillAmount.ToString ("0.00", CultureInfo.InvariantCulture) : "") + "]");
 			Selectable sel = go.GetComponent<Selectable> ();
-			if (sel is Button) parts.Append (" (button" + (sel.interactable ? "" : ", disabled") + ")");
+			if (sel is Button) parts.Append (" (button" + (sel.interactable && sel.enabled ? "" : ", disabled") + ")");
 			if (sel is Slider slider) parts.Append (" (slider " + slider.value.ToString ("0.##", CultureInfo.InvariantCulture) + ")");
 			if (sel is Toggle toggle) parts.Append (" (toggle " + (toggle.isOn ? "on" : "off") + ")");
 			if (sel is InputField input) parts.Append (" (input \"" + input.text + "\")");

@@ -25,6 +25,7 @@ namespace KittySwipe.Tests
 		public static Play Lobby (string name = null, Action before = null)
 		{
 			Play play = new Play ();
+			SaveData.ResetGemToZero ();     // these tests count the gems from none, not from a first run's
 			if (name == null) {
 				play.Wait (1f);
 				before?.Invoke ();

@@ -17,7 +17,8 @@ namespace KittySwipe.Tests
 			string data;
 			using (var play = new Play ("titlepage") { Keep = true }) {
 				data = play.Data;
-				SaveData.SaveGem (50);
+				Assert.Equal (25, SaveData.RetrieveGem ());   // a first run can pay the walkthrough's lure
+				SaveData.SaveGem (25);
 				SaveData.SaveGem (-20);
 				SaveData.SaveGold (300);
 				Assert.Equal (30, SaveData.RetrieveGem ());

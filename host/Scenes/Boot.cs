@@ -27,10 +27,16 @@ namespace KittySwipeHost
 			splash.goLoading = Child (go, "goLoading");
 			splash.goLoading.SetActive (false);
 			splash.goSlider.transform.SetParent (splash.goLoading.transform, false);
+			Persistent ();
+		}
 
-			Obj ("LANRITORPlugin", typeof (LANRITORPlugin), typeof (LANRITORFacebookPlugin));
+		/// The splash screen's persistent objects (DontDestroyOnLoad); a direct start at a later scene, as pressing Play
+		/// on it in the editor, makes them first too. The plugin components sit on the kept GameSparks object.
+		static void Persistent ()
+		{
 			Audio_ ();
-			GameSparksWindows (Obj ("GameSparksManager", typeof (GameSparksManager), typeof (KS_GameSparks), typeof (KS_GameSparksAccountUIProxy), typeof (KS_GameSparksLeaderboardUIProxy)));
+			GameSparksWindows (Obj ("GameSparksManager", typeof (GameSparksManager), typeof (KS_GameSparks), typeof (KS_GameSparksAccountUIProxy), typeof (KS_GameSparksLeaderboardUIProxy),
+				typeof (LANRITORPlugin), typeof (LANRITORFacebookPlugin)));
 			EventManagerPopups (Obj ("EventManager", typeof (EventManager)).GetComponent<EventManager> ());
 			Obj ("FennoNor", typeof (FennoNor));
 			GameObject lantevia = Obj ("LanteviaHandler", typeof (LanteviaHandler));
@@ -72,14 +78,11 @@ namespace KittySwipeHost
 			var account = go.GetComponent<KS_GameSparksAccountUIProxy> ();
 			account.windowAskAccountInfo = K.Node (go, "windowAskAccountInfo", false);
 			K.Label (account.windowAskAccountInfo, "title", "Enter your display name");
-			// The name field: the player's typing reaches the game's CustomInputField through the field's input events.
 			GameObject field = K.Node (account.windowAskAccountInfo, "displayName");
 			account.displayName = field.AddComponent<CustomInputField> ();
 			Set (account.displayName, "m_TextComponent", K.Label (field, "text"));
 			Set (account.displayName, "m_Placeholder", K.Label (field, "placeholder", "Name"));
 			Set (account.displayName, "m_CharacterLimit", 12);
-			CustomInputField custom = account.displayName;
-			field.AddComponent<InputField> ().onValueChanged.AddListener (t => custom.text = t);
 			account.errorText = K.Label (account.windowAskAccountInfo, "errorText");
 			K.Btn (account.windowAskAccountInfo, "submitButton", account.OnSubmitAccountDetails, "Submit");
 			account.cancelButton = K.Btn (account.windowAskAccountInfo, "cancelButton", account.OnCancelSubmit, "Cancel");

@@ -14,12 +14,7 @@ namespace KittySwipeHost
 	{
 		static void GameNormal ()
 		{
-			// A direct start at this scene (as pressing Play on it in the editor) has no boot scene before it: the boot
-			// scene's persistent objects are made first, without the splash screen itself.
-			if (!EventManager.instance) {
-				Splash ();
-				UnityEngine.Object.DestroyImmediate (GameObject.Find ("SplashScreen"));
-			}
+			if (!EventManager.instance) Persistent ();
 			NormalRound.Build ();
 		}
 

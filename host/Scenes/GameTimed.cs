@@ -32,7 +32,7 @@ namespace KittySwipeHost
 
 			public static void Build ()
 			{
-				Persistent ();
+				if (!EventManager.instance) Persistent ();
 				GameObject camera = Obj ("MainCamera", typeof (Camera));
 				var swipe = Obj ("SwipeControls", typeof (SwipeControlsTimed)).GetComponent<SwipeControlsTimed> ();
 				swipe.cam = camera.GetComponent<Camera> ();
@@ -46,16 +46,6 @@ namespace KittySwipeHost
 				GameOver (gm);
 				StickerCard ();
 				Picker (gm, noLife);
-			}
-
-			/// The persistent objects (made by the splash screen) that this scene's code calls, when the host starts here.
-			static void Persistent ()
-			{
-				if (!Audio.audioControlInstance) Audio_ ();
-				if (!EventManager.instance) Obj ("EventManager", typeof (EventManager));
-				if (!KS_GameSparksLeaderboardUIProxy.instance)
-					Obj ("GameSparksManager", typeof (GameSparksManager), typeof (KS_GameSparks), typeof (KS_GameSparksAccountUIProxy), typeof (KS_GameSparksLeaderboardUIProxy));
-				if (!InAppShop.instance) Obj ("InAppShop", typeof (InAppShop));
 			}
 
 			// ---- the round ----

@@ -14,6 +14,7 @@ namespace KittySwipeHost
 	{
 		static void Lobby ()
 		{
+			if (!kittyswipe.EventManager.instance) Persistent ();
 			var lobby = new GameObject ("LandingScreen");
 			var landing = lobby.AddComponent<LandingScreen> ();
 			landing.menuCam = K.Node (lobby, "menuCam");
@@ -37,6 +38,7 @@ namespace KittySwipeHost
 			Button recruit = K.Btn (main, "recruitButton", landing.OnClickShop, "Recruit");
 			Button leader = K.Btn (main, "leaderboardButton", landing.OnClickLeaderboard, "Leaderboard");
 			Button album = K.Btn (main, "albumButton", landing.OnClickCats, "Cats");
+			K.Btn (main, "tutorialButton", landing.OnClickTutorial, "Tutorial");
 			Button mail = K.Btn (main, "mailButton", landing.OnClickOpenMail, null);
 			landing.landingButtons = new[] { landing.startButton, timed, settings, recruit, leader, album, mail };
 			Button[] animated = { landing.startButton, settings, recruit, leader, album, mail };

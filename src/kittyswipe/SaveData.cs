@@ -28,6 +28,8 @@ namespace kittyswipe
 		private const string KEY_STAMP_TIME = "stampRemainingTime";
 		private const string KEY_MAIL_COUNT = "MAIL_COUNT";
 
+		// A first run has the gems for the walkthrough's lure.
+		private const int STARTING_GEMS = 25;
 		private const int INFINITE_LIFE_SECS = 15 * 60;
 		private const int ADS_COUNTDOWN_SECS = 30 * 60;
 		// The sticker card gives one sticker a day.
@@ -105,7 +107,7 @@ namespace kittyswipe
 
 		private void ReadPrefs()
 		{
-			diamond = ObscuredPrefs.GetInt(KEY_GEM, 0);
+			diamond = ObscuredPrefs.GetInt(KEY_GEM, STARTING_GEMS);
 			goldFish = ObscuredPrefs.GetInt(KEY_GOLD, 0);
 			lifeMechanic = ObscuredPrefs.GetInt(KEY_LIFE, defaultLifeMechanic);
 			lifeRefillTime = ReadTime(KEY_LIFE_REFILL_TIME);
