@@ -18,6 +18,8 @@ namespace KittySwipeHost
 		public bool Philippines;
 		/// The device is online: the connectivity check reaches a server on this machine (the Lantevia stand-in).
 		public bool Online;
+		/// The carrier server to use (two devices of one player share it); by default the game starts its own.
+		public Lantevia.LanteviaServer Carrier;
 	}
 
 	public sealed class Game : IDisposable
@@ -34,7 +36,7 @@ namespace KittySwipeHost
 			Engine.Reset ();
 			Engine.DataPath = options.Data ?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".kittyswipe");
 			Directory.CreateDirectory (Engine.DataPath);
-			Lantevia = new Lantevia.LanteviaServer ();
+			Lantevia = options.Carrier ?? new Lantevia.LanteviaServer ();
 			Lantevia.Start ();
 			Application.internetReachability = options.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 			LANRITORPlugin.URL_GOOGLE_COM = options.Online ? Lantevia.Url : offlineCheck;
@@ -150,6 +152,6 @@ namespace KittySwipeHost
 			if (parts.Length == 0 && sb.Length == mark && !Inspector.IsPanel (go.name)) sb.Length = before;
 		}
 
-		public void Dispose () { Lantevia?.Dispose (); }
+		public void Dispose () { if (Lantevia != options.Carrier) Lantevia?.Dispose (); }
 	}
 }

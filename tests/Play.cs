@@ -18,11 +18,11 @@ namespace KittySwipe.Tests
 		public readonly string Data;
 		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1)
+		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1, Lantevia.LanteviaServer carrier = null)
 		{
 			Data = data ?? NewData ();
 			FreshStatics ();
-			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online });
+			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online, Carrier = carrier });
 			// What a fresh process starts with: the save read from this player's folder.
 			kittyswipe.SaveData.Load ();
 			// The same draws every run, so a round plays the same cards.

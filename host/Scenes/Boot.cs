@@ -43,19 +43,100 @@ namespace KittySwipeHost
 			Set (lantevia.GetComponent<LanteviaHandler> (), "url", game.Lantevia.Url);
 			GameObject save = Obj ("LanteviaHandlerSaveData", typeof (LanteviaHandlerSaveData));
 			Set (save.GetComponent<LanteviaHandlerSaveData> (), "url", game.Lantevia.Url);
-			LanteviaRegistration registration = Obj ("LanteviaRegistration", typeof (LanteviaRegistration)).GetComponent<LanteviaRegistration> ();
-			// The lure's gold prize popup, with its text inside.
-			registration.goGoldReward = K.Node (registration.gameObject, "goGoldRewardPopup", false);
-			registration.txtGoldReward = K.Label (registration.goGoldReward, "txtGoldReward");
-			K.Btn (registration.goGoldReward, "okButton", registration.OnClickOkGoldReward, "OK");
-			// The code entry window holds the terms toggle.
-			registration.goVerify = K.Node (registration.gameObject, "goVerifyWindow", false);
-			registration.toggleTerms = K.Node (registration.goVerify, "toggleTerms").AddComponent<Toggle> ();
+			RegistrationWindows (Obj ("LanteviaRegistration", typeof (LanteviaRegistration)).GetComponent<LanteviaRegistration> ());
 			Obj ("GeographicLocation", typeof (GeographicLocation)).GetComponent<GeographicLocation> ().isPhilippines = options.Philippines;
 			InAppShopWindows (Obj ("InAppShop", typeof (InAppShop), typeof (InAppShopWindow)));
 			Obj ("StartUp", typeof (StartUp));
 			GoogleAnalyticsController ga = Obj ("GoogleAnalyticsController", typeof (GoogleAnalyticsController)).GetComponent<GoogleAnalyticsController> ();
 			ga.googleAnalytics = Engine.Prefab (new GameObject ("GAv3", typeof (GoogleAnalyticsV3)));
+		}
+
+		/// The carrier subscription windows (Philippines): number entry, code entry with the terms toggle, the subscription
+		/// steps, the result popups, cloud sync, the lure's gold and mystery prizes and the loading screen, texts inside.
+		static void RegistrationWindows (LanteviaRegistration r)
+		{
+			GameObject go = r.gameObject;
+			r.goRegistration = K.Node (go, "goRegistrationWindow", false);
+			K.Label (r.goRegistration, "title", "Register your mobile number");
+			r.txtTitle = K.Label (r.goRegistration, "txtTitle", "Enter your 11-digit mobile number.");
+			r.displayName = Field (r.goRegistration, "displayName", "09XXXXXXXXX", 11);
+			K.Btn (r.goRegistration, "registerButton", r.OnClickRegister, "Register");
+			K.Btn (r.goRegistration, "cancelButton", () => r.OnClickCancel (0), "Cancel");
+
+			r.goVerify = K.Node (go, "goVerifyWindow", false);
+			r.txtTitle2 = K.Label (r.goVerify, "txtTitle2", "Please enter the code we sent to your phone.");
+			r.displayName2 = Field (r.goVerify, "displayName2", "Code", 4);
+			r.toggleTerms = K.Node (r.goVerify, "toggleTerms").AddComponent<Toggle> ();
+			r.toggleTerms.isOn = true;
+			K.Label (r.toggleTerms.gameObject, "label", "I agree to the terms and conditions");
+			K.Btn (r.goVerify, "termsButton", r.OnClickTerms, "Terms and conditions");
+			K.Btn (r.goVerify, "okButton", r.OnClickOk, "OK");
+			K.Btn (r.goVerify, "resendButton", r.OnClickResend, "Resend code");
+			K.Btn (r.goVerify, "cancelButton", () => r.OnClickCancel (1), "Cancel");
+
+			r.goSubscription = K.Node (go, "goSubscriptionWindow", false);
+			K.Label (r.goSubscription, "message", "Subscribe to Kitty Swipe through your carrier to keep playing and get daily gems.");
+			K.Btn (r.goSubscription, "doneButton", r.OnClickDone, "Done");
+			K.Btn (r.goSubscription, "cancelButton", () => r.OnClickCancel (2), "Cancel");
+
+			r.goSuccess = K.Node (go, "goSuccessPopup", false);
+			K.Label (r.goSuccess, "message", "You are registered with");
+			r.txtMobileNum = K.Label (r.goSuccess, "txtMobileNum");
+			K.Btn (r.goSuccess, "okButton", r.OnClickSuccess, "OK");
+
+			r.goFailed = K.Node (go, "goFailedPopup", false);
+			r.txtTitle3 = K.Label (r.goFailed, "txtTitle3");
+			r.txtFailMessage = K.Label (r.goFailed, "txtFailMessage");
+			K.Btn (r.goFailed, "continueButton", r.OnClickContinue, "Continue");
+
+			r.goCongratulations = K.Node (go, "goCongratulationsPopup", false);
+			K.Label (r.goCongratulations, "message", "Congratulations! You are subscribed.");
+			K.Btn (r.goCongratulations, "okButton", r.OnClickOkCongrats, "OK");
+
+			r.goDaily = K.Node (go, "goDailyRewardPopup", false);
+			K.Label (r.goDaily, "message", "Your daily subscriber gift is in your mailbox:");
+			r.txtDaily = K.Label (r.goDaily, "txtDaily");
+			K.Btn (r.goDaily, "okButton", r.OnClickDailyOk, "OK");
+
+			r.goNoInternet = K.Node (go, "goNoInternetPopup", false);
+			K.Label (r.goNoInternet, "message", "No internet connection. Please try again.");
+			K.Btn (r.goNoInternet, "okButton", r.OnClickNoInternetConnection, "OK");
+
+			r.goInsufficientLoad = K.Node (go, "goInsufficientLoadPopup", false);
+			K.Label (r.goInsufficientLoad, "message", "You don't have enough load for your subscription.");
+			K.Btn (r.goInsufficientLoad, "okButton", r.OnClickInsufficientLoad, "OK");
+
+			r.goSync = K.Node (go, "goSyncPopup", false);
+			K.Label (r.goSync, "message", "We found your saved game. Restore it on this phone?");
+			K.Btn (r.goSync, "syncButton", r.OnSyncData, "Restore");
+			K.Btn (r.goSync, "noSyncButton", r.OnNoSyncData, "Keep this phone's game");
+
+			r.goRestartGame = K.Node (go, "goRestartGamePopup", false);
+			K.Label (r.goRestartGame, "message", "Your saved game was restored. The game will restart.");
+			K.Btn (r.goRestartGame, "okButton", r.OnClickOkRestart, "OK");
+
+			// The lure's prizes: gold, and the mystery box with its bounce.
+			r.goGoldReward = K.Node (go, "goGoldRewardPopup", false);
+			r.txtGoldReward = K.Label (r.goGoldReward, "txtGoldReward");
+			K.Btn (r.goGoldReward, "okButton", r.OnClickOkGoldReward, "OK");
+			r.goMystery = K.Node (go, "goMysteryPopup", false);
+			K.Label (r.goMystery, "message", "You got a mystery box! Your prize will be sent to your phone.");
+			r.animMystery = K.Node (r.goMystery, "mysteryBox").AddComponent<Animator> ();
+			K.Btn (r.goMystery, "okButton", r.OnClickOkMystery, "OK");
+
+			r.goLoading = K.Node (go, "goLoading", false);
+			K.Label (r.goLoading, "message", "Loading...");
+		}
+
+		/// The game's input field with its text and placeholder.
+		static CustomInputField Field (GameObject parent, string name, string placeholder, int limit)
+		{
+			GameObject node = K.Node (parent, name);
+			var field = node.AddComponent<CustomInputField> ();
+			Set (field, "m_TextComponent", K.Label (node, "text"));
+			Set (field, "m_Placeholder", K.Label (node, "placeholder", placeholder));
+			Set (field, "m_CharacterLimit", limit);
+			return field;
 		}
 
 		/// The music and sound sources, in the order AudioController's calls index them.

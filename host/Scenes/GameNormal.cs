@@ -18,8 +18,8 @@ namespace KittySwipeHost
 			NormalRound.Build ();
 		}
 
-		/// The player's finger on the cat picker: taps the row whose cat name reads as given. (The host's `click`
-		/// reaches the first live component of a type, and every row is a BoosterItem.)
+		/// The player's finger on the cat picker: taps the row whose cat name reads as given (`click BoosterItem#n`
+		/// picks a row by its place instead).
 		sealed class PickerTap : MonoBehaviour
 		{
 			public void Row (string catName)

@@ -19,10 +19,10 @@ namespace KittySwipeHost
 			GameObject go = Obj ("GameManager", typeof (GameManager));
 			GameManager gm = go.GetComponent<GameManager> ();
 			SuitAsset suitAsset = go.AddComponent<SuitAsset> ();
-			suitAsset.newsuitSpriteRedStage1 = MainSprites ("suitRed", 4);
-			suitAsset.newsuitSpriteBlackStage1 = MainSprites ("suitBlack", 4);
-			suitAsset.newsuitSpriteYellowStage1 = MainSprites ("suitYellow", 4);
-			suitAsset.newsuitSpriteGreenStage1 = MainSprites ("suitGreen", 4);
+			suitAsset.newsuitSpriteRedStage1 = Arts ("suitRed", 4);
+			suitAsset.newsuitSpriteBlackStage1 = Arts ("suitBlack", 4);
+			suitAsset.newsuitSpriteYellowStage1 = Arts ("suitYellow", 4);
+			suitAsset.newsuitSpriteGreenStage1 = Arts ("suitGreen", 4);
 			Set (gm, "suitAsset", suitAsset);
 
 			// The board: four slots tagged with their swipe direction, each holding a pile (its Animator flips and squeezes
@@ -86,25 +86,25 @@ namespace KittySwipeHost
 
 			// The HUD.
 			GameObject hud = Child (go, "HUD", typeof (RectTransform), typeof (Canvas));
-			Set (gm, "txtTimer", MainText (hud, "txtTimer", ""));
-			Set (gm, "txtScore", MainText (hud, "txtScore", "0"));
-			Set (gm, "txtGoldEarned", MainText (hud, "txtGoldEarned", "0"));
-			Set (gm, "txtShield", MainText (hud, "txtShield", "0"));
-			Image filler = MainImage (hud, "imgTimerFiller", "timer_bar");
+			Set (gm, "txtTimer", LobbyKit.Label (hud, "txtTimer", ""));
+			Set (gm, "txtScore", LobbyKit.Label (hud, "txtScore", "0"));
+			Set (gm, "txtGoldEarned", LobbyKit.Label (hud, "txtGoldEarned", "0"));
+			Set (gm, "txtShield", LobbyKit.Label (hud, "txtShield", "0"));
+			Image filler = LobbyKit.Img (hud, "imgTimerFiller", "timer_bar");
 			filler.fillAmount = 0f;
 			Set (gm, "imgTimerFiller", filler);
-			Set (gm, "btnPause", MainButton (hud, "btnPause", "Pause", gm.OnClickPause));
+			Set (gm, "btnPause", LabelButton (hud, "btnPause", "Pause", gm.OnClickPause));
 			GameObject combo = Child (hud, "goCombo");
-			Set (gm, "txtCombo", MainText (combo, "txtCombo", "0"));
+			Set (gm, "txtCombo", LobbyKit.Label (combo, "txtCombo", "0"));
 			combo.SetActive (false);
 			Set (gm, "goCombo", combo);
 			GameObject multiplier = Child (hud, "goMultiplier");
-			Set (gm, "txtMultiplier", MainText (multiplier, "txtMultiplier", "1"));
+			Set (gm, "txtMultiplier", LobbyKit.Label (multiplier, "txtMultiplier", "1"));
 			multiplier.SetActive (false);
 			Set (gm, "goMultiplier", multiplier);
-			Set (gm, "goBorder", MainImage (hud, "goBorder", "border").gameObject);
+			Set (gm, "goBorder", LobbyKit.Img (hud, "goBorder", "border").gameObject);
 			((GameObject)Get (gm, "goBorder")).SetActive (false);
-			Set (gm, "goRedFlash", MainImage (hud, "goRedFlash", "red_flash").gameObject);
+			Set (gm, "goRedFlash", LobbyKit.Img (hud, "goRedFlash", "red_flash").gameObject);
 			((GameObject)Get (gm, "goRedFlash")).SetActive (false);
 
 			// The arrows that bob around the board when the round starts.
@@ -121,12 +121,12 @@ namespace KittySwipeHost
 
 			// The countdown: three numbers, then "GO!", then the box drops and its clip's end starts the round.
 			GameObject countdown = Child (hud, "goCountdown");
-			Image number = MainImage (countdown, "imgCountdown", null);
+			Image number = LobbyKit.Img (countdown, "imgCountdown", null);
 			Set (gm, "goCountdown", countdown);
 			Set (gm, "imgCountdown", number);
 			Set (gm, "goCountdownImage", number.gameObject);
-			Set (gm, "sprtCountdown", MainSprites ("countdown", 3));
-			GameObject goImage = MainImage (countdown, "goCountdownImageGo", "countdown_go").gameObject;
+			Set (gm, "sprtCountdown", Arts ("countdown", 3));
+			GameObject goImage = LobbyKit.Img (countdown, "goCountdownImageGo", "countdown_go").gameObject;
 			goImage.SetActive (false);
 			Set (gm, "goCountdownImageGo", goImage);
 			GameObject box = Child (go, "goBox");
@@ -137,25 +137,25 @@ namespace KittySwipeHost
 			Set (gm, "goBox", box);
 
 			// Time's up, then the game-over panel (retry, quit); the pause panel with the volume sliders; no lives left.
-			GameObject timesUp = MainImage (hud, "goTimesup", "times_up").gameObject;
+			GameObject timesUp = LobbyKit.Img (hud, "goTimesup", "times_up").gameObject;
 			timesUp.SetActive (false);
 			Set (gm, "goTimesup", timesUp);
 			GameObject over = Child (hud, "goGameOverPanel", typeof (RectTransform));
-			MainText (over, "title", "Game Over");
-			Set (gm, "btnRetry", MainButton (over, "btnRetry", "Retry", gm.OnClickRetry));
-			MainButton (over, "btnQuit", "Quit", gm.OnClickQuit);
+			LobbyKit.Label (over, "title", "Game Over");
+			Set (gm, "btnRetry", LabelButton (over, "btnRetry", "Retry", gm.OnClickRetry));
+			LabelButton (over, "btnQuit", "Quit", gm.OnClickQuit);
 			over.SetActive (false);
 			Set (gm, "goGameOver", over);
 			GameObject pause = Child (hud, "goPausePanel", typeof (RectTransform));
 			Set (gm, "bgmSlider", MainSlider (pause, "bgmSlider", gm.OnBGMVolume));
 			Set (gm, "sfxSlider", MainSlider (pause, "sfxSlider", gm.OnSFXVolume));
-			MainButton (pause, "btnResume", "Resume", gm.Unpause);
-			MainButton (pause, "btnQuit", "Quit", gm.OnClickQuit);
+			LabelButton (pause, "btnResume", "Resume", gm.Unpause);
+			LabelButton (pause, "btnQuit", "Quit", gm.OnClickQuit);
 			pause.SetActive (false);
 			Set (gm, "goPause", pause);
 			GameObject noLife = Child (hud, "goNoLifePopup", typeof (RectTransform));
-			MainText (noLife, "message", "No lives left");
-			MainButton (noLife, "btnOk", "OK", gm.OnClickNoLife);
+			LobbyKit.Label (noLife, "message", "No lives left");
+			LabelButton (noLife, "btnOk", "OK", gm.OnClickNoLife);
 			noLife.SetActive (false);
 			Set (gm, "goNoLife", noLife);
 
@@ -178,7 +178,7 @@ namespace KittySwipeHost
 
 			// The prototype's Timer, a countdown of its own.
 			GameObject timer = Obj ("Timer", typeof (Timer));
-			Set (timer.GetComponent<Timer> (), "txtTimer", MainText (timer, "txtTimer", ""));
+			Set (timer.GetComponent<Timer> (), "txtTimer", LobbyKit.Label (timer, "txtTimer", ""));
 			Set (timer.GetComponent<Timer> (), "intStartingTime", 60);
 		}
 
@@ -195,31 +195,6 @@ namespace KittySwipeHost
 		}
 
 		// ---- the prototype's pieces ----
-		static Sprite[] MainSprites (string name, int n)
-		{
-			var s = new Sprite[n];
-			for (int i = 0; i < n; i++) s[i] = Art (name + i);
-			return s;
-		}
-		static Text MainText (GameObject parent, string name, string text)
-		{
-			Text t = Add<Text> (parent, name);
-			t.text = text;
-			return t;
-		}
-		static Image MainImage (GameObject parent, string name, string sprite)
-		{
-			Image i = Child (parent, name, typeof (RectTransform), typeof (Image)).GetComponent<Image> ();
-			if (sprite != null) i.sprite = Art (sprite);
-			return i;
-		}
-		static Button MainButton (GameObject parent, string name, string label, UnityEngine.Events.UnityAction onClick)
-		{
-			Button b = Add<Button> (parent, name);
-			b.onClick.AddListener (onClick);
-			MainText (b.gameObject, "label", label);
-			return b;
-		}
 		static Slider MainSlider (GameObject parent, string name, UnityEngine.Events.UnityAction<float> onChange)
 		{
 			Slider s = Add<Slider> (parent, name);

@@ -20,10 +20,10 @@ namespace KittySwipeHost
 			// The board: four slots (tagged with their swipe direction) each holding a pile, the card holder, the manager.
 			GameObject board = Obj ("Board");
 			SuitAsset suitAsset = board.AddComponent<SuitAsset> ();
-			suitAsset.newsuitSpriteRedStage1 = TutSprites ("suitRed", 4);
-			suitAsset.newsuitSpriteBlackStage1 = TutSprites ("suitBlack", 4);
-			suitAsset.newsuitSpriteYellowStage1 = TutSprites ("suitYellow", 4);
-			suitAsset.newsuitSpriteGreenStage1 = TutSprites ("suitGreen", 4);
+			suitAsset.newsuitSpriteRedStage1 = Arts ("suitRed", 4);
+			suitAsset.newsuitSpriteBlackStage1 = Arts ("suitBlack", 4);
+			suitAsset.newsuitSpriteYellowStage1 = Arts ("suitYellow", 4);
+			suitAsset.newsuitSpriteGreenStage1 = Arts ("suitGreen", 4);
 			Vector3[] slotPos = { new Vector3 (-2, -0.5f, 0), new Vector3 (2, -0.5f, 0), new Vector3 (0, 2, 0), new Vector3 (0, -3, 0) };
 			var slots = new GameObject[4];
 			var piles = new GameObject[4];
@@ -59,10 +59,10 @@ namespace KittySwipeHost
 				icon.GetComponent<DoodleTween> ().enabled = false;
 				icon.GetComponent<SpriteRenderer> ().sprite = Art ("item" + i);
 				Set (card, "iconSprite", new[] { div.GetComponent<SpriteRenderer> (), icon.GetComponent<SpriteRenderer> () });
-				Set (card, "redSprite", TutSprites ("cardRed", 4));
-				Set (card, "blackSprite", TutSprites ("cardBlack", 4));
-				Set (card, "yellowSprite", TutSprites ("cardYellow", 4));
-				Set (card, "greenSprite", TutSprites ("cardGreen", 4));
+				Set (card, "redSprite", Arts ("cardRed", 4));
+				Set (card, "blackSprite", Arts ("cardBlack", 4));
+				Set (card, "yellowSprite", Arts ("cardYellow", 4));
+				Set (card, "greenSprite", Arts ("cardGreen", 4));
 				Set (card, "sprtThoughtBubble", new[] { Art ("bubble"), Art ("bubbleDog") });
 				Set (card, "goPowerUps", cats);
 				Engine.Prefab (c);
@@ -87,27 +87,27 @@ namespace KittySwipeHost
 
 			// The score board.
 			GameObject hud = Obj ("HUD", typeof (Canvas));
-			Set (manager, "txtScore", TutText (hud, "txtScore", "0"));
-			Set (manager, "txtTimer", TutText (hud, "txtTimer", ""));
-			Set (manager, "txtGoldEarned", TutText (hud, "txtGoldEarned", "0"));
-			Set (manager, "imgTimerFiller", TutImage (hud, "imgTimerFiller", "timerFiller"));
+			Set (manager, "txtScore", LobbyKit.Label (hud, "txtScore", "0"));
+			Set (manager, "txtTimer", LobbyKit.Label (hud, "txtTimer", ""));
+			Set (manager, "txtGoldEarned", LobbyKit.Label (hud, "txtGoldEarned", "0"));
+			Set (manager, "imgTimerFiller", LobbyKit.Img (hud, "imgTimerFiller", "timerFiller"));
 			GameObject combo = Child (hud, "goCombo");
 			combo.SetActive (false);
 			Set (manager, "goCombo", combo);
-			Set (manager, "txtCombo", TutText (combo, "txtCombo", "0"));
+			Set (manager, "txtCombo", LobbyKit.Label (combo, "txtCombo", "0"));
 			GameObject multiplier = Child (hud, "goMultiplier");
 			multiplier.SetActive (false);
 			Set (manager, "goMultiplier", multiplier);
-			Set (manager, "txtMultiplier", TutText (multiplier, "txtMultiplier", "1"));
+			Set (manager, "txtMultiplier", LobbyKit.Label (multiplier, "txtMultiplier", "1"));
 
 			// The countdown (3, 2, 1, go) and the box whose arrival starts the round.
 			GameObject countdown = Obj ("goCountdown", typeof (Canvas));
 			Set (manager, "goCountdown", countdown);
-			Image count = TutImage (countdown, "imgCountdown", null);
+			Image count = LobbyKit.Img (countdown, "imgCountdown", null);
 			Set (manager, "imgCountdown", count);
 			Set (manager, "goCountdownImage", count.gameObject);
 			Set (manager, "sprtCountdown", new[] { Art ("countdown3"), Art ("countdown2"), Art ("countdown1") });
-			GameObject go = TutImage (countdown, "goCountdownImageGo", "countdownGo").gameObject;
+			GameObject go = LobbyKit.Img (countdown, "goCountdownImageGo", "countdownGo").gameObject;
 			go.SetActive (false);
 			Set (manager, "goCountdownImageGo", go);
 			GameObject box = Obj ("goBox", typeof (SpriteRenderer), typeof (Animator), typeof (StartGameTutorial));
@@ -122,10 +122,10 @@ namespace KittySwipeHost
 			GameObject npc = Child (lesson, "goNPC");
 			npc.SetActive (false);
 			Set (tutorial, "goNPC", npc);
-			Set (tutorial, "imgNPC", TutImage (npc, "imgNPC", null));
-			Set (tutorial, "txtTutorial", TutText (npc, "txtTutorial", ""));
-			TutButton (npc, "btnContinue", "Continue", tutorial.OnClickContinue);
-			TutButton (lesson, "btnSkip", "Skip", tutorial.OnClickSkip);
+			Set (tutorial, "imgNPC", LobbyKit.Img (npc, "imgNPC", null));
+			Set (tutorial, "txtTutorial", LobbyKit.Label (npc, "txtTutorial", ""));
+			LabelButton (npc, "btnContinue", "Continue", tutorial.OnClickContinue);
+			LabelButton (lesson, "btnSkip", "Skip", tutorial.OnClickSkip);
 			Set (tutorial, "sprtSuplada", Art ("npc_suplada"));
 			Set (tutorial, "sprtEvilSmile", Art ("npc_evilsmile"));
 			Set (tutorial, "sprtSatisfied", Art ("npc_satisfied"));
@@ -139,8 +139,8 @@ namespace KittySwipeHost
 			// The booster window of a first run: only its Play button, where the walkthrough's arrow points.
 			GameObject window = Obj ("ScrollViewWindowTutorial", typeof (Canvas), typeof (ScrollViewWindowTutorial));
 			ScrollViewWindowTutorial boosters = window.GetComponent<ScrollViewWindowTutorial> ();
-			TutImage (window, "imgBoosters", "boosterWindow");
-			boosters.goPlayButton = TutButton (window, "goPlayButton", "Play", boosters.OnClickPlay);
+			LobbyKit.Img (window, "imgBoosters", "boosterWindow");
+			boosters.goPlayButton = LabelButton (window, "goPlayButton", "Play", boosters.OnClickPlay);
 		}
 
 		/// The walkthrough's persistent object, built with the lobby: its arrow and where the arrow stands for parts 1-4.
@@ -157,31 +157,6 @@ namespace KittySwipeHost
 		}
 
 		// ---- the tutorial's pieces ----
-		static Sprite[] TutSprites (string name, int n)
-		{
-			var s = new Sprite[n];
-			for (int i = 0; i < n; i++) s[i] = Art (name + i);
-			return s;
-		}
-		static Text TutText (GameObject parent, string name, string text)
-		{
-			Text t = Add<Text> (parent, name);
-			t.text = text;
-			return t;
-		}
-		static Image TutImage (GameObject parent, string name, string sprite)
-		{
-			Image i = Add<Image> (parent, name);
-			if (sprite != null) i.sprite = Art (sprite);
-			return i;
-		}
-		static Button TutButton (GameObject parent, string name, string label, UnityEngine.Events.UnityAction onClick)
-		{
-			Button b = Add<Button> (parent, name);
-			b.onClick.AddListener (onClick);
-			TutText (b.gameObject, "label", label);
-			return b;
-		}
 		/// A cat prefab: its sprite child carries the Animator and the animation events (reaction, then leave).
 		static GameObject TutCat (string name)
 		{
