@@ -31,17 +31,8 @@ namespace KittySwipeHost
 				slots[i] = Child (board, "slot_" + tutSlots[i]);
 				slots[i].tag = tutSlots[i];
 				slots[i].transform.localPosition = slotPos[i];
-				piles[i] = Child (slots[i], "pile" + i, typeof (Animator));
+				piles[i] = Pile (slots[i], i, suitAsset);
 				piles[i].tag = tutSlots[i];
-				piles[i].SetActive (false);
-				GameObject s = Child (piles[i], "suit", typeof (SpriteRenderer), typeof (Suit));
-				Suit suit = s.GetComponent<Suit> ();
-				Set (suit, "redSprite", Art ("pile" + i + "_red"));
-				Set (suit, "blackSprite", Art ("pile" + i + "_black"));
-				Set (suit, "yellowSprite", Art ("pile" + i + "_yellow"));
-				Set (suit, "greenSprite", Art ("pile" + i + "_green"));
-				Set (suit, "suitAsset", suitAsset);
-				s.GetComponent<SpriteRenderer> ().sprite = Art ("pile" + i + "_black");
 			}
 			GameObject targetParent = Child (board, "Target");
 
