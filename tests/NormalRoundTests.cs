@@ -17,12 +17,7 @@ namespace KittySwipe.Tests
 		/// A player with this save (game tips off unless given), started on game_normal with its cat picker open.
 		static Play Normal (params (string key, int value)[] save)
 		{
-			string data = Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N"));
-			Directory.CreateDirectory (data);
-			Engine.DataPath = data;
-			foreach (var (key, value) in new[] { ("tutorial", 1), ("goldFish", 1000), ("isGameTipsEnabled", 0) }.Concat (save))
-				ObscuredPrefs.SetInt (key, value);
-			var play = new Play ("game_normal", data: data);
+			var play = new Play ("game_normal", save: new[] { ("tutorial", 1), ("goldFish", 1000), ("isGameTipsEnabled", 0) }.Concat (save).ToArray ());
 			play.Wait (0.2f);
 			return play;
 		}

@@ -18,12 +18,13 @@ namespace KittySwipe.Tests
 		public readonly string Data;
 		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1, Lantevia.LanteviaServer carrier = null)
+		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1, Lantevia.LanteviaServer carrier = null, (string key, int value)[] save = null)
 		{
 			Data = data ?? NewData ();
 			FreshStatics ();
 			Game = new Game (new Options { Data = Data, Scene = scene, Philippines = philippines, Online = online, Carrier = carrier });
-			// What a fresh process starts with: the save read from this player's folder.
+			// The player's save as the test gives it, then what a fresh process starts with: the save read from this player's folder.
+			foreach (var (key, value) in save ?? new (string, int)[0]) CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt (key, value);
 			kittyswipe.SaveData.Load ();
 			// The same draws every run, so a round plays the same cards.
 			UnityEngine.Random.InitState (seed);

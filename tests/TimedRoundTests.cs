@@ -17,13 +17,7 @@ namespace KittySwipe.Tests
 		/// A player with this save, started on the timed scene's sticker card.
 		static Play Timed (params (string key, int value)[] save)
 		{
-			string data = Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N"));
-			Directory.CreateDirectory (data);
-			Engine.DataPath = data;
-			foreach (var (key, value) in new[] { ("tutorial", 1), ("goldFish", 2000), ("diamond", 50), ("lifeMechanic", 9) }.Concat (save))
-				ObscuredPrefs.SetInt (key, value);
-			StampWindow.isStampCollected = false;
-			var play = new Play ("game_timed", data: data);
+			var play = new Play ("game_timed", save: new[] { ("tutorial", 1), ("goldFish", 2000), ("diamond", 50), ("lifeMechanic", 9) }.Concat (save).ToArray ());
 			play.Wait (0.2f);
 			return play;
 		}
