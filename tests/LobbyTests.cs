@@ -72,7 +72,9 @@ namespace KittySwipe.Tests
 				Assert.True (Landing.goNoMoreEnergy.activeSelf);
 				Assert.Equal ("landing_screen2", Application.loadedLevelName);
 
-				play.Do ("click LandingScreen.OnClickCloseNoEnergyWindow");
+				// Back acts on the window on top: it closes the no-energy window alone, then opens the quit window.
+				play.Do ("back");
+				Assert.False (Landing.goNoMoreEnergy.activeSelf || Landing.goQuitWindow.activeSelf);
 				play.Do ("back");
 				Assert.True (Landing.goQuitWindow.activeSelf);
 				play.Do ("back");
@@ -232,6 +234,29 @@ namespace KittySwipe.Tests
 			}
 		}
 
+		[Fact]
+		public void MailStoredAndPrizesArrivingWhileTheRowsAreBuiltGetOneRowEachAndArePaidOnce ()
+		{
+			using (var play = LobbyRun.Lobby ("Mimi", () => {
+				foreach (string item in new[] { "GOLD,500", "GEM,70", "LIFE,2" }) {
+					ObscuredPrefs.SetString ("MAIL_ITEM_" + ObscuredPrefs.GetInt ("MAIL_COUNT"), item);
+					SaveData.UpdateMailCount ();
+				}
+				SaveData.DecreaseLife (1);
+				GSStandIn.QueueMailboxPrize ("ZOMBIE", 1);
+				GSStandIn.QueueMailboxPrize ("GEM", 30);
+			})) {
+				Assert.Equal ("5", MailBox.instance.txtMail.text);
+				play.Do ("click LeaderboardPopUpReward.OnClickClose");
+				play.Do ("click LandingScreen.OnClickOpenMail");
+				Assert.Equal (5, MailBox.instance.goMail.Count);
+				play.Do ("click MailBox.OnCheckAll");
+				play.Do ("click MailBox.OnConsume");
+				Assert.Equal (new[] { 500, 100, 9 }, new[] { SaveData.RetrieveGold (), Gems, SaveData.Instance.lifeMechanic });
+				Assert.Empty (MailBox.instance.goMail);
+			}
+		}
+
 		/// Lures from the confirmation to the cat's card and back to the closed door.
 		static Cats Lure (Play play, Func<int, bool> roll = null)
 		{
@@ -303,15 +328,20 @@ namespace KittySwipe.Tests
 					play.Do ("load landing_screen2");
 					play.Wait (0.5f);
 					Assert.Equal (plays == 3 || plays == 10, Open ("goRingoRatePopup"));
-					if (plays == 3) play.Do ("click RateUs.OnClickMeh");
+					if (plays == 3) {
+						play.Do ("click RateUs.OnClickMeh");
+						play.Do ("back");
+						Assert.True (Landing.goQuitWindow.activeSelf);
+						play.Do ("back");
+					}
 					if (plays != 10) continue;
 					play.Do ("click RateUs.OnClickAccept");
 					Assert.True (Open ("goRateUsPopup"));
 					play.Do ("click RateUs.OnClickRateUs");
 					play.Wait (1.1f);
 					Assert.True (Open ("goMessagePopup"));
-					play.Do ("click RateUs.OnClickOutside");
-					Assert.False (Open ("goMessagePopup"));
+					play.Do ("back");
+					Assert.False (Open ("goMessagePopup") || Landing.goQuitWindow.activeSelf);
 				}
 				Assert.Equal (new[] { "https://play.google.com/store/apps/details?id=com.norroto.meldavan" }, Application.OpenedURLs.Skip (urls));
 			}

@@ -73,7 +73,6 @@ namespace KittySwipe.Tests
 		public void GameOverShareLogsInAndPostsTheScoreWithTheGamesLinks ()
 		{
 			using (var play = new Play ("game_normal", online: true)) {
-				for (int i = 0; i < 40 && !EventManager.isFbConnected; i++) play.Wait (1f);
 				play.Do ("click ScrollViewWindow.OnClickPlay");
 				play.Wait (6f);
 				for (int i = 0; i < 20 && !GameOver.instance; i++) { play.Do ("swipe left"); play.Wait (0.5f); }

@@ -8,9 +8,8 @@ namespace kittyswipe
 	/// <summary>
 	/// Persistent singleton (made in the splash screen) for what every screen shares: the back
 	/// button, the retry/quit popup, the version gate, the connection flags and the loading tips.
-	/// The back button (Escape) runs the listeners, in the order they were added, while canDoEvent
-	/// is true. A listener is kept once even if it is added again, and one whose screen has been
-	/// destroyed is dropped.
+	/// The back button (Escape) runs the listener added last, while canDoEvent is true. A listener
+	/// is kept once even if it is added again, and one whose screen has been destroyed is dropped.
 	/// </summary>
 	public class EventManager : MonoBehaviour
 	{
@@ -82,6 +81,8 @@ namespace kittyswipe
 		{
 			if (instance == this)
 			{
+				// Update has not run yet: the first try reads the connection itself.
+				isConnected = Application.internetReachability != NetworkReachability.NotReachable;
 				StartCoroutine(ConnectFacebook());
 			}
 		}
@@ -127,27 +128,18 @@ namespace kittyswipe
 
 		private static void RunListeners()
 		{
-			// Listeners may add or remove listeners while they run; those added now wait for the
-			// next press, those removed now do not run.
-			Action[] current = listeners.ToArray();
-			for (int i = 0; i < current.Length; i++)
+			// Back acts on the window on top: the listener added last that is still registered.
+			while (canDoEvent && listeners.Count > 0)
 			{
-				if (!canDoEvent)
-				{
-					return;
-				}
-				Action action = current[i];
-				if (!listeners.Contains(action))
-				{
-					continue;
-				}
+				Action action = listeners[listeners.Count - 1];
 				// A listener of a screen that a scene load destroyed.
 				if (action.Target is UnityEngine.Object && (UnityEngine.Object)action.Target == null)
 				{
-					listeners.Remove(action);
+					listeners.RemoveAt(listeners.Count - 1);
 					continue;
 				}
 				action();
+				return;
 			}
 		}
 

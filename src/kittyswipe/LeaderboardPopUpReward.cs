@@ -30,11 +30,7 @@ namespace kittyswipe
 
 			goPopUp.SetActive(true);
 
-			// While the popup is open, back closes it instead of opening the quit window.
-			if (LandingScreen.Instance != null)
-			{
-				EventManager.RemoveListener(LandingScreen.Instance.OnShowQuitWindow);
-			}
+			// While the popup is open, back closes it.
 			EventManager.AddListener(OnClickClose);
 
 			if (MailBox.instance != null)
@@ -48,10 +44,6 @@ namespace kittyswipe
 		{
 			EventManager.RemoveListener(OnClickClose);
 			goPopUp.SetActive(false);
-			if (LandingScreen.Instance != null)
-			{
-				EventManager.AddListener(LandingScreen.Instance.OnShowQuitWindow);
-			}
 			if (Audio.audioControlInstance != null)
 			{
 				Audio.audioControlInstance.PlaySFX("button");

@@ -186,13 +186,13 @@ namespace kittyswipe
 
                 go.transform.localScale = Vector3.one;
                 goMail.Add(mailItemRef);
+                mailIndex++;
                
                 // Waits a frame so the new row is laid out before the scroll is reset to the top.
                 yield return null;
                 scrollBar.value = 0;
                 scrollRect.transform.localPosition = Vector3.zero;
 
-                mailIndex++;
             }
             if (mailIndex > 0)
             {

@@ -67,6 +67,7 @@ namespace kittyswipe
 
         public void OnClickMeh()
         {
+          EventManager.RemoveListener(OnClickOutside);
           goRingoRate.SetActive(false);
         }
 
