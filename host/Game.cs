@@ -46,7 +46,9 @@ namespace KittySwipeHost
 		/// Loads the first scene (the tester scenes are builds of their own: their scene is index 0).
 		public void Start ()
 		{
-			Engine.LoadSceneNow (options.Scene ?? Engine.SceneNames[0]);
+			string scene = options.Scene ?? Engine.SceneNames[0];
+			Scenes.Boot (scene);
+			Engine.LoadSceneNow (scene);
 		}
 
 		public void Frames (int n) { for (int i = 0; i < n && !Quit; i++) Engine.Step (Step); }

@@ -96,6 +96,16 @@ namespace KittySwipe.Tests
 		static int Gems { get { return SaveData.RetrieveGem (); } }
 
 		[Fact]
+		public void ADirectStartAtTheLobbyHasTheStartedBootObjectsAndBackOpensTheQuitWindow ()
+		{
+			using (var play = new Play ("landing_screen2")) {
+				play.Wait (1f);
+				play.Do ("back");
+				Assert.True (Landing.goQuitWindow.activeSelf);
+			}
+		}
+
+		[Fact]
 		public void SettingsPansOverAndBackAndKeepsTheVolumesForTheNextStart ()
 		{
 			string data;
@@ -171,19 +181,20 @@ namespace KittySwipe.Tests
 		{
 			using (var play = LobbyRun.Lobby ()) {
 				SaveData.SaveGem (5);
-				play.Do ("click LandingScreen.OnClickAddGold");
-				Buy (play, "Gold", "INAPP_GOLD1");
-				Assert.True (Open ("goNotEnoughGemsPopup"));
-				Assert.Equal (new[] { 0, 5 }, new[] { SaveData.RetrieveGold (), Gems });
-				play.Do ("click InAppShop.OnClickCloseNoCurrency");
-				play.Do ("click InAppShop.OnClickClose");
-
 				play.Do ("click LandingScreen.OnClickShop");
 				play.Wait (2.5f);
 				play.Do ("click Recruitment.OnClickLure");
 				Assert.False (Open ("goLureConfirmationPopup"));
 				Assert.True (Open ("goNotEnoughGemsPopup"));
 				play.Do ("click InAppShop.OnClickCloseNoCurrency");
+				Assert.False (Open ("goCanvas"));
+
+				play.Do ("click LandingScreen.OnClickAddGold");
+				Buy (play, "Gold", "INAPP_GOLD1");
+				Assert.True (Open ("goNotEnoughGemsPopup"));
+				Assert.Equal (new[] { 0, 5 }, new[] { SaveData.RetrieveGold (), Gems });
+				play.Do ("click InAppShop.OnClickCloseNoCurrency");
+				play.Do ("click InAppShop.OnClickClose");
 
 				play.Do ("click Shop.ActivateShopItems");
 				play.Do ("click ItemPremiumCat.OnClickShopItem");
@@ -299,6 +310,13 @@ namespace KittySwipe.Tests
 				Cats second = Lure (play, r => r < 80);
 				Assert.Equal (25, ObscuredPrefs.GetInt (second.description + "progress"));
 				Assert.Equal (50, Gems);
+
+				// A repeat cat at 75 levels up: its badge rises, fades and hides itself before the next card.
+				foreach (Cats cat in CatLookup.CAT_PLAYGROUND_REF) ObscuredPrefs.SetInt (cat.description + "progress", 75);
+				SaveData.SaveGem (25);
+				Cats third = Lure (play, r => r < 80);
+				Assert.Equal (2, ObscuredPrefs.GetInt (third.description + "level"));
+				Assert.False (((GameObject)typeof (Recruitment).GetField ("goLevelUp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (play.Find<Recruitment> ())).activeSelf);
 
 				play.Do ("click Recruitment.OnClickLure");
 				play.Do ("click Recruitment.OnClickOk");

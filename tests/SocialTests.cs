@@ -66,6 +66,12 @@ namespace KittySwipe.Tests
 				Assert.Equal (3, LANRITORFacebookPlugin.ExcludedIDCount (invited));
 				Assert.Equal (0, LANRITORFacebookPlugin.ExcludedIDCount (new[] { FB.UserId }));
 				Assert.Contains (invited[0], ObscuredPrefs.GetString ("excluded_ids"));
+
+				// The invitable friends: a row of the Friend prefab each, then the invite.
+				play.Do ("click FriendInvitePlugin.StartPlugin");
+				play.Wait (0.5f);
+				Assert.NotNull (GameObject.Find ("goGrid").GetComponentInChildren<Friend> ());
+				Assert.Contains (log, l => l.StartsWith ("INVITE RESULTS!: "));
 			}
 		}
 

@@ -64,6 +64,18 @@ namespace KittySwipe.Tests
 		}
 
 		[Fact]
+		public void PrototypeRoundCountsDownThenEndsAtTimesUpWithItsGameOverPanel ()
+		{
+			using (var play = new Play ("main")) {
+				play.Do ("click GameManager.OnCountdown");
+				play.Wait (6f);
+				Assert.True (GameManager._instance.isGameStart);
+				play.Wait (62f);
+				Assert.True (GameObject.Find ("goTimesup").activeInHierarchy && GameObject.Find ("goGameOverPanel").activeInHierarchy);
+			}
+		}
+
+		[Fact]
 		public void AlbumListsTheCatsShowsTheChosenOnesDetailsAndBackReturnsToTheLobby ()
 		{
 			using (var play = new Play ()) {

@@ -30,8 +30,20 @@ namespace KittySwipeHost
 			Persistent ();
 		}
 
-		/// The splash screen's persistent objects (DontDestroyOnLoad); a direct start at a later scene, as pressing Play
-		/// on it in the editor, makes them first too. The plugin components sit on the kept GameSparks object.
+		/// The game's scenes that a direct start (as pressing Play on them in the editor) gives the persistent objects.
+		static readonly string[] booted = { "landing_screen2", "game_normal", "game_timed", "tutorial", "catalbum" };
+
+		/// A direct start at a later scene: the persistent objects are made and started before the scene is built, as
+		/// they have long been when the game reaches it from the splash screen.
+		public static void Boot (string scene)
+		{
+			if (Array.IndexOf (booted, scene) < 0) return;
+			Engine.Build (Persistent);
+			game.Frames (1);
+		}
+
+		/// The splash screen's persistent objects (DontDestroyOnLoad). The plugin components sit on the kept GameSparks
+		/// object.
 		static void Persistent ()
 		{
 			Audio_ ();
@@ -210,7 +222,7 @@ namespace KittySwipeHost
 			var window = go.GetComponent<InAppShopWindow> ();
 			GameObject canvas = K.Node (go, "goCanvas", false);
 			Set (shop, "goCanvas", canvas);
-			GameObject panel = K.Node (canvas, "goInAppShopPanel");
+			GameObject panel = K.Node (canvas, "goInAppShopPanel", false);
 			Set (shop, "goInAppShop", panel);
 			shop.goldText = K.Label (panel, "goldText");
 			shop.gemText = K.Label (panel, "gemText");

@@ -10,7 +10,6 @@ namespace KittySwipeHost
 	{
 		static void CatAlbum ()
 		{
-			if (!kittyswipe.EventManager.instance) Persistent ();
 			GameObject go = Obj ("CatMenuPage", typeof (CatMenuPage));
 			CatMenuPage page = go.GetComponent<CatMenuPage> ();
 			Set (page, "starFull", Art ("star_full"));

@@ -14,7 +14,6 @@ namespace KittySwipeHost
 	{
 		static void GameNormal ()
 		{
-			if (!EventManager.instance) Persistent ();
 			NormalRound.Build ();
 		}
 

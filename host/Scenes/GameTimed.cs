@@ -32,7 +32,6 @@ namespace KittySwipeHost
 
 			public static void Build ()
 			{
-				if (!EventManager.instance) Persistent ();
 				GameObject camera = Obj ("MainCamera", typeof (Camera));
 				var swipe = Obj ("SwipeControls", typeof (SwipeControlsTimed)).GetComponent<SwipeControlsTimed> ();
 				swipe.cam = camera.GetComponent<Camera> ();

@@ -14,7 +14,6 @@ namespace KittySwipeHost
 	{
 		static void Lobby ()
 		{
-			if (!kittyswipe.EventManager.instance) Persistent ();
 			var lobby = new GameObject ("LandingScreen");
 			var landing = lobby.AddComponent<LandingScreen> ();
 			landing.menuCam = K.Node (lobby, "menuCam");

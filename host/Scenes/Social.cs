@@ -27,6 +27,10 @@ namespace KittySwipeHost
 			Obj ("LANRITORPlugin", typeof (LANRITORFacebookPlugin));
 			GameObject go = Obj ("FriendInvitePlugin", typeof (FriendInvitePlugin), typeof (FriendInviter));
 			go.GetComponent<FriendInvitePlugin> ().goGrid = Child (go, "goGrid");
+			// The project's Resources/FriendInvite/Friend prefab: a grid row with the Friend component and its blank art.
+			var friend = new GameObject ("Friend", typeof (Friend), typeof (UnityEngine.UI.Image));
+			friend.GetComponent<UnityEngine.UI.Image> ().sprite = Art ("friend");
+			Resources.Add ("FriendInvite/Friend", Engine.Prefab (friend));
 		}
 
 		static void App42Tester ()

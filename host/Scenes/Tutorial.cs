@@ -12,7 +12,6 @@ namespace KittySwipeHost
 
 		static void Tutorial ()
 		{
-			if (!kittyswipe.EventManager.instance) Persistent ();
 			GameObject cam = Obj ("Main Camera", typeof (Camera));
 			cam.tag = "MainCamera";
 			cam.transform.localPosition = new Vector3 (0, 0, -10);

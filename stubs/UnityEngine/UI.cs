@@ -140,6 +140,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
+	[RequireComponent (typeof (RectTransform))]
 	public class Graphic : UIBehaviour
 	{
 		Color colorValue = Color.white;
