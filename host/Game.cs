@@ -18,8 +18,8 @@ namespace KittySwipeHost
 		public bool Philippines;
 		/// The device is online: the connectivity check reaches a server on this machine (the Lantevia stand-in).
 		public bool Online;
-		/// The carrier server to use (two devices of one player share it); by default the game starts its own.
-		public Lantevia.LanteviaServer Carrier;
+		/// The URL of the carrier server to use (two devices of one player share it); by default the game starts its own.
+		public string Carrier;
 	}
 
 	public sealed class Game : IDisposable
@@ -27,7 +27,9 @@ namespace KittySwipeHost
 		public const float Step = 1f / 30f;
 		static readonly string offlineCheck = LANRITORPlugin.URL_GOOGLE_COM;
 		readonly Options options;
+		/// The game's own carrier server, when no other is given.
 		public Lantevia.LanteviaServer Lantevia { get; private set; }
+		public string CarrierUrl { get; private set; }
 		public bool Quit { get { return Engine.QuitRequested; } }
 
 		public Game (Options options)
@@ -36,10 +38,13 @@ namespace KittySwipeHost
 			Engine.Reset ();
 			Engine.DataPath = options.Data ?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".kittyswipe");
 			Directory.CreateDirectory (Engine.DataPath);
-			Lantevia = options.Carrier ?? new Lantevia.LanteviaServer ();
-			Lantevia.Start ();
+			if (options.Carrier == null) {
+				Lantevia = new Lantevia.LanteviaServer ();
+				Lantevia.Start ();
+			}
+			CarrierUrl = options.Carrier ?? Lantevia.Url;
 			Application.internetReachability = options.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-			LANRITORPlugin.URL_GOOGLE_COM = options.Online ? Lantevia.Url : offlineCheck;
+			LANRITORPlugin.URL_GOOGLE_COM = options.Online ? CarrierUrl : offlineCheck;
 			Scenes.Register (this, options);
 		}
 
@@ -154,6 +159,6 @@ namespace KittySwipeHost
 			if (parts.Length == 0 && sb.Length == mark && !Inspector.IsPanel (go.name)) sb.Length = before;
 		}
 
-		public void Dispose () { if (Lantevia != options.Carrier) Lantevia?.Dispose (); }
+		public void Dispose () { Lantevia?.Dispose (); }
 	}
 }

@@ -16,6 +16,7 @@ namespace KittySwipeHost
 				case "--data": options.Data = args[++i]; break;
 				case "--philippines": options.Philippines = true; break;
 				case "--online": options.Online = true; break;
+				case "--carrier": options.Carrier = args[++i]; break;
 				default: Console.Error.WriteLine ("unknown option " + args[i]); return 2;
 				}
 			}

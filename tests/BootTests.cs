@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -59,11 +61,25 @@ namespace KittySwipe.Tests
 				data = play.Data;
 			}
 			// The server kept the name: the next start asks for none.
-			using (var again = new Play (data: data)) {
+			using (var again = new Play (data: data) { Keep = true }) {
 				again.Wait (10f);
 				Assert.Equal ("titlepage", Application.loadedLevelName);
 				Assert.False (KS_GameSparksAccountUIProxy.instance.windowAskAccountInfo.activeSelf);
 				Assert.Equal ("Mimi", KS_GameSparks.GetPlayerName ());
+			}
+			// The server's operator raises the lowest version allowed to play: the title page shows the update popup
+			// and Start stays there.
+			string file = Path.Combine (data, "gamesparks-server.json");
+			JObject state = JObject.Parse (File.ReadAllText (file));
+			Assert.Equal (Application.version, (string)state["gameVersion"]);
+			state["gameVersion"] = "2.0";
+			File.WriteAllText (file, state.ToString ());
+			using (var old = new Play (data: data)) {
+				old.Wait (10f);
+				Assert.True (kittyswipe.EventManager.instance.goUpdateVersion.activeSelf);
+				old.Do ("click TitlePage.OnClickStart");
+				old.Wait (5f);
+				Assert.Equal ("titlepage", Application.loadedLevelName);
 			}
 		}
 	}

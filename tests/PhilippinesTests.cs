@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using fennonor;
@@ -15,7 +16,7 @@ namespace KittySwipe.Tests
 		static LanteviaRegistration Reg { get { return LanteviaRegistration.instance; } }
 
 		/// A Philippine player in the lobby after the given number of plays.
-		static Play Lobby (int plays = 5, string data = null, LanteviaServer carrier = null)
+		static Play Lobby (int plays = 5, string data = null, string carrier = null)
 		{
 			var play = new Play (philippines: true, data: data, carrier: carrier);
 			play.Wait (1f);
@@ -25,8 +26,11 @@ namespace KittySwipe.Tests
 			play.Wait (1f);
 			return play;
 		}
-		static int Posts (Play play, string transType) { return play.Game.Lantevia.Log.Count (l => l.StartsWith ("[Lantevia] transType " + transType + " ")); }
-		static string Code (Play play) { return play.Game.Lantevia.Log.Last (l => l.EndsWith (" for " + Number)).Split (' ')[2]; }
+		/// What the carrier server the phone talks to has logged: its own, or the one the test shares between phones.
+		static LanteviaServer shared;
+		static List<string> Log (Play play) { return (play.Game.Lantevia ?? shared).Log; }
+		static int Posts (Play play, string transType) { return Log (play).Count (l => l.StartsWith ("[Lantevia] transType " + transType + " ")); }
+		static string Code (Play play) { return Log (play).Last (l => l.EndsWith (" for " + Number)).Split (' ')[2]; }
 		static void EnterNumber (Play play)
 		{
 			play.Do ("type displayName " + Number);
@@ -127,10 +131,11 @@ namespace KittySwipe.Tests
 		[Fact]
 		public void TheSaveIsUploadedAfterALureAndAClaimAndRestoredOnAnotherPhone ()
 		{
-			using (var carrier = new LanteviaServer ()) {
+			using (var carrier = shared = new LanteviaServer ()) {
+				carrier.Start ();
 				int gems, gold;
 				string cat;
-				using (var phone = Lobby (carrier: carrier)) {
+				using (var phone = Lobby (carrier: carrier.Url)) {
 					Register (phone);
 					SaveData.SaveGem (100);
 					SaveData.SaveGold (1234);
@@ -161,7 +166,7 @@ namespace KittySwipe.Tests
 					gold = SaveData.RetrieveGold ();
 					Assert.Equal (1734, gold);
 				}
-				using (var other = Lobby (carrier: carrier)) {
+				using (var other = Lobby (carrier: carrier.Url)) {
 					Assert.False (ObscuredPrefs.GetBool (cat));
 					Register (other);
 					Assert.True (Reg.goSync.activeSelf);

@@ -18,7 +18,7 @@ namespace KittySwipe.Tests
 		public readonly string Data;
 		static string NewData () { return Path.Combine (Path.GetTempPath (), "ks-test-" + Guid.NewGuid ().ToString ("N")); }
 
-		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1, Lantevia.LanteviaServer carrier = null, (string key, int value)[] save = null)
+		public Play (string scene = null, bool philippines = false, string data = null, bool online = false, int seed = 1, string carrier = null, (string key, int value)[] save = null)
 		{
 			Data = data ?? NewData ();
 			FreshStatics ();

@@ -52,9 +52,9 @@ namespace KittySwipeHost
 			EventManagerPopups (Obj ("EventManager", typeof (EventManager)).GetComponent<EventManager> ());
 			Obj ("FennoNor", typeof (FennoNor));
 			GameObject lantevia = Obj ("LanteviaHandler", typeof (LanteviaHandler));
-			Set (lantevia.GetComponent<LanteviaHandler> (), "url", game.Lantevia.Url);
+			Set (lantevia.GetComponent<LanteviaHandler> (), "url", game.CarrierUrl);
 			GameObject save = Obj ("LanteviaHandlerSaveData", typeof (LanteviaHandlerSaveData));
-			Set (save.GetComponent<LanteviaHandlerSaveData> (), "url", game.Lantevia.Url);
+			Set (save.GetComponent<LanteviaHandlerSaveData> (), "url", game.CarrierUrl);
 			RegistrationWindows (Obj ("LanteviaRegistration", typeof (LanteviaRegistration)).GetComponent<LanteviaRegistration> ());
 			Obj ("GeographicLocation", typeof (GeographicLocation)).GetComponent<GeographicLocation> ().isPhilippines = options.Philippines;
 			InAppShopWindows (Obj ("InAppShop", typeof (InAppShop), typeof (InAppShopWindow)));

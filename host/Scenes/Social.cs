@@ -62,7 +62,7 @@ namespace KittySwipeHost
 		/// No outside network here: the connectivity check asks the Lantevia stand-in on 127.0.0.1 instead of google.com.
 		static void Online ()
 		{
-			LANRITORPlugin.URL_GOOGLE_COM = game.Lantevia.Url;
+			LANRITORPlugin.URL_GOOGLE_COM = game.CarrierUrl;
 		}
 
 		/// What the App42 console held for each configured app: the admin client version document (written from the

@@ -3,7 +3,9 @@
 // console host and the tests start in-process. It takes the fields that Unity's WWWForm posts (or a query
 // string) at /services/ksg/api/input.jsp and answers in plain text from its own state: the SMS codes it
 // issued, the numbers a test subscribed, the daily claims and the saves posted to it. It sends no SMS and
-// charges nobody: an issued code is written to the log instead.
+// charges nobody: an issued code is written to the log instead. Run as a program of its own
+// (dotnet run --project stubs/LanteviaServer -- [--port N]), it is one server that several hosts (phones) share:
+// its first line gives the URL, and it serves until its standard input closes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,15 +47,25 @@ namespace Lantevia
 			Log = new List<string> ();
 		}
 
-		/// <summary>Listens on a free port of 127.0.0.1 and returns the URL to post to.</summary>
-		public string Start ()
+		public static void Main (string[] args)
+		{
+			int port = args.Length == 2 && args [0] == "--port" ? int.Parse (args [1]) : 0;
+			using (LanteviaServer server = new LanteviaServer ()) {
+				server.Start (port);
+				while (Console.In.ReadLine () != null) {
+				}
+			}
+		}
+
+		/// <summary>Listens on 127.0.0.1 (on a free port unless one is given) and returns the URL to post to.</summary>
+		public string Start (int port = 0)
 		{
 			if (listener != null) {
 				return Url;
 			}
-			listener = new TcpListener (IPAddress.Loopback, 0);
+			listener = new TcpListener (IPAddress.Loopback, port);
 			listener.Start ();
-			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			Url = "http://127.0.0.1:" + port + ApiPath;
 			acceptThread = new Thread (AcceptLoop);
 			acceptThread.IsBackground = true;

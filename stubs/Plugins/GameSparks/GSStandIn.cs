@@ -3,6 +3,7 @@
 // getPlayerMailBox, postScore) and the per-cycle high score leaderboards "highScoreLeaderBoard.cycle.<n>" built
 // from posted scores. The server keeps its state in a file of the data folder (gamesparks-server.json), as a real
 // server keeps it between the game's runs; a new data folder is another device with its own server and session.
+// getCustomSettings answers the file's "gameVersion", the lowest version allowed to play (the operator's setting).
 // Requests are queued and answered by GSStandInPump on a later frame. The host and tests use QueueMailboxPrize,
 // PostScore, Reset.
 using System;
@@ -65,6 +66,8 @@ namespace GameSparks
 		private static long cycleEnd = 0;
 		private static long scoreOrder = 0;
 		private static int mailCount = 0;
+		// the lowest game version allowed to play: the operator's setting, this build's own when the state file is made
+		private static string gameVersion = null;
 		// the data folder whose state file the server state was read from
 		private static string statePath = null;
 
@@ -240,9 +243,8 @@ namespace GameSparks
 				}
 
 				case "getCustomSettings":
-					// The version the server expects is this build's own, so the title page's version gate passes.
 					scriptData.Set("customSettings", new GSData()
-						.Set("gameVersion", Application.version));
+						.Set("gameVersion", gameVersion));
 					break;
 
 				case "getPlayerMailBox": {
@@ -430,10 +432,12 @@ namespace GameSparks
 			cycleEnd = 0;
 			scoreOrder = 0;
 			mailCount = 0;
+			gameVersion = Application.version;
 			string file = StateFile(folder);
 			if(!File.Exists(file)) return;
 			try {
 				JObject state = JObject.Parse(File.ReadAllText(file));
+				gameVersion = (string) state["gameVersion"] ?? gameVersion;
 				cycleNumber = (int) state["cycleNumber"];
 				cycleEnd = (long) state["cycleEnd"];
 				scoreOrder = (long) state["scoreOrder"];
@@ -487,6 +491,7 @@ namespace GameSparks
 				mail.Add(JObject.Parse(item.ToJSON()));
 			}
 			JObject state = new JObject(
+				new JProperty("gameVersion", gameVersion),
 				new JProperty("cycleNumber", cycleNumber),
 				new JProperty("cycleEnd", cycleEnd),
 				new JProperty("scoreOrder", scoreOrder),
