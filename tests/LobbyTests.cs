@@ -209,20 +209,25 @@ namespace KittySwipe.Tests
 		public void AServerPrizeReachesTheMailboxOnceWithItsPopupAndClaimingPaysEveryItem ()
 		{
 			Cats bomb = CatLookup.GetCatByName (CAT.BOMB);
+			// Mail kept from before, and prizes that arrive while its rows are being built: one row and one payment each.
 			using (var play = LobbyRun.Lobby ("Mimi", () => {
-				GSStandIn.QueueMailboxPrize ("GOLD", 500, 3);
-				GSStandIn.QueueMailboxPrize ("GEM", 70, 2);
+				foreach (string item in new[] { "GOLD,500", "GEM,70", "LIFE,2" }) {
+					ObscuredPrefs.SetString ("MAIL_ITEM_" + ObscuredPrefs.GetInt ("MAIL_COUNT"), item);
+					SaveData.UpdateMailCount ();
+				}
+				SaveData.DecreaseLife (1);
+				GSStandIn.QueueMailboxPrize ("GEM", 30, 2);
 				GSStandIn.QueueMailboxPrize ("BOMB", 1, 1);
 			})) {
 				Assert.True (Open ("goPopUpReward"));
 				Assert.Equal ("You placed #1 on the leaderboard!", play.Find<LeaderboardPopUpReward> ().txtRank.text);
-				Assert.Equal ("3", MailBox.instance.txtMail.text);
+				Assert.Equal ("5", MailBox.instance.txtMail.text);
 				play.Do ("click LeaderboardPopUpReward.OnClickClose");
 				play.Do ("click LandingScreen.OnClickOpenMail");
-				Assert.Equal (3, MailBox.instance.goMail.Count);
+				Assert.Equal (5, MailBox.instance.goMail.Count);
 				play.Do ("click MailBox.OnCheckAll");
 				play.Do ("click MailBox.OnConsume");
-				Assert.Equal (new[] { 500, 70 }, new[] { SaveData.RetrieveGold (), Gems });
+				Assert.Equal (new[] { 500, 100, 9 }, new[] { SaveData.RetrieveGold (), Gems, SaveData.Instance.lifeMechanic });
 				Assert.True (ObscuredPrefs.GetBool (bomb.description));
 				Assert.Empty (MailBox.instance.goMail);
 				Assert.False (MailBox.instance.txtMail.transform.parent.gameObject.activeSelf);
@@ -242,29 +247,6 @@ namespace KittySwipe.Tests
 				play.Do ("click MailBox.OnConsume");
 				Assert.True (Open ("gofullHpPopup"));
 				Assert.Equal (1, ObscuredPrefs.GetInt ("MAIL_COUNT"));
-			}
-		}
-
-		[Fact]
-		public void MailStoredAndPrizesArrivingWhileTheRowsAreBuiltGetOneRowEachAndArePaidOnce ()
-		{
-			using (var play = LobbyRun.Lobby ("Mimi", () => {
-				foreach (string item in new[] { "GOLD,500", "GEM,70", "LIFE,2" }) {
-					ObscuredPrefs.SetString ("MAIL_ITEM_" + ObscuredPrefs.GetInt ("MAIL_COUNT"), item);
-					SaveData.UpdateMailCount ();
-				}
-				SaveData.DecreaseLife (1);
-				GSStandIn.QueueMailboxPrize ("ZOMBIE", 1);
-				GSStandIn.QueueMailboxPrize ("GEM", 30);
-			})) {
-				Assert.Equal ("5", MailBox.instance.txtMail.text);
-				play.Do ("click LeaderboardPopUpReward.OnClickClose");
-				play.Do ("click LandingScreen.OnClickOpenMail");
-				Assert.Equal (5, MailBox.instance.goMail.Count);
-				play.Do ("click MailBox.OnCheckAll");
-				play.Do ("click MailBox.OnConsume");
-				Assert.Equal (new[] { 500, 100, 9 }, new[] { SaveData.RetrieveGold (), Gems, SaveData.Instance.lifeMechanic });
-				Assert.Empty (MailBox.instance.goMail);
 			}
 		}
 

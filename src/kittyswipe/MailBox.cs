@@ -192,7 +192,6 @@ namespace kittyswipe
                 yield return null;
                 scrollBar.value = 0;
                 scrollRect.transform.localPosition = Vector3.zero;
-
             }
             if (mailIndex > 0)
             {
