@@ -88,9 +88,9 @@ public class FriendInvitePlugin : MonoBehaviour
 		
 		List<string> friendIDsFromFB = new List<string>();
 		
-		for(int i = 0; i < 1; i++)
+		for(int i = 0; i < _friendCount; i++)
 		{
-			string friendFBID = data ["data"] [i] ["id"].ToString ();
+			string friendFBID = (string) data ["data"] [i] ["id"];
 			string friendName = data ["data"] [i] ["name"].ToString ();
 			string picture = data ["data"] [i] ["picture"].ToString ();
 			Debug.Log(picture);
@@ -109,7 +109,7 @@ public class FriendInvitePlugin : MonoBehaviour
 			goFriend.transform.parent = goGrid.transform;
 			goFriend.transform.localScale = new Vector3(1f, 1f, 0f);
 
-			FriendInviter.SendInvite ("MESSAGE", to, "DATA", "TITLE", OnSendInvite);
+			FriendInviter.SendInvite ("MESSAGE", new string[] { friendFBID }, "DATA", "TITLE", OnSendInvite);
 
 			Debug.Log(i + "/" + _friendCount + " " + friendFBID + " " + friendName);
 			friendIDsFromFB.Add(friendFBID);

@@ -91,8 +91,10 @@ public class KS_GameSparks : MonoBehaviour {
 						if(onFail != null) { onFail("NO NET BITCH!"); return; }
 					}
 				};
-				// When an earlier chain has completed, authentication is started at once and not
-				// only when the availability callback fires. In that case the chain can run twice.
+				// When an earlier chain has completed, authentication is started at once, else
+				// onFail is called at once; either answer takes the handler back, so the chain
+				// answers only once.
+				GS.GameSparksAvailable = null;
 				if(isInitialized) {
 					CheckAuthentication(onSuccess, onFail);
 				} else {
@@ -377,8 +379,8 @@ public class KS_GameSparks : MonoBehaviour {
 			if (!response.HasErrors) {
 				Debug.Log("ks gamesparks: success in getting leaderboard: " + response.JSONString);
 				// Only the default request (offset 0, 10 entries) replaces the cache. Every other
-				// request inserts at the offset and keeps the existing entries. The offset must be
-				// at most the cache count, or Insert throws.
+				// request puts its entries in place from the offset, over any already there, and keeps
+				// the rest. The offset must be at most the cache count, or Insert throws.
 				if(offset == 0 && entryCount == 10) {
 					leaderboardData.Clear();
 					leaderboardData.AddRange(response.Data);
@@ -386,6 +388,7 @@ public class KS_GameSparks : MonoBehaviour {
 					int incrementer = 0;
 					foreach(LeaderboardDataResponse._LeaderboardData entry in response.Data) {
 						Debug.Log(offset + " " + entry.Rank);
+						if(offset+incrementer < leaderboardData.Count) leaderboardData.RemoveAt(offset+incrementer);
 						leaderboardData.Insert(offset+incrementer, entry);
 						incrementer++;
 					}
@@ -413,9 +416,9 @@ public class KS_GameSparks : MonoBehaviour {
 		.Send((response) => {
 			if (!response.HasErrors) {
 				Debug.Log("ks gamesparks: success in getting own leaderboard: " + response.JSONString);
-				// The player's entry is read from the response JSON, using the full board short
-				// code as the key.
-				playerLeaderboardRanking = (GSData) response.JSONData[currLeaderboard];
+				// The player's entry is read from the response data, using the full board short
+				// code as the key; it is null when the player has no entry.
+				playerLeaderboardRanking = response.BaseData.GetGSData(currLeaderboard);
 				if(onSuccess != null) { onSuccess(); return; }
 			} else {
 				Debug.Log("ks gamesparks: error in getting own leaderboard: " + response.JSONString);
@@ -476,9 +479,8 @@ public class KS_GameSparks : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		// This unhooks the static listener. Note that every copy does this, including copies that
-		// never registered it.
-		ScriptMessage.Listener -= OnScriptMessageReceived;
+		// This unhooks the static listener, only in the copy that registered it.
+		if(instance == this) ScriptMessage.Listener -= OnScriptMessageReceived;
 	}
 }
 

@@ -109,6 +109,7 @@ public class KS_GameSparksLeaderboardUIProxy : MonoBehaviour
 								{
 									string strPlayerDisplayName = KS_GameSparks.GetPlayerName();
 
+									if(leaderboardWindowScript == null) leaderboardWindowScript = leaderBoard.GetComponent<LeaderboardWindowScript>();
 									LeaderboardItemScript selfItemScript = leaderboardWindowScript.goSelfItem.GetComponent<LeaderboardItemScript>();
 									selfItemScript.strPlayerName = strPlayerDisplayName;
 
@@ -151,6 +152,19 @@ public class KS_GameSparksLeaderboardUIProxy : MonoBehaviour
 	{
 		if (leaderBoard != null) { leaderBoard.SetActive(true); }
 
+		if(leaderboardWindowScript == null)
+		{
+			Debug.Log("ks gamesparks lbproxy: Showing Leaderboard...");
+
+			// leaderBoard must be assigned before this first call, or GetComponent throws.
+			leaderboardWindowScript = leaderBoard.GetComponent<LeaderboardWindowScript>();
+			LoadLeaderboardData();
+		}
+		else
+		{
+			LoadLeaderboardData();
+		}
+
 		//Shows own score
 		if (KS_GameSparks.Authenticated ()) 
 		{
@@ -171,19 +185,6 @@ public class KS_GameSparksLeaderboardUIProxy : MonoBehaviour
 				selfItemScript.strPlayerRank = leaderboardEntry.rank;
 			}
 			selfItemScript.Initialize();
-		}
-
-		if(leaderboardWindowScript == null)
-		{
-			Debug.Log("ks gamesparks lbproxy: Showing Leaderboard...");
-
-			// leaderBoard must be assigned before this first call, or GetComponent throws.
-			leaderboardWindowScript = leaderBoard.GetComponent<LeaderboardWindowScript>();
-			LoadLeaderboardData();
-		}
-		else
-		{
-			LoadLeaderboardData();
 		}
 	}
 		
@@ -255,6 +256,7 @@ public class KS_GameSparksLeaderboardUIProxy : MonoBehaviour
 	public void ResetLeaderBoardElements()
 	{
 		isLeaderboardLoaded = false;
+		isLoadingLeaderboard = false;
 		intLeaderboardOffset = 0;
 		fltLeaderBoardItemPosition = 185;
 		fltGridSize = 100;

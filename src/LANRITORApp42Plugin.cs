@@ -1150,7 +1150,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
                     };
                     LANRITORPluginEventHandler onFailGetAvatar = (object dataGetAvatar) => {
                         // failure deleting old avatar
-                        OnFail (data);
+                        OnFail (dataGetAvatar);
                     };
                     DeleteAvatar (userName, appIndex, fbId, fbAccessToken, avatarName, onSuccessGetAvatar, onFailGetAvatar);
                     return;

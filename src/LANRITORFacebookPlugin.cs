@@ -71,6 +71,7 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	}
 	
 	public static void AddToExcludedIDS(string[] ids) {
+		excludedIds = new List<string>(ObscuredPrefs.GetString("excluded_ids").Split(','));
 		for(int i=0;i<ids.Length;i++) {
 			excludedIds.Add(ids[i]);
 		}

@@ -82,5 +82,6 @@ public class LANRITORPlugin : MonoBehaviour, ILPIPlugin {
 		} else {
 			action.Invoke(true);
 		}
+		www.Dispose ();
 	}
 }

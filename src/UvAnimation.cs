@@ -10,7 +10,7 @@ public class UvAnimation : MonoBehaviour {
 
     public void RestartPosition()
     {
-        transform.localPosition = new Vector2( startPosX, transform.localPosition.y);
+        transform.localPosition = new Vector3( startPosX, transform.localPosition.y, transform.localPosition.z);
     }
 
     void Update()

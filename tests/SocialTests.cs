@@ -58,6 +58,7 @@ namespace KittySwipe.Tests
 		public void FriendInviteKeepsTheInvitedIdsAsExcluded ()
 		{
 			using (var play = new Play ("friendinvite")) {
+				ObscuredPrefs.SetString ("excluded_ids", "200000000000009");     // excluded on an earlier run
 				play.Do ("press Start Plugin");
 				play.Wait (0.5f);
 				SimpleJSON.JSONNode to = SimpleJSON.JSON.Parse (log.Single (l => l.StartsWith ("Invite Success: ")).Substring (16))["to"];
@@ -65,13 +66,21 @@ namespace KittySwipe.Tests
 				Assert.Equal (3, invited.Length);
 				Assert.Equal (3, LANRITORFacebookPlugin.ExcludedIDCount (invited));
 				Assert.Equal (0, LANRITORFacebookPlugin.ExcludedIDCount (new[] { FB.UserId }));
+				Assert.Equal (1, LANRITORFacebookPlugin.ExcludedIDCount (new[] { "200000000000009" }));
 				Assert.Contains (invited[0], ObscuredPrefs.GetString ("excluded_ids"));
 
-				// The invitable friends: a row of the Friend prefab each, then the invite.
+				// The invitable friends: a row of the Friend prefab each, then the invite to that friend.
 				play.Do ("click FriendInvitePlugin.StartPlugin");
 				play.Wait (0.5f);
 				Assert.NotNull (GameObject.Find ("goGrid").GetComponentInChildren<Friend> ());
+				Assert.Matches ("^\\[FB\\] AppRequest \\d+ \".*\" to 100000000000003$", log.Last (l => l.StartsWith ("[FB] AppRequest")));
 				Assert.Contains (log, l => l.StartsWith ("INVITE RESULTS!: "));
+				// None left to invite once the friends list is refused: no row, and no error.
+				FB.API ("/me/permissions/user_friends", Facebook.HttpMethod.DELETE, null);
+				play.Do ("click FriendInvitePlugin.StartPlugin");
+				play.Wait (0.5f);
+				Assert.Single (GameObject.Find ("goGrid").GetComponentsInChildren<Friend> ());
+				Assert.DoesNotContain (log, l => l.Contains ("Exception"));
 			}
 		}
 

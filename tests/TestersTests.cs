@@ -29,6 +29,8 @@ namespace KittySwipe.Tests
 					play.Do ("press Generate Male Name");
 					play.Do ("press Generate Female Name");
 				} finally { Debug.Logged -= log; }
+				// The name lists are closed once read: no handle on them stays open.
+				Assert.DoesNotContain (Directory.GetFiles ("/proc/self/fd").Select (fd => new FileInfo (fd).LinkTarget), t => t != null && t.Contains ("Resources/Names"));
 			}
 			Assert.Equal (2, logged.Count);
 			foreach (var (line, list) in new[] { (logged[0], "MaleNames.txt"), (logged[1], "FemaleNames.txt") }) {

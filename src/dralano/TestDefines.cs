@@ -12,7 +12,9 @@ namespace dralano
 		{
 			Debug.Log ("checking defines...");
 
+#if LANRITOR_FB_ENABLED
 			LANRITORDebug.Log ("LANRITOR_FB_ENABLED is defined!");
+#endif
 		}
 	}
 }

@@ -246,10 +246,10 @@ namespace garvevia
 				}
 			};
 
-			// A cancel queues a retry but does not set errorNeedRetry, so the retry button appears
-			// only if another failure sets it.
+			// A cancel queues a retry and shows the retry button, as a failure does.
 			OnLoginCancelled = (data) =>{
 				Debug.Log ("cancelled login");
+				errorNeedRetry = true;
 				retryDelegates.Enqueue((retryData)=>{
 					LANRITORFacebookPlugin.Login(OnSuccess, OnFail, OnLoginCancelled);
 				});

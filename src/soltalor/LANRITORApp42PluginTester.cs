@@ -453,6 +453,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									// The share fields are read when the call runs, not when it
 									// was queued. Values edited in the inspector between retries
 									// are picked up.
@@ -507,6 +508,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.ShareLinkOnFBWithThumbnail(userName, appIndex, fbAccessToken, fbLinkPostLink, fbLinkPostMessage, fbLinkPostPicUrl, fbLinkPostFileName, fbLinkPostDescription, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -555,6 +557,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.UpdateFBStatus(userName, appIndex, fbid, fbAccessToken, fbUpdateStatusStr, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -604,6 +607,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.PostToWall(userName, appIndex, fbAccessToken, fbLinkPostFileName, fbPostToWallLocalFilePath, fbLinkPostMessage, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -653,6 +657,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.UpdateAvatarFromFB(userName, appIndex, fbid, fbAccessToken, avatarName, avatarDescription, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -701,6 +706,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.GetAvatar(userName, appIndex, fbid, fbAccessToken, avatarName, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -749,6 +755,7 @@ namespace soltalor
 								LANRITORPlugin.LANRITORPluginEventHandler OnRefreshAccessTokenFail = null;
 								
 								OnRefreshAccessTokenSuccess = (dataRefreshAccessToken) => {
+									fbAccessToken = FB.AccessToken;
 									LANRITORApp42Plugin.DeleteAvatar(userName, appIndex, fbid, fbAccessToken, avatarName, OnSuccess, OnFail);
 								};
 								OnRefreshAccessTokenFail = (dataRefreshAccessToken) => {
@@ -776,8 +783,8 @@ namespace soltalor
 		}
 		
 		/// <summary>
-		/// This runs a Facebook login and then relinks the user to the backend with the
-		/// fbAccessToken passed in. It reports one result: OnSuccess only after both steps succeed,
+		/// This runs a Facebook login and then relinks the user to the backend with the access
+		/// token that login gives; the callers repeat their call with it. It reports one result: OnSuccess only after both steps succeed,
 		/// and OnFail(null) after a login failure, a cancelled login, or a failed link.
 		/// </summary>
 		protected void RefreshExpiredAccessToken(string userName, int appIndex, string fbid, string fbAccessToken, LANRITORPlugin.LANRITORPluginEventHandler OnSuccess, LANRITORPlugin.LANRITORPluginEventHandler OnFail) {
@@ -794,7 +801,7 @@ namespace soltalor
 				OnRefreshLinkFail = (dataLinkFBUser) => {
 					OnFail(null);
 				};
-				LANRITORApp42Plugin.LinkUserToFB(userName, appIndex, fbid, fbAccessToken, OnRefreshLinkSuccess, OnRefreshLinkFail);
+				LANRITORApp42Plugin.LinkUserToFB(userName, appIndex, fbid, FB.AccessToken, OnRefreshLinkSuccess, OnRefreshLinkFail);
 			};
 			OnRefreshLoginFail = (dataLogin) => {
 				Debug.Log("fb error occured on login: " + dataLogin.ToString());

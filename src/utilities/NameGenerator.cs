@@ -23,6 +23,7 @@ namespace utilities
 			// Range over ints excludes the upper bound, so the index runs from 0 to n-1. An empty
 			// file makes First throw.
 			string strFirstname = File.ReadAllLines(fileName).Skip(UnityEngine.Random.Range(0, countFileLines)).Take(1).First();
+			reader.Close();
 			
 			
 			string fileName2 = strFilePath + "Surnames.txt";
@@ -31,6 +32,7 @@ namespace utilities
 			StreamReader reader2 = new StreamReader(fileName2, System.Text.Encoding.Default); 
 			
 			string strLastName = File.ReadAllLines(fileName2).Skip(UnityEngine.Random.Range(0, countFileLines2)).Take(1).First();
+			reader2.Close();
 			
 			string strFullName = strFirstname + " " + strLastName;	
 			return strFullName;

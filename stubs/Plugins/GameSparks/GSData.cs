@@ -14,9 +14,9 @@ namespace GameSparks.Core
 
 		internal GSData() {}
 
-		/// <summary>The raw values; a nested object is a GSData, a list of objects a List&lt;GSData&gt;.</summary>
+		/// <summary>The raw values as parsed JSON: a nested object is a plain dictionary, a list of objects a List&lt;object&gt;.</summary>
 		public IDictionary<string, object> JSONData {
-			get { return data; }
+			get { return (IDictionary<string, object>) Plain(this); }
 		}
 
 		public string GetString(string key) {
@@ -64,6 +64,19 @@ namespace GameSparks.Core
 
 		internal string ToJSON() {
 			return ToToken(this).ToString(Newtonsoft.Json.Formatting.None);
+		}
+
+		private static object Plain(object value) {
+			GSData obj = value as GSData;
+			if(obj != null) {
+				Dictionary<string, object> dict = new Dictionary<string, object>();
+				foreach(KeyValuePair<string, object> pair in obj.data) {
+					dict[pair.Key] = Plain(pair.Value);
+				}
+				return dict;
+			}
+			List<GSData> list = value as List<GSData>;
+			return list != null ? list.ConvertAll<object>(Plain) : value;
 		}
 
 		private static JToken ToToken(object value) {

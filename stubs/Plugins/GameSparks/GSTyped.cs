@@ -40,6 +40,10 @@ namespace GameSparks.Core
 			get { return data.ToJSON(); }
 		}
 
+		public GSData BaseData {
+			get { return data; }
+		}
+
 		public IDictionary<string, object> JSONData {
 			get { return data.JSONData; }
 		}
