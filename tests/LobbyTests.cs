@@ -247,6 +247,21 @@ namespace KittySwipe.Tests
 				play.Do ("click MailBox.OnConsume");
 				Assert.True (Open ("gofullHpPopup"));
 				Assert.Equal (1, ObscuredPrefs.GetInt ("MAIL_COUNT"));
+
+				// Gold taken before that life: the gold is paid and leaves, the life stays.
+				play.Do ("click MailBox.OnClickCloseFullHp");
+				play.Do ("click MailBox.OnClickCloseMail");
+				GSStandIn.QueueMailboxPrize ("GOLD", 100);
+				play.Do ("load landing_screen2");
+				play.Wait (1f);
+				play.Do ("click LeaderboardPopUpReward.OnClickClose");
+				play.Do ("click LandingScreen.OnClickOpenMail");
+				play.Do ("click MailBox.OnSelect 1");
+				play.Do ("click MailBox.OnSelect 0");
+				play.Do ("click MailBox.OnConsume");
+				Assert.Equal (600, SaveData.RetrieveGold ());
+				Assert.Equal (new[] { 1, 1 }, new[] { ObscuredPrefs.GetInt ("MAIL_COUNT"), MailBox.instance.goMail.Count });
+				Assert.Equal ("LIFE,2", ObscuredPrefs.GetString ("MAIL_ITEM_0"));
 			}
 		}
 
@@ -364,6 +379,19 @@ namespace KittySwipe.Tests
 				Assert.True (Open ("locationPage0"));
 				Assert.False (Open ("containerCat"));
 				play.Do ("click Shop.OnClickKittes");
+				// A tap on the tab already shown keeps both tabs' pages.
+				play.Do ("click Shop.OnClickNextPage");
+				play.Wait (1f);
+				play.Do ("click Shop.OnClickKittes");
+				play.Do ("click Shop.OnClickPrevPage");
+				play.Wait (1f);
+				Assert.Equal (new[] { -600f, 0f, 600f }, Enumerable.Range (0, 3).Select (i => Mathf.Round (pages.GetChild (i).localPosition.x)));
+				play.Do ("click Shop.OnClickLocations");
+				play.Do ("click Shop.OnClickLocations");
+				play.Do ("click Shop.OnClickKittes");
+				play.Do ("click Shop.OnClickPrevPage");
+				play.Wait (1f);
+				Assert.Equal (new[] { 0f, 600f, 600f }, Enumerable.Range (0, 3).Select (i => Mathf.Round (pages.GetChild (i).localPosition.x)));
 
 				ItemPremiumCat item = pages.GetChild (1).GetComponent<ShopPage> ().itemPremiumCat[0];
 				item.OnClickShopItem ();
@@ -373,6 +401,7 @@ namespace KittySwipe.Tests
 				Assert.True (ObscuredPrefs.GetBool (item.cat.description));
 				Assert.True (item.goCheck.activeSelf);
 				Assert.False (Open ("goShopWindow"));
+				Assert.False (utilities.Utilities.isWindowOpen);
 			}
 		}
 

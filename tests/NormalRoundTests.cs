@@ -95,7 +95,8 @@ namespace KittySwipe.Tests
 				Assert.Contains ("GameOverPanel", over);
 				Assert.Contains ("txtScore \"20\"", over);
 				Assert.Contains ("txtGoldEarned \"1\"", over);
-				play.Do ("click GameOver.OnClickMainMenu");
+				play.Do ("click GameOver.OnClickShare");    // offline: nothing is shared, back still leads to the menu
+				play.Do ("back");
 				Assert.Equal ("landing_screen2", Application.loadedLevelName);
 			}
 		}
@@ -207,6 +208,9 @@ namespace KittySwipe.Tests
 				play.Do ("click GameOver.OnClickRetry");
 				Assert.True (GameOver.instance.gameObject.activeSelf);
 				Assert.Contains ("NoLifePopup", play.Show ());
+				play.Do ("click GameOver.OnClickOkNoLife");
+				play.Do ("back");
+				Assert.Equal ("landing_screen2", Application.loadedLevelName);
 			}
 		}
 	}

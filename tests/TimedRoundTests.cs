@@ -157,6 +157,10 @@ namespace KittySwipe.Tests
 				Assert.Equal (100, monk.dropRate);
 				Assert.Equal ("MONK,1", ObscuredPrefs.GetString ("MAIL_ITEM_0"));
 				Assert.Equal (1, ObscuredPrefs.GetInt ("MAIL_COUNT"));
+				// Opened again: the reward is not sent twice.
+				play.Do ("load game_timed");
+				play.Wait (0.2f);
+				Assert.Equal (1, ObscuredPrefs.GetInt ("MAIL_COUNT"));
 			}
 		}
 	}

@@ -271,10 +271,10 @@ namespace kittyswipe
 
 		public void OnClickRetry()
 		{
-            EventManager.RemoveListener(OnClickMainMenu);
 			// Retry is allowed only while lives remain. Otherwise the no-life panel opens, and the
-			// menu listener has already been removed at that point.
+			// menu listener stays, so back still leads to the menu.
 			if (SaveData.Instance.lifeMechanic > 0) {
+				EventManager.RemoveListener(OnClickMainMenu);
 				Time.timeScale = 1f;
 				Audio.audioControlInstance.StopBGM ("game");
 				if (GeographicLocation.instance.isPhilippines) {
@@ -396,6 +396,7 @@ namespace kittyswipe
 			else 
 			{
 				goLoading.SetActive (false);
+				EventManager.AddListener (OnClickMainMenu);
 			}
 			// When there is no internet, the loading overlay is hidden even if a login was already
 			// started above.

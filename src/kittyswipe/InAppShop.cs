@@ -323,7 +323,7 @@ namespace kittyswipe
 						counterValue +=  (int) minimizedSeconds;
 						focusCounter =1;
 
-						SaveData.UpdateAdsForTimeElapsed(counterValue);
+						SaveData.UpdateAdsForTimeElapsed((int) minimizedSeconds);
 					}
 					else
 					{
@@ -407,7 +407,7 @@ namespace kittyswipe
 				yield return new WaitForSeconds (.01f);
 			}
 
-			StartCoroutine(OnCompleteAnim());
+			StartCoroutine("OnCompleteAnim");
 		}
 
 		public IEnumerator FadeInLife()
@@ -424,7 +424,7 @@ namespace kittyswipe
 				yield return new WaitForSeconds (.01f);
 			}
 
-			StartCoroutine(OnCompleteAnim());
+			StartCoroutine("OnCompleteAnim");
 		}
 
 		public IEnumerator FadeOut()
@@ -476,7 +476,7 @@ namespace kittyswipe
 			currencyBg[0].color = transparent;
 			currencyBg[1].color = transparent;
 			currencyBg[2].color = transparent;
-			StopCoroutine(OnCompleteAnim());
+			StopCoroutine("OnCompleteAnim");
 		}
 	}
 }

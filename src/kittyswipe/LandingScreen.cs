@@ -46,9 +46,10 @@ namespace kittyswipe
 				Instance = this;
 			}
 			else if (Instance != this){
-				// A duplicate instance is destroyed, but the rest of Awake still runs on it, so it
-				// still makes the account request and adds a listener.
+				// A duplicate instance is destroyed and makes no account request and adds no
+				// listener.
 				Destroy(gameObject);
+				return;
 			}
 			// Mailbox rewards are only fetched when the account check reports an existing player.
 			// When there is no account, or the check fails, the rewards are not fetched on this

@@ -312,8 +312,8 @@ namespace kittyswipe
                         break;
                     case "LIFE":
                         // When lifeRemainingTime is not above zero, it shows the full-life popup
-                        // and returns at once: items already granted in this loop stay granted,
-                        // but UpdateList does not run, so they stay in the mailbox.
+                        // and leaves this item out of toConsume, so it stays in the mailbox while
+                        // the other items are granted and removed by UpdateList.
                         if (SaveData.Instance.lifeRemainingTime > 0)
                         {
                             SaveData.IncreaseLife(int.Parse(strItemSplit[1]));
@@ -322,7 +322,8 @@ namespace kittyswipe
                         {
                             EventManager.AddListener(OnClickCloseFullHp);
                             gofullHp.SetActive(true);
-                            return;
+                            toConsume.RemoveAt(i--);
+                            continue;
                         }
                         break;
                     default:

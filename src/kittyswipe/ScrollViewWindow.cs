@@ -665,6 +665,7 @@ namespace kittyswipe
 		{
 			imgTabsBtn[0].sprite = spriteTabsInactive[0];
 			imgTabsBtn[1].sprite = spriteTabsInactive[1];
+			imgTabsBtn[2].sprite = spriteTabsInactive[1];
 			imgTabsBtn[3].sprite = spriteTabsInactive[1];
 			imgTabsBtn[4].sprite = spriteTabsInactive[2];
 		}

@@ -284,18 +284,20 @@ namespace kittyswipe
 
         public void OnClickKittes()
         {
-            this.currentShop = CURRENTSHOP.KITTIES;
-
             // Saves the location tab's page before switching, so returning to that tab resumes on
-            // the same page.
-            this.intPageLoc = this.intCurrentPage;
+            // the same page; on the tab already shown both pages stay as they are.
+            if (this.currentShop != CURRENTSHOP.KITTIES)
+            {
+                this.intPageLoc = this.intCurrentPage;
+                this.intCurrentPage = this.intPageCat;
+            }
+
+            this.currentShop = CURRENTSHOP.KITTIES;
 
             this.containerCat.SetActive(true);
             this.containerLoc.SetActive(false);
 
             this.shopPages = this.shopPagesCat;
-
-            this.intCurrentPage = this.intPageCat;
 
             this.imgTabCat.sprite = this.spriteActivePageTab;
             this.imgTabLoc.sprite = this.spriteInactivePageTab;
@@ -325,30 +327,44 @@ namespace kittyswipe
 
         public void OnClickLocations()
         {
-            this.currentShop = CURRENTSHOP.LOCATION;
+            // Saves the kitty tab's page before switching; on the tab already shown both pages
+            // stay as they are.
+            if (this.currentShop != CURRENTSHOP.LOCATION)
+            {
+                this.intPageCat = this.intCurrentPage;
+                this.intCurrentPage = this.intPageLoc;
+            }
 
-            // Saves the kitty tab's page before switching.
-            this.intPageCat = this.intCurrentPage;
+            this.currentShop = CURRENTSHOP.LOCATION;
 
             this.containerCat.SetActive(false);
             this.containerLoc.SetActive(true);
 
             this.shopPages = this.shopPagesLoc;
 
-            this.intCurrentPage = this.intPageLoc;
-
             this.imgTabCat.sprite = this.spriteInactivePageTab;
             this.imgTabLoc.sprite = this.spriteActivePageTab;
 
-            // Unlike the kitty tab, this enables both arrows whenever there are two or more pages,
-            // whatever the saved page is.
+            // Same arrow rules as the kitty tab: first page, last page or middle page.
             if (this.shopPages.Length < 2)
             {
                 this.DisableButtons();
             }
             else
             {
-                this.EnableButtons();
+                this.DisableButtons();
+                if (this.intCurrentPage == 0)
+                {
+                    this.EndPageLeft();
+                }
+                else if (this.intCurrentPage == shopPages.Length - 1)
+                {
+                    this.EndPageRight();
+                }
+                else
+                {
+                    this.EnableButtons();
+                }
             }
         }
 

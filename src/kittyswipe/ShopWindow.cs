@@ -120,6 +120,8 @@ namespace kittyswipe
 
                 this.goWindow.SetActive(false);
 
+                utilities.Utilities.isWindowOpen = false;
+
                 this.itemPremCat.UpdateItem();
 
                 LobbyCatAnimations.instance.ReactivateCats();

@@ -106,14 +106,19 @@ namespace kittyswipe
             {
                 temp = 5;
                 ObscuredPrefs.SetInt("stamps", 5);
+                // The cat's drop rate is saved on the first open with five stickers.
+                bool isRewarded = ObscuredPrefs.HasKey(this.strCatName+"drop");
                 ObscuredPrefs.SetInt(this.strCatName+"drop", this.intDropRateLuring);
                 this.txtSessionObjective.text = "You can now claim your reward in the mailbox.";
                 this.txtObjective.text = "Unlocked! "+this.strCatName+" is now available for luring.";
 
-                // The reward is queued on every open with five stickers, under the current mail
-                // count index.
-                ObscuredPrefs.SetString("MAIL_ITEM_"+ObscuredPrefs.GetInt("MAIL_COUNT"), "MONK,1");
-                SaveData.UpdateMailCount();
+                // The reward is queued once, on that first open, under the current mail count
+                // index.
+                if (!isRewarded)
+                {
+                    ObscuredPrefs.SetString("MAIL_ITEM_"+ObscuredPrefs.GetInt("MAIL_COUNT"), "MONK,1");
+                    SaveData.UpdateMailCount();
+                }
             }
             else
             {
@@ -196,8 +201,8 @@ namespace kittyswipe
                         counterValue = counterValue + (int)minimizedSeconds;
                         this.focusCounter = 1;
 
-                        // SaveData gets the total from this counter, not only the latest gap.
-                        SaveData.UpdateStampForTimeElapsed(counterValue);
+                        // SaveData gets only the latest gap; earlier ones were taken off already.
+                        SaveData.UpdateStampForTimeElapsed((int)minimizedSeconds);
                     }
                     else
                     {
