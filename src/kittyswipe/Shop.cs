@@ -345,26 +345,15 @@ namespace kittyswipe
             this.imgTabCat.sprite = this.spriteInactivePageTab;
             this.imgTabLoc.sprite = this.spriteActivePageTab;
 
-            // Same arrow rules as the kitty tab: first page, last page or middle page.
+            // The arrows follow the saved page as on the kitty tab: ActivateShopItems sets them for
+            // the first, last or a middle page.
             if (this.shopPages.Length < 2)
             {
                 this.DisableButtons();
             }
             else
             {
-                this.DisableButtons();
-                if (this.intCurrentPage == 0)
-                {
-                    this.EndPageLeft();
-                }
-                else if (this.intCurrentPage == shopPages.Length - 1)
-                {
-                    this.EndPageRight();
-                }
-                else
-                {
-                    this.EnableButtons();
-                }
+                this.ActivateShopItems();
             }
         }
 
