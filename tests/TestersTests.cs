@@ -67,11 +67,18 @@ namespace KittySwipe.Tests
 		public void PrototypeRoundCountsDownThenEndsAtTimesUpWithItsGameOverPanel ()
 		{
 			using (var play = new Play ("main")) {
+				// Each pile shows its own item, in red or in black (the piles are dealt in a random order: a retry deals again).
+				Action dealt = () => { for (int i = 0; i < 4; i++) Assert.EndsWith (i.ToString (), GameObject.Find ("pile" + i).GetComponentInChildren<SpriteRenderer> ().sprite.name); };
 				play.Do ("click GameManager.OnCountdown");
 				play.Wait (6f);
 				Assert.True (GameManager._instance.isGameStart);
+				dealt ();
 				play.Wait (62f);
 				Assert.True (GameObject.Find ("goTimesup").activeInHierarchy && GameObject.Find ("goGameOverPanel").activeInHierarchy);
+				play.Do ("click GameManager.OnClickRetry");
+				play.Do ("click GameManager.OnCountdown");
+				play.Wait (6f);
+				dealt ();
 			}
 		}
 

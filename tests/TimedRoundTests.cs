@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using kittyswipe;
@@ -141,6 +142,33 @@ namespace KittySwipe.Tests
 				play.Wait (0.2f);
 				Assert.Contains ("btnPlay \"Play\"", play.Show ());
 				Assert.Contains ("\"Reach 5,000+ points to get 1 sticker.\"", play.Show ());
+			}
+		}
+
+		[Fact]
+		public void WhileTheMagnetHoldsAColourLayoutTheCardKeepsClearOfTheLayoutsShape ()
+		{
+			// Isadora at level 5 holds the board for five cards. A held set 4 (every item one shape) or set 7 (one shape on
+			// no item) is matched by colour: the card never shows that shape.
+			using (Play play = Timed (("Isadora", 1), ("Isadoralevel", 5))) {
+				play.Do ("click StampWindow.OnClickPlay");
+				UnityEngine.Object.FindObjectsOfType<BoosterItem1> ().First (b => b.catType == CAT.ICE).OnClick ();
+				play.Do ("click ScrollViewWindow1.OnClickPlay");
+				play.Wait (5.5f);
+				GameManager4 gm = GameManager4._instance;
+				Func<string, object> field = name => typeof (GameManager4).GetField (name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue (gm);
+				int held = 0;
+				while (gm.isSwipeEnabled) {
+					int set = (int)field ("intSetIndex");
+					string card = gm.targetGO.transform.Find ("icon").GetComponent<SpriteRenderer> ().sprite.name;
+					if ((bool)field ("boolIsMagnetPower") && (set == 4 || set == 7) && card.StartsWith ("item")) {
+						held++;
+						int same = Enumerable.Range (0, 4).Count (d => gm.suitsParent[d].GetComponentInChildren<SpriteRenderer> ().sprite.name[4] == card[4]);
+						Assert.NotEqual (set == 4 ? 4 : 0, same);
+					}
+					Swipe (play, gm, 1);
+				}
+				Assert.True (held > 10);
 			}
 		}
 

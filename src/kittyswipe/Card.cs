@@ -109,10 +109,10 @@ namespace kittyswipe
         }
         private void ChangeSpriteToRed()//red card obtained by spade value
         {
-            // iconSprite has two slots: 0 is the div and 1 is the icon. Index i picks the stage
-            // with the same number.
+            // iconSprite has two slots: 0 is the div and 1 is the icon. Each takes the red sprite
+            // with the same index, as the other colours do.
             for (int i = 0; i < iconSprite.Length; i++)
-                iconSprite[i].sprite =  SuitAsset.SpriteStages(i, COLOR.RED);//revamp
+                iconSprite[i].sprite = redSprite[i];//revamp
         }
         private void ChangeSpriteToBlack()//black card obtained by hearts
         {

@@ -106,10 +106,10 @@ namespace kittyswipe
         }
         private void ChangeSpriteToRed()//red card obtained by spade value
         {
-            // Slot 0 is the div and slot 1 is the icon; each gets the SuitAsset1 stage with the
-            // same index.
+            // Slot 0 is the div and slot 1 is the icon; each gets the red sprite with the same
+            // index, as the other colours do.
             for (int i = 0; i < iconSprite.Length; i++)
-                iconSprite[i].sprite = SuitAsset1.SpriteStages(i,COLOR.RED);//revamp
+                iconSprite[i].sprite = redSprite[i];//revamp
         }
         private void ChangeSpriteToBlack()//black card obtained by hearts
         {

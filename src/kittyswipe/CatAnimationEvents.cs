@@ -228,7 +228,7 @@ public class CatAnimationEvents : MonoBehaviour {
     public void IdleReverse()
     {
         // Negating x mirrors the cat root; a second call restores it.
-        base.transform.parent.localScale = new Vector2(base.transform.parent.localScale.x * -1, base.transform.parent.localScale.y);
+        base.transform.parent.localScale = new Vector3(base.transform.parent.localScale.x * -1, base.transform.parent.localScale.y, base.transform.parent.localScale.z);
     }
 
     public void SuperheroCatBubble()

@@ -367,7 +367,7 @@ public class GameManager : MonoBehaviour {
 			{	
 				itemList[intResultSuitIndex[i]].transform.parent = suitsParent[i].transform;
 				itemList[intResultSuitIndex[i]].transform.localPosition = Vector3.zero;
-				itemList[intResultSuitIndex[i]].tag = suits[i].gameObject.tag;
+				itemList[intResultSuitIndex[i]].tag = suitsParent[i].tag;
 				suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
 			}
 		}
@@ -670,7 +670,7 @@ public class GameManager : MonoBehaviour {
 
 			for (int i = 0; i < 2; i ++)
 			{	
-			suits[result[i]].GetComponentInChildren<Suit>().ChangeToRed(i);
+			suits[result[i]].GetComponentInChildren<Suit>().ChangeToRed(result[i]);
 			}
 			colorVal = suits[intTargetIndex].GetComponentInChildren<Suit>().colorValue;
 		}
@@ -812,7 +812,7 @@ public class GameManager : MonoBehaviour {
 			case DIRECTIONS.LEFT: //REVERSE FOR LEFT
 				Utilities.ChangeLayerRecursively(goCat, "Cats");
 				CatAnimationEvents._instance.intCatDir = 0;
-				goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1,goCat.transform.localScale.y, goCat.transform.localScale.x);
+				goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1,goCat.transform.localScale.y, goCat.transform.localScale.z);
 				CatAnimationEvents._instance.GoodBadEvent2();	
 				break;
 			case DIRECTIONS.RIGHT:
@@ -1513,7 +1513,7 @@ public class GameManager : MonoBehaviour {
 				GO.transform.position = new Vector3(suitsParent[2].transform.position.x, suitsParent[2].transform.position.y + (-2.5f), 0);
 				break;
 			case DIRECTIONS.DOWN:
-				GO.transform.position = new Vector3(suitsParent[2].transform.position.x, suitsParent[3].transform.position.y + (-2.5f), 0);
+				GO.transform.position = new Vector3(suitsParent[3].transform.position.x, suitsParent[3].transform.position.y + (-2.5f), 0);
 				break;
 			}	
 

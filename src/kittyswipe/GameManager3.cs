@@ -591,7 +591,7 @@ namespace kittyswipe
 					// the direction from the parent's tag.
 					itemList[intResultSuitIndex[j]].transform.parent = suitsParent[j].transform;
 					itemList[intResultSuitIndex[j]].transform.localPosition = Vector3.zero;
-					itemList[intResultSuitIndex[j]].tag = suits[j].gameObject.tag;
+					itemList[intResultSuitIndex[j]].tag = suitsParent[j].tag;
 					suits[j].GetComponent<Animator>().SetTrigger("flipTrigger");
 				}
 			}
@@ -1285,7 +1285,7 @@ namespace kittyswipe
 					Utilities.ChangeLayerRecursively(goCat, "Cats");
 					particleCamera.depth = 1f;
 					CatAnimationEvents._instance.intCatDir = 0;
-					goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1f, goCat.transform.localScale.y, goCat.transform.localScale.x);
+					goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1f, goCat.transform.localScale.y, goCat.transform.localScale.z);
 					// Each slot position is taken from suitsParent in the same left, right, up,
 					// down order.
 					goCat.transform.position = new Vector3(suitsParent[0].transform.position.x + 0.5f, suitsParent[0].transform.position.y, suitsParent[0].transform.position.z);

@@ -428,7 +428,7 @@ namespace kittyswipe
                 {
                     itemList[intResultSuitIndex[i]].transform.parent     = suitsParent[i].transform;
                     itemList[intResultSuitIndex[i]].transform.localPosition     = Vector3.zero;
-                    itemList[intResultSuitIndex[i]].tag                    = suits[i].gameObject.tag;
+                    itemList[intResultSuitIndex[i]].tag                    = suitsParent[i].tag;
 
                     suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
                 }
@@ -1043,6 +1043,8 @@ namespace kittyswipe
 
             suits[intResultSuitIndex[0]].GetComponentInChildren<Suit1>().ChangeToSameSuit(intTargetIndex, colorValue);
             suits[intResultSuitIndex[0]].GetComponentInChildren<Suit1>().ChangeToBest();
+
+            intTargetOnIcePower             = intTargetIndex;
         }
 
         /// <summary>
@@ -1078,6 +1080,8 @@ namespace kittyswipe
 
             suits[intTargetIndex].GetComponentInChildren<Suit1>().ChangeToSameSuit(intResultSuitIndex[0], colorValue);
             suits[intTargetIndex].GetComponentInChildren<Suit1>().ChangeToBest();
+
+            intTargetOnIcePower             = intTargetIndex;
         }
 
         //Suit Match not Color
@@ -1177,9 +1181,8 @@ namespace kittyswipe
                     case DIRECTIONS.LEFT:
                         Utilities.ChangeLayerRecursively(goCat, "Cats");
                         CatAnimationEvents._instance.intCatDir = 0;
-                        // Mirrors the cat by flipping x for a left swipe. The z component takes
-                        // the old x scale.
-                        goCat.transform.localScale                = new Vector3(goCat.transform.localScale.x * -1, goCat.transform.localScale.y, goCat.transform.localScale.x);
+                        // Mirrors the cat by flipping x for a left swipe; y and z are kept.
+                        goCat.transform.localScale                = new Vector3(goCat.transform.localScale.x * -1, goCat.transform.localScale.y, goCat.transform.localScale.z);
                         goCat.transform.position                = new Vector3(suitsParent[0].transform.position.x + 0.5f, suitsParent[0].transform.position.y, suitsParent[0].transform.position.z);
                         CatAnimationEvents._instance.GoodBadEvent2();
 
@@ -1396,7 +1399,7 @@ namespace kittyswipe
 
                 // From tier 6 up, the visible timer marks that idling will now break the combo,
                 // unless the time power is holding that off.
-                if (intMultiplier >= intComboMultiplier[6] && !isTimePowerActive)
+                if (intMultiplier >= intComboMultiplier[6] && intTimePowerDur <= 0)
                 {
                     goTimer.SetActive(true);
                 }
@@ -2289,7 +2292,7 @@ namespace kittyswipe
                 case DIRECTIONS.UP:     GO.transform.position   = new Vector3(suitsParent[2].transform.position.x, (suitsParent[2].transform.position.y + -2.5f), 0);
                                         break;
 
-                case DIRECTIONS.DOWN:   GO.transform.position   = new Vector3(suitsParent[2].transform.position.x, (suitsParent[3].transform.position.y + -2.5f), 0);
+                case DIRECTIONS.DOWN:   GO.transform.position   = new Vector3(suitsParent[3].transform.position.x, (suitsParent[3].transform.position.y + -2.5f), 0);
                                         break;
             }
 

@@ -239,8 +239,8 @@ namespace kittyswipe
         /// <summary>
         /// Moves the pile objects into slots according to a fixed permutation for each step. For
         /// example, {1,0,3,2} puts item 1 in slot 0 and item 0 in slot 1, which swaps left with
-        /// right and up with down. Each moved item takes the tag of the suits entry at that slot
-        /// index. BombedSuit reads the tag of the parent slot to pick its effect position.
+        /// right and up with down. Each moved item takes the direction tag of the slot it moves
+        /// to. BombedSuit reads the tag of the parent slot to pick its effect position.
         /// </summary>
         IEnumerator ShuffleSuits(int intPart)
         {
@@ -254,7 +254,7 @@ namespace kittyswipe
                     {
                         itemList[intSuitIndex0[i]].transform.parent = suitsParent[i].transform;
                         itemList[intSuitIndex0[i]].transform.localPosition = Vector3.zero;
-                        itemList[intSuitIndex0[i]].tag = suits[i].gameObject.tag;
+                        itemList[intSuitIndex0[i]].tag = suitsParent[i].tag;
                         suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
                     }
                     break;
@@ -266,7 +266,7 @@ namespace kittyswipe
                     {
                         itemList[intSuitIndex1[i]].transform.parent = suitsParent[i].transform;
                         itemList[intSuitIndex1[i]].transform.localPosition = Vector3.zero;
-                        itemList[intSuitIndex1[i]].tag = suits[i].gameObject.tag;
+                        itemList[intSuitIndex1[i]].tag = suitsParent[i].tag;
                         suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
                     }
                     break;
@@ -277,7 +277,7 @@ namespace kittyswipe
                     {
                         itemList[intSuitIndex2[i]].transform.parent = suitsParent[i].transform;
                         itemList[intSuitIndex2[i]].transform.localPosition = Vector3.zero;
-                        itemList[intSuitIndex2[i]].tag = suits[i].gameObject.tag;
+                        itemList[intSuitIndex2[i]].tag = suitsParent[i].tag;
                         suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
                     }
                     break;
@@ -288,7 +288,7 @@ namespace kittyswipe
                     {
                         itemList[intSuitIndex3[i]].transform.parent = suitsParent[i].transform;
                         itemList[intSuitIndex3[i]].transform.localPosition = Vector3.zero;
-                        itemList[intSuitIndex3[i]].tag = suits[i].gameObject.tag;
+                        itemList[intSuitIndex3[i]].tag = suitsParent[i].tag;
                         suits[i].GetComponent<Animator>().SetTrigger("flipTrigger");
                     }
                     break;
@@ -309,7 +309,7 @@ namespace kittyswipe
             {
                 itemList[a1[i]].transform.parent = suitsParent[i].transform;
                 itemList[a1[i]].transform.localPosition = Vector3.zero;
-                itemList[a1[i]].tag = suits[i].gameObject.tag;
+                itemList[a1[i]].tag = suitsParent[i].tag;
             }
         }
 
@@ -716,9 +716,9 @@ namespace kittyswipe
                         Utilities.ChangeLayerRecursively(goCat, "Cats");
 
                         CatAnimationEvents._instance.intCatDir = 0;
-                        // Flipping the x scale mirrors the cat toward the left pile. The new z
-                        // scale is taken from the old x scale, not the old z scale.
-                        goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1, goCat.transform.localScale.y, goCat.transform.localScale.x);
+                        // Flipping the x scale mirrors the cat toward the left pile; y and z are
+                        // kept.
+                        goCat.transform.localScale = new Vector3(goCat.transform.localScale.x * -1, goCat.transform.localScale.y, goCat.transform.localScale.z);
                         // The 0.5 offset places the cat just inside the left pile. The right
                         // branch uses the mirrored offset of minus 0.5.
                         goCat.transform.position = new Vector3(suitsParent[0].transform.position.x + 0.5f, suitsParent[0].transform.position.y, suitsParent[0].transform.position.z);

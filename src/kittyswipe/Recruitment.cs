@@ -106,10 +106,10 @@ namespace kittyswipe
 					// 0..intMaxPercentage-1. If every rate is 0, the range is 0..0 and returns 0.
 					int rndValue = Random.Range (0, intMaxPercentage);
 					// Buckets are half-open (min, max]. Starting min at -1 lets a roll of 0 land
-					// in the first cat. With rates 10, 30 (total 40), rolls 0..10 pick the first
-					// cat and 11..39 the second, so the first gets one extra roll.
+					// in the first cat. With rates 10, 30 (total 40), rolls 0..9 pick the first
+					// cat and 10..39 the second, so each cat gets as many rolls as its rate.
 					int minPercentage = -1;
-					int maxPercentage = catList [0].dropRate;
+					int maxPercentage = catList [0].dropRate - 1;
 					Debug.Log ("RANDOM CAT: " + rndValue);
 					for (int i = 0; i < catList.Count; i++) {
 						if (rndValue > minPercentage && rndValue <= maxPercentage) {
@@ -151,7 +151,7 @@ namespace kittyswipe
 					if (catList.Count > 0) {
 						int rndCatValue = Random.Range (0, intMaxPercentage);
 						int minPercentage = -1;
-						int maxPercentage = catList [0].dropRate;
+						int maxPercentage = catList [0].dropRate - 1;
 						Debug.Log ("RANDOM CAT: " + rndCatValue);
 						for (int i = 0; i < catList.Count; i++) {
 							if (rndCatValue > minPercentage && rndCatValue <= maxPercentage) {
@@ -234,6 +234,7 @@ namespace kittyswipe
 			// bottom-left.
 			textureCat = Resources.Load (cat.imgPath) as Texture2D;
 	
+			Destroy (spriteCat);
 			spriteCat = Sprite.Create (textureCat, new Rect (0, 0, 256, 256), new Vector2 (0, 0));
 
 			imgCat.sprite = spriteCat;
@@ -526,9 +527,10 @@ namespace kittyswipe
 			}
 
 			if (GeographicLocation.instance.isPhilippines) {
-				// The handler is added before the request and removed in OnGetData, so each tap
-				// waits for exactly one response. Lure runs only if the response is not the string
-				// "null".
+				// The handler is added once before the request and removed in OnGetData, so one
+				// response runs Lure once however often the button was tapped. Lure runs only if
+				// the response is not the string "null".
+				FennoNor.Instance.OnRequestData -= OnGetData;
 				FennoNor.Instance.OnRequestData += OnGetData;
 				LanteviaRegistration.instance.CheckDeviceID ();
 				return;
@@ -657,9 +659,9 @@ namespace kittyswipe
 
 		IEnumerator FadeInVolume ()
 		{
-			// Starts at the saved volume, so the loop never runs and the volume is set straight to
-			// the saved value.
-			float fltVolume = PlayerPrefs.GetFloat ("BGMVolume");
+			// Starts from silence, where FadeOutVolume left it, and steps up by 0.1 every 0.1 s to
+			// the saved volume.
+			float fltVolume = 0f;
 			while (fltVolume < PlayerPrefs.GetFloat ("BGMVolume")) {
 				fltVolume += 0.1f;
 				Audio.audioControlInstance.ChangeBGMVolume (fltVolume);

@@ -31,7 +31,7 @@ namespace kittyswipe{
 
 		public Camera cam;
 		
-		bool isFirstTap;
+		bool isFirstTap = true;
 
 		void Awake()
 		{
