@@ -256,7 +256,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
         ServiceAPI sp = serviceAPIs[serviceAPIDictionaryKey];
         
         // grab services
-        StorageService pushService = sp.BuildStorageService();
+        StorageService storageService = sp.BuildStorageService();
         
         // any methods called by app42 unity api that receive callbacks
         // will have the callback parameter as the last parameter
@@ -295,7 +295,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
 
         // The database name is indexed by appIndex without a range check here, so appIndex must be
         // valid for databaseNames as well.
-        pushService.FindDocumentByKeyValue (LANRITORApp42PluginConfig.databaseNames [appIndex], COLLECTION_ADMIN, COLLECTION_ADMIN_DATA_CONTENT, COLLECTION_ADMIN_DATA_CLIENT_VER, callBack);
+        storageService.FindDocumentByKeyValue (LANRITORApp42PluginConfig.databaseNames [appIndex], COLLECTION_ADMIN, COLLECTION_ADMIN_DATA_CONTENT, COLLECTION_ADMIN_DATA_CLIENT_VER, callBack);
     }
 
     #endregion
@@ -1143,16 +1143,16 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
                 // Like the other error checks, this uses GetHashCode on the enum to get its
                 // integer error code.
                 if (caughtException.GetAppErrorCode () == LANRITORApp42PluginErrorCode.AVATAR_ALREADY_EXISTS.GetHashCode ()) {
-                    LANRITORPluginEventHandler onSuccessGetAvatar = (object dataGetAvatar) => {
+                    LANRITORPluginEventHandler onSuccessDeleteAvatar = (object dataDeleteAvatar) => {
                         // upload avatar
                         // assumes the FB user is the one returned from getting this avatar we are deleting to upload
                         avatarService.CreateAvatarFromFacebook (avatarName, fbId, fbAccessToken, description, callback);
                     };
-                    LANRITORPluginEventHandler onFailGetAvatar = (object dataGetAvatar) => {
+                    LANRITORPluginEventHandler onFailDeleteAvatar = (object dataDeleteAvatar) => {
                         // failure deleting old avatar
-                        OnFail (dataGetAvatar);
+                        OnFail (dataDeleteAvatar);
                     };
-                    DeleteAvatar (userName, appIndex, fbId, fbAccessToken, avatarName, onSuccessGetAvatar, onFailGetAvatar);
+                    DeleteAvatar (userName, appIndex, fbId, fbAccessToken, avatarName, onSuccessDeleteAvatar, onFailDeleteAvatar);
                     return;
                 }
             }
@@ -1472,7 +1472,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
         ServiceAPI serviceAPI = serviceAPIs [serviceAPIDictionaryKey];
         StorageService storageService = serviceAPI.BuildStorageService ();
 
-        AdminDataContentBitcoinNextTrigger bitcoinReardTriggerData = new AdminDataContentBitcoinNextTrigger ();
+        AdminDataContentBitcoinNextTrigger bitcoinRewardTriggerData = new AdminDataContentBitcoinNextTrigger ();
 
         // any methods called by app42 unity api that receive callbacks
         // will have the callback parameter as the last parameter
@@ -1489,7 +1489,7 @@ public partial class LANRITORApp42Plugin : LANRITORPlugin
 
         // This stores default trigger data under the bitcoinrewardtrigger key, in the same Admin
         // collection as the version document.
-        storageService.SaveOrUpdateDocumentByKeyValue (LANRITORApp42PluginConfig.databaseNames [appIndex], COLLECTION_ADMIN, COLLECTION_ADMIN_DATA_CONTENT, COLLECTION_ADMIN_DATA_BITCOIN_REWARD_TRIGGER, JsonWriter.Serialize (bitcoinReardTriggerData), callBack);
+        storageService.SaveOrUpdateDocumentByKeyValue (LANRITORApp42PluginConfig.databaseNames [appIndex], COLLECTION_ADMIN, COLLECTION_ADMIN_DATA_CONTENT, COLLECTION_ADMIN_DATA_BITCOIN_REWARD_TRIGGER, JsonWriter.Serialize (bitcoinRewardTriggerData), callBack);
     }
 
     public static string ConstructServiceAPIDictionaryKey (string userName, string appIndex)
