@@ -360,15 +360,15 @@ namespace soltalor
 			// link failure goes through the login failure path, so its retry repeats the whole
 			// login.
 			OnSuccess = (data) => {
-				LANRITORPlugin.LANRITORPluginEventHandler OnAf42Success = null;
-				LANRITORPlugin.LANRITORPluginEventHandler OnAf42Fail = null;
-				OnAf42Success = (dataLinkFBUser) => {
+				LANRITORPlugin.LANRITORPluginEventHandler OnApp42Success = null;
+				LANRITORPlugin.LANRITORPluginEventHandler OnApp42Fail = null;
+				OnApp42Success = (dataLinkFBUser) => {
 					Debug.Log("finished login and app42 linking");
 				};
-				OnAf42Fail = (dataLinkFBUser) => {
+				OnApp42Fail = (dataLinkFBUser) => {
 					OnFail(dataLinkFBUser);
 				};
-				LANRITORApp42Plugin.LinkUserToFB(userName, appIndex, FB.UserId, FB.AccessToken, OnAf42Success, OnAf42Fail);
+				LANRITORApp42Plugin.LinkUserToFB(userName, appIndex, FB.UserId, FB.AccessToken, OnApp42Success, OnApp42Fail);
 			};
 			
 			OnFail = (data) => {
