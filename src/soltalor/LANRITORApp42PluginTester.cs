@@ -1054,7 +1054,7 @@ namespace soltalor
 					if (data is Storage) {
 						Storage storageObj = (Storage)data;
 						string strData = storageObj.GetJsonDocList()[0].GetJsonDoc();
-						DummyStorageData dsd = (DummyStorageData)JsonFx.Json.JsonReader.Deserialize<DummyStorageData>(strData);
+						DummyStorageData dsd = JsonFx.Json.JsonReader.Deserialize<DummyStorageData>(strData);
 						Debug.Log("data retrieved: " + dsd.ToString());
 					}
 					Debug.Log("successfully got data for user " + userName);
