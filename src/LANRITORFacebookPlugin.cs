@@ -82,8 +82,7 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	public static int ExcludedIDCount(string[] ids) {
 		int excluded_count = 0;
 		
-		string excludedIDs_str = ObscuredPrefs.GetString("excluded_ids");
-		excludedIds = new List<string>(excludedIDs_str.Split(','));
+		excludedIds = new List<string>(ObscuredPrefs.GetString("excluded_ids").Split(','));
 		
 		for(int i=0;i<ids.Length;i++) {
 			if(excludedIds.Contains( ids[i] ))	excluded_count++;
@@ -144,8 +143,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		ResetVars();
 			
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.Init(() => {
 					OnSuccess(null);
 				}, 
@@ -191,8 +190,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		};
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.Login(LPIFacebookPluginConfig.STANDARD_PERMISSIONS_SCOPE, tempCallback);
 			} else {
 				OnLoginFail(new LANRITORNoInternetConnectionError());
@@ -214,8 +213,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		};
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.API(LANRITORHelper.FB_API_ME + LANRITORHelper.FB_API_PERMISSIONS + LANRITORHelper.QUESTION_MARK + LANRITORHelper.FB_API_ACCESS_TOKEN + LANRITORHelper.EQUALS + FB.AccessToken, HttpMethod.GET, tempCallback, null);
 			} else {
 				OnGetPermissionsFail(new LANRITORNoInternetConnectionError());
@@ -247,8 +246,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		};
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				// instead of requesting extended permissions we use FB.Login (according to facebook's unity plugin)
 				FB.Login(permissionsList, tempCallback);
 			} else {
@@ -281,8 +280,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 		};
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.API(LANRITORHelper.FB_API_ME + LANRITORHelper.FB_API_PERMISSIONS + LANRITORHelper.FORWARD_SLASH + permissionToRevoke + LANRITORHelper.QUESTION_MARK + LANRITORHelper.FB_API_ACCESS_TOKEN + LANRITORHelper.EQUALS + FB.AccessToken, HttpMethod.DELETE, tempCallback, null);
 			} else {
 				OnRevokePermissionsFail(new LANRITORNoInternetConnectionError());
@@ -305,8 +304,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	    };
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.Feed(toId, link, linkName, linkCaption, linkDescription, picture, mediaSource, actionName, actionLink, reference, properties, tempCallback);
 			} else {
 				OnFail(new LANRITORNoInternetConnectionError());
@@ -326,8 +325,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	    };
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.AppRequest(message, to, filters, excludeIds, maxRecipients, data, title, tempCallback);
 			} else {
 				OnFail(new LANRITORNoInternetConnectionError());
@@ -354,8 +353,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	    };
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				// get the profile pic - Graph API : /{user-id}/picture?fields=url&width=...&height=...
 				FB.API(LANRITORHelper.FORWARD_SLASH + fbid + LANRITORHelper.FB_API_PICTURE + LANRITORHelper.QUESTION_MARK + LANRITORHelper.FB_API_FIELDS+ LANRITORHelper.EQUALS + LANRITORHelper.FB_API_URL + LANRITORHelper.AMPERSAND_AND + LANRITORHelper.FB_API_WIDTH+ LANRITORHelper.EQUALS + width + LANRITORHelper.AMPERSAND_AND + LANRITORHelper.FB_API_HEIGHT + LANRITORHelper.EQUALS + height, HttpMethod.GET, tempCallback, null);
 			} else {
@@ -387,8 +386,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	    };
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.API(LANRITORHelper.FORWARD_SLASH + LANRITORHelper.FB_API_ME + LANRITORHelper.QUESTION_MARK+ LANRITORHelper.FB_API_FIELDS+ LANRITORHelper.EQUALS + LANRITORHelper.FB_API_EMAIL + LANRITORHelper.AMPERSAND_AND +
 						   LANRITORHelper.FB_API_ACCESS_TOKEN + LANRITORHelper.EQUALS + FB.AccessToken, HttpMethod.GET, tempCallback, null);
 			} else {
@@ -473,8 +472,8 @@ public class LANRITORFacebookPlugin : LANRITORPlugin
 	    };
 		
 		// make sure there is internet connection before requesting
-		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (obj) => {
-			if(obj) {
+		yield return LANRITORPluginMonobehaviourInstance.StartCoroutine( CheckInternetConnection(LANRITORPluginMonobehaviourInstance, (isConnected) => {
+			if(isConnected) {
 				FB.API(LANRITORHelper.FORWARD_SLASH + LANRITORHelper.FB_API_ME+ LANRITORHelper.FORWARD_SLASH + LANRITORHelper.FB_API_FRIENDS + LANRITORHelper.QUESTION_MARK + LANRITORHelper.FB_API_ACCESS_TOKEN + LANRITORHelper.EQUALS + FB.AccessToken + LANRITORHelper.AMPERSAND_AND + LANRITORHelper.FB_API_FIELDS + LANRITORHelper.EQUALS+ LANRITORHelper.FB_API_FRIENDS_PARAMS + LANRITORHelper.AMPERSAND_AND + LANRITORHelper.FB_API_FRIENDS_LIMIT + LANRITORHelper.EQUALS + numFriends + LANRITORHelper.AMPERSAND_AND + LANRITORHelper.FB_API_FRIENDS_OFFSET + LANRITORHelper.EQUALS + pagingOffset, HttpMethod.GET, tempCallback, null);
 			} else {
 				OnGetFriendsFail(new LANRITORNoInternetConnectionError());
