@@ -12,7 +12,7 @@ using System.Collections.Generic;
 public class FriendInvitePlugin : MonoBehaviour
 {
 	public GameObject goGrid;
-	private List<string> array = new List<string>();
+	private List<string> invitedIds = new List<string>();
 	private string[] to = new string[1];
 
 	private void OnGUI() {
@@ -54,10 +54,10 @@ public class FriendInvitePlugin : MonoBehaviour
 		//addresses
 		for (int i = 0; i < data["to"].Count; i++)
 		{
-			array.Add ((string)data["to"][i]);
+			invitedIds.Add (data["to"][i]);
 		}
 
-		LANRITORFacebookPlugin.AddToExcludedIDS (array.ToArray());
+		LANRITORFacebookPlugin.AddToExcludedIDS (invitedIds.ToArray());
 	}
 
 	private void OnInviteFail (object result)
@@ -90,14 +90,14 @@ public class FriendInvitePlugin : MonoBehaviour
 		
 		for(int i = 0; i < _friendCount; i++)
 		{
-			string friendFBID = (string) data ["data"] [i] ["id"];
+			string friendFBID = data ["data"] [i] ["id"];
 			string friendName = data ["data"] [i] ["name"].ToString ();
 			string picture = data ["data"] [i] ["picture"].ToString ();
 			Debug.Log(picture);
 
 			// The picture field is itself an object whose data.url holds the image address.
 			JSONNode picData = JSON.Parse(picture);
-			string friendPic = (string) picData["data"]["url"];
+			string friendPic = picData["data"]["url"];
 
 			WWW www = new WWW(friendPic);
 			// The grid entry is built only after the download completes.
