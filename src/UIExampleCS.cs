@@ -12,18 +12,18 @@ public class UIExampleCS : MonoBehaviour {
 			return;
 		}
 		LeanTween.value(button.gameObject, button.anchoredPosition, new Vector2(200,100), 1.0f)
-			.setOnUpdate( (Vector2 val)=>{
-				button.anchoredPosition = val;
+			.setOnUpdate( (Vector2 position)=>{
+				button.anchoredPosition = position;
 			});
 		LeanTween.value(this.gameObject,1f,.5f, 1.0f).setOnUpdate( (float volume)=>{
 			Debug.Log ("volume:"+volume);
 		});
-		LeanTween.value(this.gameObject, gameObject.transform.position, gameObject.transform.position + new Vector3(0,1,0), 1.0f).setOnUpdate( (Vector3 val)=>{
-			gameObject.transform.position = val;
+		LeanTween.value(this.gameObject, gameObject.transform.position, gameObject.transform.position + new Vector3(0,1,0), 1.0f).setOnUpdate( (Vector3 position)=>{
+			gameObject.transform.position = position;
 		});
-		LeanTween.value(this.gameObject, Color.red, Color.green, 1.0f).setOnUpdate ((Color val)=> {
+		LeanTween.value(this.gameObject, Color.red, Color.green, 1.0f).setOnUpdate ((Color color)=> {
 			Image img = (Image)button.gameObject.GetComponent (typeof(Image));
-			img.color = val;
+			img.color = color;
 		});
 
 		// Move:
