@@ -26,16 +26,15 @@ namespace utilities
 			reader.Close();
 			
 			
-			string fileName2 = strFilePath + "Surnames.txt";
-			int countFileLines2 = File.ReadAllLines(fileName2).Length;
+			string surnameFileName = strFilePath + "Surnames.txt";
+			int countSurnameLines = File.ReadAllLines(surnameFileName).Length;
 			// create a new StreamReader, and specify an Encoding.
-			StreamReader reader2 = new StreamReader(fileName2, System.Text.Encoding.Default); 
+			StreamReader surnameReader = new StreamReader(surnameFileName, System.Text.Encoding.Default); 
 			
-			string strLastName = File.ReadAllLines(fileName2).Skip(UnityEngine.Random.Range(0, countFileLines2)).Take(1).First();
-			reader2.Close();
+			string strLastName = File.ReadAllLines(surnameFileName).Skip(UnityEngine.Random.Range(0, countSurnameLines)).Take(1).First();
+			surnameReader.Close();
 			
-			string strFullName = strFirstname + " " + strLastName;	
-			return strFullName;
+			return strFirstname + " " + strLastName;
 		}
 	}
 }
