@@ -12,18 +12,18 @@ public class LanteviaSaveDataParams
 	public string deviceID;
 	public string[][] characters = new string[0][];
 
-	public static string SerializeSaveData(object obj){
-		return JsonWriter.Serialize (obj);
+	public static string SerializeSaveData(object value){
+		return JsonWriter.Serialize (value);
 	}
 
 	/// <summary>
 	/// Returns an untyped JsonFx result, and callers cast it to what they expect.
 	/// </summary>
-	public static object DeserializeSaveData(string str){
-		return JsonReader.Deserialize (str);
+	public static object DeserializeSaveData(string json){
+		return JsonReader.Deserialize (json);
 	}
 
-	public static LanteviaSaveDataParams DeserializeData(string str){
-		return JsonReader.Deserialize<LanteviaSaveDataParams> (str);
+	public static LanteviaSaveDataParams DeserializeData(string json){
+		return JsonReader.Deserialize<LanteviaSaveDataParams> (json);
 	}
 }
