@@ -407,25 +407,25 @@ namespace fennonor
 			}
 			goSync.SetActive (false);
 			FennoNor.Instance.ShowLoadingScreen ();
-			LanteviaSaveDataParams dataToArray = new LanteviaSaveDataParams ();
+			LanteviaSaveDataParams cloudData = new LanteviaSaveDataParams ();
 			// Cloud data replaces local state outright. Gems and gold are zeroed before the saved
 			// amounts are added.
-			dataToArray = LanteviaSaveDataParams.DeserializeData (savedData);
+			cloudData = LanteviaSaveDataParams.DeserializeData (savedData);
 
 			SaveData.ResetGemToZero ();
 			SaveData.ResetGoldToZero ();
-			SaveData.SaveGem (dataToArray.gems);
-			SaveData.SaveGold (dataToArray.gold);
+			SaveData.SaveGem (cloudData.gems);
+			SaveData.SaveGold (cloudData.gold);
 
-			ObscuredPrefs.SetString ("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData (dataToArray.mailboxitems));
+			ObscuredPrefs.SetString ("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData (cloudData.mailboxitems));
 
 			// Mail is written out again as numbered slots from 0, with MAIL_COUNT reset first so
 			// that each UpdateMailCount call counts exactly the restored items.
-			var stringArray = LanteviaSaveDataParams.DeserializeSaveData (ObscuredPrefs.GetString ("ALL_MAILBOX_ITEMS")) as string[];
+			var mailboxItems = LanteviaSaveDataParams.DeserializeSaveData (ObscuredPrefs.GetString ("ALL_MAILBOX_ITEMS")) as string[];
 			ObscuredPrefs.SetInt ("MAIL_COUNT", 0);
-			if (stringArray != null) {
-				for (int i = 0; i < stringArray.Length; i++) {
-					ObscuredPrefs.SetString ("MAIL_ITEM_" + i, stringArray [i]);
+			if (mailboxItems != null) {
+				for (int i = 0; i < mailboxItems.Length; i++) {
+					ObscuredPrefs.SetString ("MAIL_ITEM_" + i, mailboxItems [i]);
 					SaveData.UpdateMailCount ();
 				}
 			}
@@ -437,14 +437,14 @@ namespace fennonor
 				Cats catCharacter = CatLookup.GetPlaygroundInfo (i);
 				// The unlocked flag is compared without regard to case. Any value other than
 				// "true" locks the character.
-				if (dataToArray.characters [i] [1].ToLower () == "true") {
-					ObscuredPrefs.SetBool (dataToArray.characters [i] [0], true);
+				if (cloudData.characters [i] [1].ToLower () == "true") {
+					ObscuredPrefs.SetBool (cloudData.characters [i] [0], true);
 
 				} else {
-					ObscuredPrefs.SetBool (dataToArray.characters [i] [0], false);
+					ObscuredPrefs.SetBool (cloudData.characters [i] [0], false);
 				}	
-				ObscuredPrefs.SetInt (dataToArray.characters [i] [0] + "level", int.Parse (dataToArray.characters [i] [2]));
-				ObscuredPrefs.SetInt (dataToArray.characters [i] [0] + "progress", int.Parse (dataToArray.characters [i] [3]));
+				ObscuredPrefs.SetInt (cloudData.characters [i] [0] + "level", int.Parse (cloudData.characters [i] [2]));
+				ObscuredPrefs.SetInt (cloudData.characters [i] [0] + "progress", int.Parse (cloudData.characters [i] [3]));
 			}
 
 			if (MailBox.instance != null) {
@@ -513,35 +513,35 @@ namespace fennonor
 		public void AutoSyncData(string data){
 			Debug.Log ("AUTO SYNCING....");
 			FennoNor.Instance.ShowLoadingScreen ();
-			LanteviaSaveDataParams dataToArray = new LanteviaSaveDataParams ();
-			dataToArray = LanteviaSaveDataParams.DeserializeData (data);
+			LanteviaSaveDataParams cloudData = new LanteviaSaveDataParams ();
+			cloudData = LanteviaSaveDataParams.DeserializeData (data);
 
 			SaveData.ResetGemToZero ();
 			SaveData.ResetGoldToZero ();
-			SaveData.SaveGem (dataToArray.gems);
-			SaveData.SaveGold (dataToArray.gold);
+			SaveData.SaveGem (cloudData.gems);
+			SaveData.SaveGold (cloudData.gold);
 
-			ObscuredPrefs.SetString ("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData (dataToArray.mailboxitems));
+			ObscuredPrefs.SetString ("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData (cloudData.mailboxitems));
 
-			var stringArray = LanteviaSaveDataParams.DeserializeSaveData (ObscuredPrefs.GetString ("ALL_MAILBOX_ITEMS")) as string[];
+			var mailboxItems = LanteviaSaveDataParams.DeserializeSaveData (ObscuredPrefs.GetString ("ALL_MAILBOX_ITEMS")) as string[];
 			ObscuredPrefs.SetInt ("MAIL_COUNT", 0);
-			if (stringArray != null) {
-				for (int i = 0; i < stringArray.Length; i++) {
-					ObscuredPrefs.SetString ("MAIL_ITEM_" + i, stringArray [i]);
+			if (mailboxItems != null) {
+				for (int i = 0; i < mailboxItems.Length; i++) {
+					ObscuredPrefs.SetString ("MAIL_ITEM_" + i, mailboxItems [i]);
 					SaveData.UpdateMailCount ();
 				}
 			}
 
 			for (int i = 1; i < CatLookup.CAT_PLAYGROUND_REF.Length; i++) {
 				Cats catCharacter = CatLookup.GetPlaygroundInfo (i);
-				if (dataToArray.characters [i] [1].ToLower () == "true") {
-					ObscuredPrefs.SetBool (dataToArray.characters [i] [0], true);
+				if (cloudData.characters [i] [1].ToLower () == "true") {
+					ObscuredPrefs.SetBool (cloudData.characters [i] [0], true);
 
 				} else {
-					ObscuredPrefs.SetBool (dataToArray.characters [i] [0], false);
+					ObscuredPrefs.SetBool (cloudData.characters [i] [0], false);
 				}	
-				ObscuredPrefs.SetInt (dataToArray.characters [i] [0] + "level", int.Parse (dataToArray.characters [i] [2]));
-				ObscuredPrefs.SetInt (dataToArray.characters [i] [0] + "progress", int.Parse (dataToArray.characters [i] [3]));
+				ObscuredPrefs.SetInt (cloudData.characters [i] [0] + "level", int.Parse (cloudData.characters [i] [2]));
+				ObscuredPrefs.SetInt (cloudData.characters [i] [0] + "progress", int.Parse (cloudData.characters [i] [3]));
 			}
 
 			if (MailBox.instance != null) {
