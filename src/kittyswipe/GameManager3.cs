@@ -626,23 +626,23 @@ namespace kittyswipe
 
             // Each value gets a random key and the values are sorted by key. Equal keys keep their
             // input order, because OrderBy is a stable sort.
-            List<KeyValuePair<int, int>> list = new List<KeyValuePair<int, int>>();
+            List<KeyValuePair<int, int>> listOfKeyValues = new List<KeyValuePair<int, int>>();
 			foreach (int key in arr)
 			{
-				list.Add(new KeyValuePair<int, int>(_random.Next(), key));
+				listOfKeyValues.Add(new KeyValuePair<int, int>(_random.Next(), key));
 			}
-			IOrderedEnumerable<KeyValuePair<int, int>> sortedList = list.OrderBy((item) =>
+			IOrderedEnumerable<KeyValuePair<int, int>> sortedList = listOfKeyValues.OrderBy((item) =>
 			{
 				return item.Key;
 			});
-			int[] array = new int[arr.Length];
+			int[] finalArray = new int[arr.Length];
 			int j = 0;
-			foreach (KeyValuePair<int, int> item2 in sortedList)
+			foreach (KeyValuePair<int, int> entry in sortedList)
 			{
-				array[j] = item2.Value;
+				finalArray[j] = entry.Value;
 				j++;
 			}
-			return array;
+			return finalArray;
 		}
 
 		private void ChangeTarget()
@@ -1066,10 +1066,10 @@ namespace kittyswipe
 		{
 			_random = new System.Random();
 			targetList.Clear();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			for (int i = 0; i < array.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			for (int i = 0; i < intSuitIndex.Length; i++)
 			{
-				targetList.Add(array[i]);
+				targetList.Add(intSuitIndex[i]);
 			}
 			// This returns a uniform pick from 0–3. The list is rebuilt on each call.
 			return targetList[_random.Next(targetList.Count)];
@@ -1079,12 +1079,12 @@ namespace kittyswipe
 		{
 			_random = new System.Random();
 			suitList.Clear();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			for (int i = 0; i < array.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			for (int i = 0; i < intSuitIndex.Length; i++)
 			{
-				if (intTargetIndex != array[i])
+				if (intTargetIndex != intSuitIndex[i])
 				{
-					suitList.Add(array[i]);
+					suitList.Add(intSuitIndex[i]);
 				}
 			}
 			// This picks uniformly from the slot indices other than intTargetIndex, so
@@ -1117,20 +1117,20 @@ namespace kittyswipe
 			intSetIndex = 1;
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
-			// colorValue2 always differs from colorValue, because the first colour's name is
+			// secondColor always differs from colorValue, because the first colour's name is
 			// passed in as the one to avoid.
-			COLOR colorValue2 = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			COLOR secondColor = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeColor(array2[i], colorValue);
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[i], colorValue);
 			}
 			// The first two shuffled slots are recoloured, so the board ends with two items of
 			// each colour.
 			for (int j = 0; j < 2; j++)
 			{
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeColor(array2[j], colorValue2);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[j], secondColor);
 			}
 		}
 
@@ -1139,19 +1139,19 @@ namespace kittyswipe
 			Debug.Log("GenerateColorMatchNotSuit");
 			intSetIndex = 2;
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
-			COLOR colorValue2 = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
-			colorOfTarget = colorValue2;
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			COLOR secondColor = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
+			colorOfTarget = secondColor;
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
 			}
 			// Two items of the target's colour are marked best, so either one counts as good.
 			for (int j = 0; j < 2; j++)
 			{
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue2);
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToBest();
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, secondColor);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToBest();
 			}
 			intTargetOnIcePower = intTargetIndex;
 		}
@@ -1162,43 +1162,43 @@ namespace kittyswipe
 			intSetIndex = 4;
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
 			colorOfTarget = colorValue;
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
 			}
 			// Exactly one shuffled slot gets the card colour and is marked best. The other slots
 			// get a different colour.
-			suits[array2[0]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
-			suits[array2[0]].GetComponentInChildren<Suit>().ChangeToBest();
+			suits[intResultSuitIndex[0]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
+			suits[intResultSuitIndex[0]].GetComponentInChildren<Suit>().ChangeToBest();
 		}
 
 		private void GenerateColorMatchNotSuit3()
 		{
 			Debug.Log("GenerateColorMatchNotSuit3");
 			intSetIndex = 7;
-			List<int> list = new List<int>();
-			list.Clear();
+			List<int> otherSlots = new List<int>();
+			otherSlots.Clear();
 			for (int i = 0; i < 4; i++)
 			{
 				if (i != intTargetIndex)
 				{
-					list.Add(i);
+					otherSlots.Add(i);
 				}
 			}
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
 			colorOfTarget = colorValue;
-			int[] array = list.ToArray();
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int j = 0; j < array2.Length; j++)
+			int[] intSuitIndex = otherSlots.ToArray();
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int j = 0; j < intResultSuitIndex.Length; j++)
 			{
-				Debug.Log("intlist: " + array2[j]);
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(array2[j], GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
+				Debug.Log("intlist: " + intResultSuitIndex[j]);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intResultSuitIndex[j], GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
 			}
-			// The target slot is given the suit index of another slot (array2[0]) in the card
-			// colour, so it is the best match only by colour.
-			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToSameSuit(array2[0], colorValue);
+			// The target slot is given the suit index of another slot (intResultSuitIndex[0]) in
+			// the card colour, so it is the best match only by colour.
+			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToSameSuit(intResultSuitIndex[0], colorValue);
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
 		}
 
@@ -1235,11 +1235,11 @@ namespace kittyswipe
 			Debug.Log("GenerateRandomColorEachItem");
 			intSetIndex = 5;
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeColor(array2[i], GetColorValue(intMultiplier, "none"));
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[i], GetColorValue(intMultiplier, "none"));
 			}
 		}
 

@@ -1055,21 +1055,21 @@ namespace kittyswipe
         {
             Debug.Log("GenerateColorMatchNotSuit3");
             intSetIndex                     =  7;
-            List<int> newArray              = new List<int>();
-            newArray.Clear();
+            List<int> otherSlots            = new List<int>();
+            otherSlots.Clear();
 
             for (int i = 0; i < 4; i++)
             {
                 if (i != intTargetIndex)
                 {
-                    newArray.Add(i);
+                    otherSlots.Add(i);
                 }
             }
 
             COLOR colorValue                = GetColorValue(intMultiplier, "none");
             colorOfTarget                   = colorValue;
 
-            int[] intSuitIndex              = newArray.ToArray();
+            int[] intSuitIndex              = otherSlots.ToArray();
             int[] intResultSuitIndex        = ShuffleArrayToolInteger(intSuitIndex);
 
             for (int i = 0; i < intResultSuitIndex.Length; i++)
