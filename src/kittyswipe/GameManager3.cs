@@ -800,11 +800,11 @@ namespace kittyswipe
 			// no dog or toad is rolled.
 			if (intItemMatchDur <= 0)
 			{
-				float num = UnityEngine.Random.Range(0f, 100f);
+				float rand = UnityEngine.Random.Range(0f, 100f);
 				// One roll of 0–100 is split into bands. Up to fltReverseChance is the dog band,
 				// the next fltPoisonChance is the toad band, and the rest is normal. A dog needs
 				// at least the tier-1 multiplier, and a toad needs tier 15.
-				if (num >= 0f && num <= fltReverseChance)
+				if (rand >= 0f && rand <= fltReverseChance)
 				{
 					if (intMultiplier >= intComboMultiplier[1])
 					{
@@ -854,7 +854,7 @@ namespace kittyswipe
 						}
 					}
 				}
-				else if (num > fltReverseChance && num <= fltReverseChance + fltPoisonChance)
+				else if (rand > fltReverseChance && rand <= fltReverseChance + fltPoisonChance)
 				{
 					if (intMultiplier >= intComboMultiplier[15])
 					{
@@ -966,46 +966,46 @@ namespace kittyswipe
 
 		private void GenerateCats()
 		{
-			List<float> list = new List<float>();
-			List<CAT> list2 = new List<CAT>();
-			list.Clear();
-			list2.Clear();
+			List<float> appearanceRate = new List<float>();
+			List<CAT> catTypes = new List<CAT>();
+			appearanceRate.Clear();
+			catTypes.Clear();
 			for (int i = 0; i < CatLookup.CAT_REFERENCE.Length; i++)
 			{
 				Cats catInfo = CatLookup.GetCatInfo(i);
-				// Only activated cats with a non-zero catType take part in the draw. The GENERIC
+				// Only activated cats other than GENERIC take part in the draw. The GENERIC
 				// card is the fallback below.
-				if (catInfo.isActivated && catInfo.catType != 0)
+				if (catInfo.isActivated && catInfo.catType != CAT.GENERIC)
 				{
-					list.Add(catInfo.appearanceRate);
-					list2.Add(catInfo.catType);
+					appearanceRate.Add(catInfo.appearanceRate);
+					catTypes.Add(catInfo.catType);
 				}
 			}
-			if (list.Count > 0)
+			if (appearanceRate.Count > 0)
 			{
-				int num = UnityEngine.Random.Range(0, 100);
-				float num2 = -1f;
-				float rightSide = list[0];
-				CAT powerup = list2[0];
-				for (int j = 0; j < list.Count; j++)
+				int rand = UnityEngine.Random.Range(0, 100);
+				float leftSide = -1f;
+				float rightSide = appearanceRate[0];
+				CAT powerup = catTypes[0];
+				for (int j = 0; j < appearanceRate.Count; j++)
 				{
 					// Appearance rates are stacked into back-to-back ranges over a roll of 0–99.
 					// For example, rates 10 and 20 give a range of 0–10 for the first cat and
-					// 11–30 for the second. num2 starts at -1 so that a roll of 0 falls in the
+					// 11–30 for the second. leftSide starts at -1 so that a roll of 0 falls in the
 					// first range. If the rates add up to less than 99, the rolls above the total
 					// give a GENERIC card.
-					if ((float)num > num2 && (float)num <= rightSide)
+					if (rand > leftSide && rand <= rightSide)
 					{
 						hasCat = true;
 						targetGO.GetComponent<Card>().PowerUp(powerup);
 						break;
 					}
 					hasCat = false;
-					num2 = rightSide;
-					if (list2.IndexOf(list2[j]) + 1 < list2.Count)
+					leftSide = rightSide;
+					if (catTypes.IndexOf(catTypes[j]) + 1 < catTypes.Count)
 					{
-						rightSide += list[j + 1];
-						powerup = list2[j + 1];
+						rightSide += appearanceRate[j + 1];
+						powerup = catTypes[j + 1];
 					}
 				}
 				if (!hasCat)
@@ -1789,17 +1789,17 @@ namespace kittyswipe
 
 		private int PowerUpTimerIncrease()
 		{
-			for (int num = 0; num < CatLookup.CAT_PLAYGROUND_REF.Length; num++)
+			for (int i = 0; i < CatLookup.CAT_PLAYGROUND_REF.Length; i++)
 			{
-				if (ObscuredPrefs.GetBool(CatLookup.GetPlaygroundInfo(num).description))
+				if (ObscuredPrefs.GetBool(CatLookup.GetPlaygroundInfo(i).description))
 				{
-					CatLookup.GetPlaygroundInfo(num).UpdateLevel();
-					switch (CatLookup.GetPlaygroundInfo(num).catType)
+					CatLookup.GetPlaygroundInfo(i).UpdateLevel();
+					switch (CatLookup.GetPlaygroundInfo(i).catType)
 					{
 					case CAT.MONK:
 						// Only the first owned MONK entry counts. Other owned cats add no timer
 						// bonus.
-						return CatLookup.GetPlaygroundInfo(num).level * 10;
+						return CatLookup.GetPlaygroundInfo(i).level * 10;
 					}
 				}
 			}
@@ -1818,12 +1818,11 @@ namespace kittyswipe
 		/// </summary>
 		private CAT PowerupRandomGenerator(float fltTimeChance, float fltBombChance, float fltMagnetChance)
 		{
-			float[] array = new float[3] { fltTimeChance, fltBombChance, fltMagnetChance };
-			float num = UnityEngine.Random.Range(0f, 100f);
-			float num2 = fltTimeChance;
-			float num3 = fltTimeChance + fltBombChance;
-			float num4 = fltTimeChance + fltBombChance + fltMagnetChance;
-			if (num >= 0f && num <= num2)
+			float[] fltChances = new float[3] { fltTimeChance, fltBombChance, fltMagnetChance };
+			float rand = UnityEngine.Random.Range(0f, 100f);
+			float bombBound = fltTimeChance + fltBombChance;
+			float magnetBound = fltTimeChance + fltBombChance + fltMagnetChance;
+			if (rand >= 0f && rand <= fltTimeChance)
 			{
 				if (isTimePowerActive)
 				{
@@ -1831,7 +1830,7 @@ namespace kittyswipe
 				}
 				return CAT.GENERIC;
 			}
-			if (num > array[0] && num <= num3)
+			if (rand > fltChances[0] && rand <= bombBound)
 			{
 				if (isBombPowerActive)
 				{
@@ -1839,7 +1838,7 @@ namespace kittyswipe
 				}
 				return CAT.GENERIC;
 			}
-			if (num > array[1] && num <= num4)
+			if (rand > fltChances[1] && rand <= magnetBound)
 			{
 				if (isMagnetPowerActive)
 				{

@@ -789,50 +789,50 @@ namespace kittyswipe
         private void GenerateCats()
         {
             List<float>                                 appearanceRate = new List<float>();
-            List<CAT>                                   _CatType       = new List<CAT>();
+            List<CAT>                                   catTypes       = new List<CAT>();
             appearanceRate.Clear();
-            _CatType.Clear();
+            catTypes.Clear();
 
             for (int i = 0; i < CatLookup.CAT_REFERENCE.Length; i++)
             {
-                Cats                                    x = CatLookup.GetCatInfo(i);
+                Cats                                    catInfo = CatLookup.GetCatInfo(i);
 
-                if (x.isActivated && x.catType != CAT.GENERIC)
+                if (catInfo.isActivated && catInfo.catType != CAT.GENERIC)
                 {
-                    appearanceRate.Add(x.appearanceRate);
-                    _CatType.Add(x.catType);
+                    appearanceRate.Add(catInfo.appearanceRate);
+                    catTypes.Add(catInfo.catType);
                 }
             }
 
             if (appearanceRate.Count > 0)
             {
                 int rand                                = UnityEngine.Random.Range(0, 100);
-                // maxVal starts at -1 so that a roll of 0 falls inside the first band.
-                float                                   maxVal          = -1;
-                float                                   minVal          = appearanceRate[0];
-                CAT                                     _targetCatType  = _CatType[0];
+                // leftSide starts at -1 so that a roll of 0 falls inside the first band.
+                float                                   leftSide        = -1;
+                float                                   rightSide       = appearanceRate[0];
+                CAT                                     powerup         = catTypes[0];
 
                 for (int i = 0; i < appearanceRate.Count; i++)
                 {
-                    if (rand > maxVal && rand <= minVal)
+                    if (rand > leftSide && rand <= rightSide)
                     {
                         hasCat                          = true;
 
-                        targetGO.GetComponent<Card1>().PowerUp(_targetCatType);
+                        targetGO.GetComponent<Card1>().PowerUp(powerup);
                         break;
                     }
                     else
                     {
                         hasCat                          = false;
-                        maxVal                          = minVal;
+                        leftSide                        = rightSide;
 
                         // Advances to the next band only while one exists. After the last band,
-                        // minVal stops growing, so any roll above the running total falls through
+                        // rightSide stops growing, so any roll above the running total falls through
                         // to the generic cat.
-                        if (_CatType.IndexOf(_CatType[i]) + 1 < _CatType.Count)
+                        if (catTypes.IndexOf(catTypes[i]) + 1 < catTypes.Count)
                         {
-                            minVal                      += appearanceRate[i + 1];
-                            _targetCatType              = _CatType[i + 1];
+                            rightSide                   += appearanceRate[i + 1];
+                            powerup                     = catTypes[i + 1];
                         }
                     }
                 }
@@ -1702,9 +1702,7 @@ namespace kittyswipe
                 if (ObscuredPrefs.GetBool(CatLookup.GetPlaygroundInfo(i).description))
                 {
                     CatLookup.GetPlaygroundInfo(i).UpdateLevel();
-                    CAT _curTarget = CatLookup.GetPlaygroundInfo(i).catType;
-
-                    switch (_curTarget)
+                    switch (CatLookup.GetPlaygroundInfo(i).catType)
                     {
                         case CAT.MONK:
                             {
@@ -1730,13 +1728,12 @@ namespace kittyswipe
         /// </summary>
         private CAT PowerupRandomGenerator(float fltTimeChance, float fltBombChance, float fltMagnetChance)
         {
-            float[] fltRand                 = {fltTimeChance, fltBombChance, fltMagnetChance};
+            float[] fltChances              = {fltTimeChance, fltBombChance, fltMagnetChance};
             float   rand                    = UnityEngine.Random.Range(0f,100f);
-            float   minVal                  = fltTimeChance;
-            float   maxVal                  = fltTimeChance + fltBombChance;
-            float   maxVal2                 = fltTimeChance + fltBombChance + fltMagnetChance;
+            float   bombBound               = fltTimeChance + fltBombChance;
+            float   magnetBound             = fltTimeChance + fltBombChance + fltMagnetChance;
 
-            if (rand >= 0 && rand <= minVal)
+            if (rand >= 0 && rand <= fltTimeChance)
             {
                 if (isTimePowerActive)
                 {
@@ -1747,7 +1744,7 @@ namespace kittyswipe
                     return CAT.GENERIC;
                 }
             }
-            else if (rand > fltRand[0] && rand <= maxVal)
+            else if (rand > fltChances[0] && rand <= bombBound)
             {
                 if (isBombPowerActive)
                 {
@@ -1758,7 +1755,7 @@ namespace kittyswipe
                     return CAT.GENERIC;
                 }
             }
-            else if (rand > fltRand[1] && rand <= maxVal2)
+            else if (rand > fltChances[1] && rand <= magnetBound)
             {
                 if (isMagnetPowerActive)
                 {
