@@ -1365,23 +1365,23 @@ namespace kittyswipe
 			// penalty and skips the matching check.
 			if (!isToad)
 			{
-				int num = 0;
+				int intIndexTarget = 0;
 				switch (swipeDir)
 				{
 				case DIRECTIONS.LEFT:
-					num = 0;
+					intIndexTarget = 0;
 					CatAnimationEvents._instance.intCatDirection = 0;
 					break;
 				case DIRECTIONS.RIGHT:
-					num = 1;
+					intIndexTarget = 1;
 					CatAnimationEvents._instance.intCatDirection = 1;
 					break;
 				case DIRECTIONS.UP:
-					num = 2;
+					intIndexTarget = 2;
 					CatAnimationEvents._instance.intCatDirection = 2;
 					break;
 				case DIRECTIONS.DOWN:
-					num = 3;
+					intIndexTarget = 3;
 					CatAnimationEvents._instance.intCatDirection = 3;
 					break;
 				}
@@ -1389,7 +1389,7 @@ namespace kittyswipe
 				// The card goes back to its start position and score, combo, lives and the
 				// power-up counters stay as they are. The tooltip counters in CheckCatEffects
 				// above have already ticked, though.
-				if (!suitsParent[num].transform.GetChild(0).gameObject.activeSelf && boolIsBombPower)
+				if (!suitsParent[intIndexTarget].transform.GetChild(0).gameObject.activeSelf && boolIsBombPower)
 				{
 					SwipeControls.instance.BackToStartPos();
 					return;
@@ -1400,7 +1400,7 @@ namespace kittyswipe
 				}
 				fltComboIdleTime = 0f;
 				imgShieldFill.fillAmount = 0f;
-				if (suitsParent[num].transform.GetChild(0).gameObject != null)
+				if (suitsParent[intIndexTarget].transform.GetChild(0).gameObject != null)
 				{
 					if (boolIsBombPower)
 					{
@@ -1415,7 +1415,7 @@ namespace kittyswipe
 					// A swipe is good when the item in that slot has the same suitValue as the
 					// card. A dog card is set to BADSUIT in CatAndDogGeneration, so on a dog card
 					// the player has to pick an item that was not marked best.
-					if (suitsParent[num].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().suitValue == targetGO.GetComponent<Card>().suitValue)
+					if (suitsParent[intIndexTarget].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().suitValue == targetGO.GetComponent<Card>().suitValue)
 					{
 						DirLastSwipe = swipeDir;
 						ActivateCatEffect();
@@ -1606,32 +1606,32 @@ namespace kittyswipe
 			// threshold intSwipeCount has reached. intComboMultiplierSwipes must be as long as
 			// intComboMultiplier and must rise with it. For example, thresholds {0, 5, 10} with
 			// multipliers {1, 2, 3} give multiplier 2 at swipe 7.
-			for (int num = intComboMultiplier.Length - 1; num >= 0; num--)
+			for (int i = intComboMultiplier.Length - 1; i >= 0; i--)
 			{
-				if (intSwipeCount >= intComboMultiplierSwipes[num])
+				if (intSwipeCount >= intComboMultiplierSwipes[i])
 				{
-					txtMultiplier.text = intComboMultiplier[num].ToString();
-					if (intMultiplier < intComboMultiplier[num])
+					txtMultiplier.text = intComboMultiplier[i].ToString();
+					if (intMultiplier < intComboMultiplier[i])
 					{
 						// A tier value of exactly 2 plays the "enter" animation and shows the
 						// multiplier text after 0.5 s. Higher tiers show it at once.
-						if (intComboMultiplier[num] == 2)
+						if (intComboMultiplier[i] == 2)
 						{
 							animMultiplier.Play("enter", 0, 0f);
 							StartCoroutine(ActivateMultiplierText());
 						}
-						else if (intComboMultiplier[num] > 2)
+						else if (intComboMultiplier[i] > 2)
 						{
 							animMultiplier.Play("add", 0, 0f);
 							goMultiplier.SetActive(true);
 						}
 					}
-					intMultiplier = intComboMultiplier[num];
+					intMultiplier = intComboMultiplier[i];
 					if (intMultiplier < 1)
 					{
 						goMultiplier.SetActive(false);
 					}
-					return intComboMultiplier[num];
+					return intComboMultiplier[i];
 				}
 			}
 			return 1;
@@ -1857,15 +1857,15 @@ namespace kittyswipe
 				// fltReverseChance is rewritten on every card, so it sets the dog odds for the
 				// next card, not this one.
 				fltReverseChance = 20f;
-				int num = UnityEngine.Random.Range(0, 2);
-				if (num == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num2 = UnityEngine.Random.Range(0, 50);
-					if (num2 >= 0 && num2 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num2 >= 35 && num2 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1878,15 +1878,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[15])
 			{
 				fltReverseChance = 30f;
-				int num3 = UnityEngine.Random.Range(0, 2);
-				if (num3 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num4 = UnityEngine.Random.Range(0, 50);
-					if (num4 >= 0 && num4 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num4 >= 35 && num4 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1903,15 +1903,15 @@ namespace kittyswipe
 				// and 1.7 s from tier 14, each stretched by fltTimerIncrease. It stays at the last
 				// value set until a later card sets it again.
 				fltIdleTime = 1.7f + 1.7f * fltTimerIncrease;
-				int num5 = UnityEngine.Random.Range(0, 2);
-				if (num5 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num6 = UnityEngine.Random.Range(0, 50);
-					if (num6 >= 0 && num6 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num6 >= 35 && num6 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1924,11 +1924,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[13])
 			{
 				fltReverseChance = 30f;
-				int num7 = UnityEngine.Random.Range(0, 2);
-				if (num7 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num8 = UnityEngine.Random.Range(0, 50);
-					if (num8 >= 0 && num8 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
@@ -1945,15 +1945,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[12])
 			{
 				fltReverseChance = 30f;
-				int num9 = UnityEngine.Random.Range(0, 2);
-				if (num9 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num10 = UnityEngine.Random.Range(0, 50);
-					if (num10 >= 0 && num10 < 25)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 25)
 					{
 						GenerateItemSet1();
 					}
-					else if (num10 >= 25 && num10 < 40)
+					else if (rand2 >= 25 && rand2 < 40)
 					{
 						GenerateColorMatchNotSuit2();
 					}
@@ -1970,15 +1970,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[11])
 			{
 				fltReverseChance = 25f;
-				int num11 = UnityEngine.Random.Range(0, 2);
-				if (num11 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num12 = UnityEngine.Random.Range(0, 50);
-					if (num12 >= 0 && num12 < 25)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 25)
 					{
 						GenerateItemSet1();
 					}
-					else if (num12 >= 25 && num12 < 40)
+					else if (rand2 >= 25 && rand2 < 40)
 					{
 						GenerateColorMatchNotSuit2();
 					}
@@ -1996,11 +1996,11 @@ namespace kittyswipe
 			{
 				fltReverseChance = 25f;
 				fltIdleTime = 2f + 2f * fltTimerIncrease;
-				int num13 = UnityEngine.Random.Range(0, 2);
-				if (num13 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num14 = UnityEngine.Random.Range(0, 50);
-					if (num14 >= 0 && num14 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateRandomColorEachItem();
 					}
@@ -2017,11 +2017,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[9])
 			{
 				fltReverseChance = 25f;
-				int num15 = UnityEngine.Random.Range(0, 2);
-				if (num15 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num16 = UnityEngine.Random.Range(0, 50);
-					if (num16 >= 0 && num16 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateRandomColorEachItem();
 					}
@@ -2038,8 +2038,8 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[8])
 			{
 				fltReverseChance = 25f;
-				int num17 = UnityEngine.Random.Range(0, 100);
-				if (num17 >= 0 && num17 < 35)
+				int rand = UnityEngine.Random.Range(0, 100);
+				if (rand >= 0 && rand < 35)
 				{
 					GenerateRandomColorEachItem();
 				}
@@ -2052,11 +2052,11 @@ namespace kittyswipe
 			{
 				fltReverseChance = 25f;
 				fltIdleTime = 2.5f + 2.5f * fltTimerIncrease;
-				int num18 = UnityEngine.Random.Range(0, 4);
-				if (num18 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
-					int num19 = UnityEngine.Random.Range(0, 25);
-					if (num19 >= 0 && num19 < 15)
+					int rand2 = UnityEngine.Random.Range(0, 25);
+					if (rand2 >= 0 && rand2 < 15)
 					{
 						GenerateColorMatchNotSuit();
 					}
@@ -2073,11 +2073,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[4])
 			{
 				fltReverseChance = 20f;
-				int num20 = UnityEngine.Random.Range(0, 4);
-				if (num20 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
-					int num21 = UnityEngine.Random.Range(0, 25);
-					if (num21 >= 0 && num21 < 15)
+					int rand2 = UnityEngine.Random.Range(0, 25);
+					if (rand2 >= 0 && rand2 < 15)
 					{
 						GenerateColorMatchNotSuit();
 					}
@@ -2094,8 +2094,8 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[2])
 			{
 				fltReverseChance = 20f;
-				int num22 = UnityEngine.Random.Range(0, 4);
-				if (num22 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
 					GenerateColorMatchNotSuit();
 				}
@@ -2220,8 +2220,8 @@ namespace kittyswipe
 
 		private int RandomBetweenTwoSpecificNumbers(int intNum1, int intNum2)
 		{
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			int rand = UnityEngine.Random.Range(0, 2);
+			if (rand == 0)
 			{
 				return intNum1;
 			}
@@ -2643,84 +2643,84 @@ namespace kittyswipe
 			{
 				if (strColorName == "none")
 				{
-					int num = UnityEngine.Random.Range(0, 4);
-					if (num == 0)
+					int rand = UnityEngine.Random.Range(0, 4);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num == 1)
+					if (rand == 1)
 					{
 						return COLOR.RED;
 					}
-					if (num == 2)
+					if (rand == 2)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num == 3)
+					if (rand == 3)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "red")
 				{
-					int num2 = UnityEngine.Random.Range(0, 3);
-					if (num2 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num2 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num2 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "black")
 				{
-					int num3 = UnityEngine.Random.Range(0, 3);
-					if (num3 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.RED;
 					}
-					if (num3 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num3 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "yellow")
 				{
-					int num4 = UnityEngine.Random.Range(0, 3);
-					if (num4 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num4 == 1)
+					if (rand == 1)
 					{
 						return COLOR.RED;
 					}
-					if (num4 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "green")
 				{
-					int num5 = UnityEngine.Random.Range(0, 3);
-					if (num5 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num5 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num5 == 2)
+					if (rand == 2)
 					{
 						return COLOR.RED;
 					}
@@ -2728,12 +2728,12 @@ namespace kittyswipe
 			}
 			else if (strColorName == "none")
 			{
-				int num6 = UnityEngine.Random.Range(0, 2);
-				if (num6 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
 					return COLOR.BLACK;
 				}
-				if (num6 == 1)
+				if (rand == 1)
 				{
 					return COLOR.RED;
 				}
@@ -2864,9 +2864,9 @@ namespace kittyswipe
 
 		private void StarParticleEffect(Vector3 trans)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(goStarParticle);
-			gameObject.transform.position = trans;
-			gameObject.transform.parent = base.gameObject.transform.parent;
+			GameObject go = UnityEngine.Object.Instantiate(goStarParticle);
+			go.transform.position = trans;
+			go.transform.parent = base.gameObject.transform.parent;
 		}
 
 		public IEnumerator ParticleEffect(GameObject go)
@@ -2877,9 +2877,9 @@ namespace kittyswipe
 
 		private void LalaParticleEffect(Vector3 trans)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(goSkullParticle);
-			gameObject.transform.position = trans;
-			gameObject.transform.parent = base.gameObject.transform.parent;
+			GameObject go = UnityEngine.Object.Instantiate(goSkullParticle);
+			go.transform.position = trans;
+			go.transform.parent = base.gameObject.transform.parent;
 		}
 
 		public IEnumerator BadParticleEffect(GameObject go)
