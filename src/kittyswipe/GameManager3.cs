@@ -1550,8 +1550,7 @@ namespace kittyswipe
 			}
 			CatAnimationEvents._instance.intCatState = 1;
 			CatAnimationEvents._instance.GoodBadEvent2();
-			GameObject goTarget = targetGO;
-			StartCoroutine(DestroyTweenGameObject(goTarget));
+			StartCoroutine(DestroyTweenGameObject(targetGO));
 			ChangeTarget();
 		}
 
@@ -2165,8 +2164,7 @@ namespace kittyswipe
 				}
 				CatAnimationEvents._instance.intCatState = 0;
 				CatAnimationEvents._instance.GoodBadEvent2();
-				GameObject goTarget = targetGO;
-				StartCoroutine(DestroyTweenGameObject(goTarget));
+				StartCoroutine(DestroyTweenGameObject(targetGO));
 				ChangeTarget();
 				return;
 			}
@@ -2393,8 +2391,7 @@ namespace kittyswipe
 			{
 				if (item.gameObject.GetComponent<SpriteRenderer>() != null)
 				{
-					SpriteRenderer component = item.gameObject.GetComponent<SpriteRenderer>();
-					component.sortingOrder += amount;
+					item.gameObject.GetComponent<SpriteRenderer>().sortingOrder += amount;
 				}
 			}
 		}

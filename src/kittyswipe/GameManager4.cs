@@ -1431,8 +1431,7 @@ namespace kittyswipe
                 CatAnimationEvents._instance.intCatState    = 1;
                 CatAnimationEvents._instance.GoodBadEvent2();
 
-                GameObject goTarget                         = targetGO;
-                StartCoroutine                              (DestroyTweenGameObject(goTarget));
+                StartCoroutine                              (DestroyTweenGameObject(targetGO));
 
                 ChangeTarget();
             }
@@ -2093,8 +2092,7 @@ namespace kittyswipe
                 CatAnimationEvents._instance.intCatState    =   0;
                 CatAnimationEvents._instance.GoodBadEvent2();
 
-                GameObject goTarget                         =   targetGO;
-                StartCoroutine(DestroyTweenGameObject(goTarget));
+                StartCoroutine(DestroyTweenGameObject(targetGO));
 
                 ChangeTarget();
             }
