@@ -550,8 +550,8 @@ namespace kittyswipe
 			_random = new System.Random();
 			// The shuffled order is not used here. The items only go into itemList in inspector
 			// order, and ShuffleSuits depends on that order.
-			int[] intValues = new int[4] { 0, 1, 2, 3 };
-			int[] intResultValue = ShuffleArrayToolInteger(intValues);
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
 			for (int i = 0; i < suits.Length; i++)
 			{
 				suits[i].SetActive(true);

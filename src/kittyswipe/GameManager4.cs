@@ -470,19 +470,19 @@ namespace kittyswipe
         {
             List<KeyValuePair<int, int>> listOfKeyValues = new List<KeyValuePair<int, int>>();
 
-            foreach (var i in arr)
+            foreach (var key in arr)
             {
-                listOfKeyValues.Add(new KeyValuePair<int, int>(_random.Next(), i));
+                listOfKeyValues.Add(new KeyValuePair<int, int>(_random.Next(), key));
             }
 
             var listOfSortedKeyValues   = listOfKeyValues.OrderBy(item => item.Key);
             int[] finalArray            = new int[arr.Length];
-            int i2                      = 0;
+            int j                       = 0;
 
             foreach (KeyValuePair<int, int> entry in listOfSortedKeyValues)
             {
-                finalArray[i2]          = entry.Value;
-                i2++;
+                finalArray[j]           = entry.Value;
+                j++;
             }
 
             return finalArray;
