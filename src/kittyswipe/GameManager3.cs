@@ -550,8 +550,8 @@ namespace kittyswipe
 			_random = new System.Random();
 			// The shuffled order is not used here. The items only go into itemList in inspector
 			// order, and ShuffleSuits depends on that order.
-			int[] intValues = new int[4] { 0, 1, 2, 3 };
-			int[] intResultValue = ShuffleArrayToolInteger(intValues);
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
 			for (int i = 0; i < suits.Length; i++)
 			{
 				suits[i].SetActive(true);
@@ -626,23 +626,23 @@ namespace kittyswipe
 
             // Each value gets a random key and the values are sorted by key. Equal keys keep their
             // input order, because OrderBy is a stable sort.
-            List<KeyValuePair<int, int>> list = new List<KeyValuePair<int, int>>();
+            List<KeyValuePair<int, int>> listOfKeyValues = new List<KeyValuePair<int, int>>();
 			foreach (int key in arr)
 			{
-				list.Add(new KeyValuePair<int, int>(_random.Next(), key));
+				listOfKeyValues.Add(new KeyValuePair<int, int>(_random.Next(), key));
 			}
-			IOrderedEnumerable<KeyValuePair<int, int>> sortedList = list.OrderBy((item) =>
+			IOrderedEnumerable<KeyValuePair<int, int>> sortedList = listOfKeyValues.OrderBy((item) =>
 			{
 				return item.Key;
 			});
-			int[] array = new int[arr.Length];
+			int[] finalArray = new int[arr.Length];
 			int j = 0;
-			foreach (KeyValuePair<int, int> item2 in sortedList)
+			foreach (KeyValuePair<int, int> entry in sortedList)
 			{
-				array[j] = item2.Value;
+				finalArray[j] = entry.Value;
 				j++;
 			}
-			return array;
+			return finalArray;
 		}
 
 		private void ChangeTarget()
@@ -800,11 +800,11 @@ namespace kittyswipe
 			// no dog or toad is rolled.
 			if (intItemMatchDur <= 0)
 			{
-				float num = UnityEngine.Random.Range(0f, 100f);
+				float rand = UnityEngine.Random.Range(0f, 100f);
 				// One roll of 0–100 is split into bands. Up to fltReverseChance is the dog band,
 				// the next fltPoisonChance is the toad band, and the rest is normal. A dog needs
 				// at least the tier-1 multiplier, and a toad needs tier 15.
-				if (num >= 0f && num <= fltReverseChance)
+				if (rand >= 0f && rand <= fltReverseChance)
 				{
 					if (intMultiplier >= intComboMultiplier[1])
 					{
@@ -854,7 +854,7 @@ namespace kittyswipe
 						}
 					}
 				}
-				else if (num > fltReverseChance && num <= fltReverseChance + fltPoisonChance)
+				else if (rand > fltReverseChance && rand <= fltReverseChance + fltPoisonChance)
 				{
 					if (intMultiplier >= intComboMultiplier[15])
 					{
@@ -966,46 +966,46 @@ namespace kittyswipe
 
 		private void GenerateCats()
 		{
-			List<float> list = new List<float>();
-			List<CAT> list2 = new List<CAT>();
-			list.Clear();
-			list2.Clear();
+			List<float> appearanceRate = new List<float>();
+			List<CAT> catTypes = new List<CAT>();
+			appearanceRate.Clear();
+			catTypes.Clear();
 			for (int i = 0; i < CatLookup.CAT_REFERENCE.Length; i++)
 			{
 				Cats catInfo = CatLookup.GetCatInfo(i);
-				// Only activated cats with a non-zero catType take part in the draw. The GENERIC
+				// Only activated cats other than GENERIC take part in the draw. The GENERIC
 				// card is the fallback below.
-				if (catInfo.isActivated && catInfo.catType != 0)
+				if (catInfo.isActivated && catInfo.catType != CAT.GENERIC)
 				{
-					list.Add(catInfo.appearanceRate);
-					list2.Add(catInfo.catType);
+					appearanceRate.Add(catInfo.appearanceRate);
+					catTypes.Add(catInfo.catType);
 				}
 			}
-			if (list.Count > 0)
+			if (appearanceRate.Count > 0)
 			{
-				int num = UnityEngine.Random.Range(0, 100);
-				float num2 = -1f;
-				float rightSide = list[0];
-				CAT powerup = list2[0];
-				for (int j = 0; j < list.Count; j++)
+				int rand = UnityEngine.Random.Range(0, 100);
+				float leftSide = -1f;
+				float rightSide = appearanceRate[0];
+				CAT powerup = catTypes[0];
+				for (int j = 0; j < appearanceRate.Count; j++)
 				{
 					// Appearance rates are stacked into back-to-back ranges over a roll of 0–99.
 					// For example, rates 10 and 20 give a range of 0–10 for the first cat and
-					// 11–30 for the second. num2 starts at -1 so that a roll of 0 falls in the
+					// 11–30 for the second. leftSide starts at -1 so that a roll of 0 falls in the
 					// first range. If the rates add up to less than 99, the rolls above the total
 					// give a GENERIC card.
-					if ((float)num > num2 && (float)num <= rightSide)
+					if (rand > leftSide && rand <= rightSide)
 					{
 						hasCat = true;
 						targetGO.GetComponent<Card>().PowerUp(powerup);
 						break;
 					}
 					hasCat = false;
-					num2 = rightSide;
-					if (list2.IndexOf(list2[j]) + 1 < list2.Count)
+					leftSide = rightSide;
+					if (catTypes.IndexOf(catTypes[j]) + 1 < catTypes.Count)
 					{
-						rightSide += list[j + 1];
-						powerup = list2[j + 1];
+						rightSide += appearanceRate[j + 1];
+						powerup = catTypes[j + 1];
 					}
 				}
 				if (!hasCat)
@@ -1066,10 +1066,10 @@ namespace kittyswipe
 		{
 			_random = new System.Random();
 			targetList.Clear();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			for (int i = 0; i < array.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			for (int i = 0; i < intSuitIndex.Length; i++)
 			{
-				targetList.Add(array[i]);
+				targetList.Add(intSuitIndex[i]);
 			}
 			// This returns a uniform pick from 0–3. The list is rebuilt on each call.
 			return targetList[_random.Next(targetList.Count)];
@@ -1079,12 +1079,12 @@ namespace kittyswipe
 		{
 			_random = new System.Random();
 			suitList.Clear();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			for (int i = 0; i < array.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			for (int i = 0; i < intSuitIndex.Length; i++)
 			{
-				if (intTargetIndex != array[i])
+				if (intTargetIndex != intSuitIndex[i])
 				{
-					suitList.Add(array[i]);
+					suitList.Add(intSuitIndex[i]);
 				}
 			}
 			// This picks uniformly from the slot indices other than intTargetIndex, so
@@ -1117,20 +1117,20 @@ namespace kittyswipe
 			intSetIndex = 1;
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
-			// colorValue2 always differs from colorValue, because the first colour's name is
+			// secondColor always differs from colorValue, because the first colour's name is
 			// passed in as the one to avoid.
-			COLOR colorValue2 = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			COLOR secondColor = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeColor(array2[i], colorValue);
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[i], colorValue);
 			}
 			// The first two shuffled slots are recoloured, so the board ends with two items of
 			// each colour.
 			for (int j = 0; j < 2; j++)
 			{
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeColor(array2[j], colorValue2);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[j], secondColor);
 			}
 		}
 
@@ -1139,19 +1139,19 @@ namespace kittyswipe
 			Debug.Log("GenerateColorMatchNotSuit");
 			intSetIndex = 2;
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
-			COLOR colorValue2 = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
-			colorOfTarget = colorValue2;
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			COLOR secondColor = GetColorValue(intMultiplier, colorValue.ToString().ToLower());
+			colorOfTarget = secondColor;
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
 			}
 			// Two items of the target's colour are marked best, so either one counts as good.
 			for (int j = 0; j < 2; j++)
 			{
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue2);
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToBest();
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, secondColor);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToBest();
 			}
 			intTargetOnIcePower = intTargetIndex;
 		}
@@ -1162,43 +1162,43 @@ namespace kittyswipe
 			intSetIndex = 4;
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
 			colorOfTarget = colorValue;
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
 			}
 			// Exactly one shuffled slot gets the card colour and is marked best. The other slots
 			// get a different colour.
-			suits[array2[0]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
-			suits[array2[0]].GetComponentInChildren<Suit>().ChangeToBest();
+			suits[intResultSuitIndex[0]].GetComponentInChildren<Suit>().ChangeToSameSuit(intTargetIndex, colorValue);
+			suits[intResultSuitIndex[0]].GetComponentInChildren<Suit>().ChangeToBest();
 		}
 
 		private void GenerateColorMatchNotSuit3()
 		{
 			Debug.Log("GenerateColorMatchNotSuit3");
 			intSetIndex = 7;
-			List<int> list = new List<int>();
-			list.Clear();
+			List<int> otherSlots = new List<int>();
+			otherSlots.Clear();
 			for (int i = 0; i < 4; i++)
 			{
 				if (i != intTargetIndex)
 				{
-					list.Add(i);
+					otherSlots.Add(i);
 				}
 			}
 			COLOR colorValue = GetColorValue(intMultiplier, "none");
 			colorOfTarget = colorValue;
-			int[] array = list.ToArray();
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int j = 0; j < array2.Length; j++)
+			int[] intSuitIndex = otherSlots.ToArray();
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int j = 0; j < intResultSuitIndex.Length; j++)
 			{
-				Debug.Log("intlist: " + array2[j]);
-				suits[array2[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(array2[j], GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
+				Debug.Log("intlist: " + intResultSuitIndex[j]);
+				suits[intResultSuitIndex[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intResultSuitIndex[j], GetColorValue(intMultiplier, colorValue.ToString().ToLower()));
 			}
-			// The target slot is given the suit index of another slot (array2[0]) in the card
-			// colour, so it is the best match only by colour.
-			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToSameSuit(array2[0], colorValue);
+			// The target slot is given the suit index of another slot (intResultSuitIndex[0]) in
+			// the card colour, so it is the best match only by colour.
+			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToSameSuit(intResultSuitIndex[0], colorValue);
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
 		}
 
@@ -1235,11 +1235,11 @@ namespace kittyswipe
 			Debug.Log("GenerateRandomColorEachItem");
 			intSetIndex = 5;
 			suits[intTargetIndex].GetComponentInChildren<Suit>().ChangeToBest();
-			int[] array = new int[4] { 0, 1, 2, 3 };
-			int[] array2 = ShuffleArrayToolInteger(array);
-			for (int i = 0; i < array2.Length; i++)
+			int[] intSuitIndex = new int[4] { 0, 1, 2, 3 };
+			int[] intResultSuitIndex = ShuffleArrayToolInteger(intSuitIndex);
+			for (int i = 0; i < intResultSuitIndex.Length; i++)
 			{
-				suits[array2[i]].GetComponentInChildren<Suit>().ChangeColor(array2[i], GetColorValue(intMultiplier, "none"));
+				suits[intResultSuitIndex[i]].GetComponentInChildren<Suit>().ChangeColor(intResultSuitIndex[i], GetColorValue(intMultiplier, "none"));
 			}
 		}
 
@@ -1365,23 +1365,23 @@ namespace kittyswipe
 			// penalty and skips the matching check.
 			if (!isToad)
 			{
-				int num = 0;
+				int intIndexTarget = 0;
 				switch (swipeDir)
 				{
 				case DIRECTIONS.LEFT:
-					num = 0;
+					intIndexTarget = 0;
 					CatAnimationEvents._instance.intCatDirection = 0;
 					break;
 				case DIRECTIONS.RIGHT:
-					num = 1;
+					intIndexTarget = 1;
 					CatAnimationEvents._instance.intCatDirection = 1;
 					break;
 				case DIRECTIONS.UP:
-					num = 2;
+					intIndexTarget = 2;
 					CatAnimationEvents._instance.intCatDirection = 2;
 					break;
 				case DIRECTIONS.DOWN:
-					num = 3;
+					intIndexTarget = 3;
 					CatAnimationEvents._instance.intCatDirection = 3;
 					break;
 				}
@@ -1389,7 +1389,7 @@ namespace kittyswipe
 				// The card goes back to its start position and score, combo, lives and the
 				// power-up counters stay as they are. The tooltip counters in CheckCatEffects
 				// above have already ticked, though.
-				if (!suitsParent[num].transform.GetChild(0).gameObject.activeSelf && boolIsBombPower)
+				if (!suitsParent[intIndexTarget].transform.GetChild(0).gameObject.activeSelf && boolIsBombPower)
 				{
 					SwipeControls.instance.BackToStartPos();
 					return;
@@ -1400,7 +1400,7 @@ namespace kittyswipe
 				}
 				fltComboIdleTime = 0f;
 				imgShieldFill.fillAmount = 0f;
-				if (suitsParent[num].transform.GetChild(0).gameObject != null)
+				if (suitsParent[intIndexTarget].transform.GetChild(0).gameObject != null)
 				{
 					if (boolIsBombPower)
 					{
@@ -1415,7 +1415,7 @@ namespace kittyswipe
 					// A swipe is good when the item in that slot has the same suitValue as the
 					// card. A dog card is set to BADSUIT in CatAndDogGeneration, so on a dog card
 					// the player has to pick an item that was not marked best.
-					if (suitsParent[num].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().suitValue == targetGO.GetComponent<Card>().suitValue)
+					if (suitsParent[intIndexTarget].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().suitValue == targetGO.GetComponent<Card>().suitValue)
 					{
 						DirLastSwipe = swipeDir;
 						ActivateCatEffect();
@@ -1550,8 +1550,7 @@ namespace kittyswipe
 			}
 			CatAnimationEvents._instance.intCatState = 1;
 			CatAnimationEvents._instance.GoodBadEvent2();
-			GameObject goTarget = targetGO;
-			StartCoroutine(DestroyTweenGameObject(goTarget));
+			StartCoroutine(DestroyTweenGameObject(targetGO));
 			ChangeTarget();
 		}
 
@@ -1606,32 +1605,32 @@ namespace kittyswipe
 			// threshold intSwipeCount has reached. intComboMultiplierSwipes must be as long as
 			// intComboMultiplier and must rise with it. For example, thresholds {0, 5, 10} with
 			// multipliers {1, 2, 3} give multiplier 2 at swipe 7.
-			for (int num = intComboMultiplier.Length - 1; num >= 0; num--)
+			for (int i = intComboMultiplier.Length - 1; i >= 0; i--)
 			{
-				if (intSwipeCount >= intComboMultiplierSwipes[num])
+				if (intSwipeCount >= intComboMultiplierSwipes[i])
 				{
-					txtMultiplier.text = intComboMultiplier[num].ToString();
-					if (intMultiplier < intComboMultiplier[num])
+					txtMultiplier.text = intComboMultiplier[i].ToString();
+					if (intMultiplier < intComboMultiplier[i])
 					{
 						// A tier value of exactly 2 plays the "enter" animation and shows the
 						// multiplier text after 0.5 s. Higher tiers show it at once.
-						if (intComboMultiplier[num] == 2)
+						if (intComboMultiplier[i] == 2)
 						{
 							animMultiplier.Play("enter", 0, 0f);
 							StartCoroutine(ActivateMultiplierText());
 						}
-						else if (intComboMultiplier[num] > 2)
+						else if (intComboMultiplier[i] > 2)
 						{
 							animMultiplier.Play("add", 0, 0f);
 							goMultiplier.SetActive(true);
 						}
 					}
-					intMultiplier = intComboMultiplier[num];
+					intMultiplier = intComboMultiplier[i];
 					if (intMultiplier < 1)
 					{
 						goMultiplier.SetActive(false);
 					}
-					return intComboMultiplier[num];
+					return intComboMultiplier[i];
 				}
 			}
 			return 1;
@@ -1789,17 +1788,17 @@ namespace kittyswipe
 
 		private int PowerUpTimerIncrease()
 		{
-			for (int num = 0; num < CatLookup.CAT_PLAYGROUND_REF.Length; num++)
+			for (int i = 0; i < CatLookup.CAT_PLAYGROUND_REF.Length; i++)
 			{
-				if (ObscuredPrefs.GetBool(CatLookup.GetPlaygroundInfo(num).description))
+				if (ObscuredPrefs.GetBool(CatLookup.GetPlaygroundInfo(i).description))
 				{
-					CatLookup.GetPlaygroundInfo(num).UpdateLevel();
-					switch (CatLookup.GetPlaygroundInfo(num).catType)
+					CatLookup.GetPlaygroundInfo(i).UpdateLevel();
+					switch (CatLookup.GetPlaygroundInfo(i).catType)
 					{
 					case CAT.MONK:
 						// Only the first owned MONK entry counts. Other owned cats add no timer
 						// bonus.
-						return CatLookup.GetPlaygroundInfo(num).level * 10;
+						return CatLookup.GetPlaygroundInfo(i).level * 10;
 					}
 				}
 			}
@@ -1818,12 +1817,11 @@ namespace kittyswipe
 		/// </summary>
 		private CAT PowerupRandomGenerator(float fltTimeChance, float fltBombChance, float fltMagnetChance)
 		{
-			float[] array = new float[3] { fltTimeChance, fltBombChance, fltMagnetChance };
-			float num = UnityEngine.Random.Range(0f, 100f);
-			float num2 = fltTimeChance;
-			float num3 = fltTimeChance + fltBombChance;
-			float num4 = fltTimeChance + fltBombChance + fltMagnetChance;
-			if (num >= 0f && num <= num2)
+			float[] fltChances = new float[3] { fltTimeChance, fltBombChance, fltMagnetChance };
+			float rand = UnityEngine.Random.Range(0f, 100f);
+			float bombBound = fltTimeChance + fltBombChance;
+			float magnetBound = fltTimeChance + fltBombChance + fltMagnetChance;
+			if (rand >= 0f && rand <= fltTimeChance)
 			{
 				if (isTimePowerActive)
 				{
@@ -1831,7 +1829,7 @@ namespace kittyswipe
 				}
 				return CAT.GENERIC;
 			}
-			if (num > array[0] && num <= num3)
+			if (rand > fltChances[0] && rand <= bombBound)
 			{
 				if (isBombPowerActive)
 				{
@@ -1839,7 +1837,7 @@ namespace kittyswipe
 				}
 				return CAT.GENERIC;
 			}
-			if (num > array[1] && num <= num4)
+			if (rand > fltChances[1] && rand <= magnetBound)
 			{
 				if (isMagnetPowerActive)
 				{
@@ -1858,15 +1856,15 @@ namespace kittyswipe
 				// fltReverseChance is rewritten on every card, so it sets the dog odds for the
 				// next card, not this one.
 				fltReverseChance = 20f;
-				int num = UnityEngine.Random.Range(0, 2);
-				if (num == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num2 = UnityEngine.Random.Range(0, 50);
-					if (num2 >= 0 && num2 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num2 >= 35 && num2 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1879,15 +1877,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[15])
 			{
 				fltReverseChance = 30f;
-				int num3 = UnityEngine.Random.Range(0, 2);
-				if (num3 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num4 = UnityEngine.Random.Range(0, 50);
-					if (num4 >= 0 && num4 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num4 >= 35 && num4 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1904,15 +1902,15 @@ namespace kittyswipe
 				// and 1.7 s from tier 14, each stretched by fltTimerIncrease. It stays at the last
 				// value set until a later card sets it again.
 				fltIdleTime = 1.7f + 1.7f * fltTimerIncrease;
-				int num5 = UnityEngine.Random.Range(0, 2);
-				if (num5 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num6 = UnityEngine.Random.Range(0, 50);
-					if (num6 >= 0 && num6 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
-					else if (num6 >= 35 && num6 < 50)
+					else if (rand2 >= 35 && rand2 < 50)
 					{
 						GenerateSuitMatchNotColor2();
 					}
@@ -1925,11 +1923,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[13])
 			{
 				fltReverseChance = 30f;
-				int num7 = UnityEngine.Random.Range(0, 2);
-				if (num7 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num8 = UnityEngine.Random.Range(0, 50);
-					if (num8 >= 0 && num8 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateColorMatchNotSuit3();
 					}
@@ -1946,15 +1944,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[12])
 			{
 				fltReverseChance = 30f;
-				int num9 = UnityEngine.Random.Range(0, 2);
-				if (num9 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num10 = UnityEngine.Random.Range(0, 50);
-					if (num10 >= 0 && num10 < 25)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 25)
 					{
 						GenerateItemSet1();
 					}
-					else if (num10 >= 25 && num10 < 40)
+					else if (rand2 >= 25 && rand2 < 40)
 					{
 						GenerateColorMatchNotSuit2();
 					}
@@ -1971,15 +1969,15 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[11])
 			{
 				fltReverseChance = 25f;
-				int num11 = UnityEngine.Random.Range(0, 2);
-				if (num11 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num12 = UnityEngine.Random.Range(0, 50);
-					if (num12 >= 0 && num12 < 25)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 25)
 					{
 						GenerateItemSet1();
 					}
-					else if (num12 >= 25 && num12 < 40)
+					else if (rand2 >= 25 && rand2 < 40)
 					{
 						GenerateColorMatchNotSuit2();
 					}
@@ -1997,11 +1995,11 @@ namespace kittyswipe
 			{
 				fltReverseChance = 25f;
 				fltIdleTime = 2f + 2f * fltTimerIncrease;
-				int num13 = UnityEngine.Random.Range(0, 2);
-				if (num13 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num14 = UnityEngine.Random.Range(0, 50);
-					if (num14 >= 0 && num14 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateRandomColorEachItem();
 					}
@@ -2018,11 +2016,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[9])
 			{
 				fltReverseChance = 25f;
-				int num15 = UnityEngine.Random.Range(0, 2);
-				if (num15 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
-					int num16 = UnityEngine.Random.Range(0, 50);
-					if (num16 >= 0 && num16 < 35)
+					int rand2 = UnityEngine.Random.Range(0, 50);
+					if (rand2 >= 0 && rand2 < 35)
 					{
 						GenerateRandomColorEachItem();
 					}
@@ -2039,8 +2037,8 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[8])
 			{
 				fltReverseChance = 25f;
-				int num17 = UnityEngine.Random.Range(0, 100);
-				if (num17 >= 0 && num17 < 35)
+				int rand = UnityEngine.Random.Range(0, 100);
+				if (rand >= 0 && rand < 35)
 				{
 					GenerateRandomColorEachItem();
 				}
@@ -2053,11 +2051,11 @@ namespace kittyswipe
 			{
 				fltReverseChance = 25f;
 				fltIdleTime = 2.5f + 2.5f * fltTimerIncrease;
-				int num18 = UnityEngine.Random.Range(0, 4);
-				if (num18 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
-					int num19 = UnityEngine.Random.Range(0, 25);
-					if (num19 >= 0 && num19 < 15)
+					int rand2 = UnityEngine.Random.Range(0, 25);
+					if (rand2 >= 0 && rand2 < 15)
 					{
 						GenerateColorMatchNotSuit();
 					}
@@ -2074,11 +2072,11 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[4])
 			{
 				fltReverseChance = 20f;
-				int num20 = UnityEngine.Random.Range(0, 4);
-				if (num20 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
-					int num21 = UnityEngine.Random.Range(0, 25);
-					if (num21 >= 0 && num21 < 15)
+					int rand2 = UnityEngine.Random.Range(0, 25);
+					if (rand2 >= 0 && rand2 < 15)
 					{
 						GenerateColorMatchNotSuit();
 					}
@@ -2095,8 +2093,8 @@ namespace kittyswipe
 			else if (intMultiplier >= intComboMultiplier[2])
 			{
 				fltReverseChance = 20f;
-				int num22 = UnityEngine.Random.Range(0, 4);
-				if (num22 == 0)
+				int rand = UnityEngine.Random.Range(0, 4);
+				if (rand == 0)
 				{
 					GenerateColorMatchNotSuit();
 				}
@@ -2166,8 +2164,7 @@ namespace kittyswipe
 				}
 				CatAnimationEvents._instance.intCatState = 0;
 				CatAnimationEvents._instance.GoodBadEvent2();
-				GameObject goTarget = targetGO;
-				StartCoroutine(DestroyTweenGameObject(goTarget));
+				StartCoroutine(DestroyTweenGameObject(targetGO));
 				ChangeTarget();
 				return;
 			}
@@ -2221,8 +2218,8 @@ namespace kittyswipe
 
 		private int RandomBetweenTwoSpecificNumbers(int intNum1, int intNum2)
 		{
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			int rand = UnityEngine.Random.Range(0, 2);
+			if (rand == 0)
 			{
 				return intNum1;
 			}
@@ -2394,8 +2391,7 @@ namespace kittyswipe
 			{
 				if (item.gameObject.GetComponent<SpriteRenderer>() != null)
 				{
-					SpriteRenderer component = item.gameObject.GetComponent<SpriteRenderer>();
-					component.sortingOrder += amount;
+					item.gameObject.GetComponent<SpriteRenderer>().sortingOrder += amount;
 				}
 			}
 		}
@@ -2644,84 +2640,84 @@ namespace kittyswipe
 			{
 				if (strColorName == "none")
 				{
-					int num = UnityEngine.Random.Range(0, 4);
-					if (num == 0)
+					int rand = UnityEngine.Random.Range(0, 4);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num == 1)
+					if (rand == 1)
 					{
 						return COLOR.RED;
 					}
-					if (num == 2)
+					if (rand == 2)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num == 3)
+					if (rand == 3)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "red")
 				{
-					int num2 = UnityEngine.Random.Range(0, 3);
-					if (num2 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num2 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num2 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "black")
 				{
-					int num3 = UnityEngine.Random.Range(0, 3);
-					if (num3 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.RED;
 					}
-					if (num3 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num3 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "yellow")
 				{
-					int num4 = UnityEngine.Random.Range(0, 3);
-					if (num4 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num4 == 1)
+					if (rand == 1)
 					{
 						return COLOR.RED;
 					}
-					if (num4 == 2)
+					if (rand == 2)
 					{
 						return COLOR.GREEN;
 					}
 				}
 				else if (strColorName == "green")
 				{
-					int num5 = UnityEngine.Random.Range(0, 3);
-					if (num5 == 0)
+					int rand = UnityEngine.Random.Range(0, 3);
+					if (rand == 0)
 					{
 						return COLOR.BLACK;
 					}
-					if (num5 == 1)
+					if (rand == 1)
 					{
 						return COLOR.YELLOW;
 					}
-					if (num5 == 2)
+					if (rand == 2)
 					{
 						return COLOR.RED;
 					}
@@ -2729,12 +2725,12 @@ namespace kittyswipe
 			}
 			else if (strColorName == "none")
 			{
-				int num6 = UnityEngine.Random.Range(0, 2);
-				if (num6 == 0)
+				int rand = UnityEngine.Random.Range(0, 2);
+				if (rand == 0)
 				{
 					return COLOR.BLACK;
 				}
-				if (num6 == 1)
+				if (rand == 1)
 				{
 					return COLOR.RED;
 				}
@@ -2865,9 +2861,9 @@ namespace kittyswipe
 
 		private void StarParticleEffect(Vector3 trans)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(goStarParticle);
-			gameObject.transform.position = trans;
-			gameObject.transform.parent = base.gameObject.transform.parent;
+			GameObject go = UnityEngine.Object.Instantiate(goStarParticle);
+			go.transform.position = trans;
+			go.transform.parent = base.gameObject.transform.parent;
 		}
 
 		public IEnumerator ParticleEffect(GameObject go)
@@ -2878,9 +2874,9 @@ namespace kittyswipe
 
 		private void LalaParticleEffect(Vector3 trans)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(goSkullParticle);
-			gameObject.transform.position = trans;
-			gameObject.transform.parent = base.gameObject.transform.parent;
+			GameObject go = UnityEngine.Object.Instantiate(goSkullParticle);
+			go.transform.position = trans;
+			go.transform.parent = base.gameObject.transform.parent;
 		}
 
 		public IEnumerator BadParticleEffect(GameObject go)
