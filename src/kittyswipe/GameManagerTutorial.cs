@@ -219,8 +219,8 @@ namespace kittyswipe
         void InitializeSuits()
         {
             _random = new System.Random();
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            int[] shuffledarray = ShuffleArrayToolInteger(a1);
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            int[] shuffledarray = ShuffleArrayToolInteger(suitIndexes);
             for (int i = 0; i < suits.Length; i++)
             {
                 suits[i].SetActive(true);
@@ -304,12 +304,12 @@ namespace kittyswipe
         void ResetShuffledSuits()
         {
             _random = new System.Random();
-            int[] a1 = new int[] { 0, 1, 2, 3 };
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
             for (int i = 0; i < suits.Length; i++)
             {
-                itemList[a1[i]].transform.parent = suitsParent[i].transform;
-                itemList[a1[i]].transform.localPosition = Vector3.zero;
-                itemList[a1[i]].tag = suitsParent[i].tag;
+                itemList[suitIndexes[i]].transform.parent = suitsParent[i].transform;
+                itemList[suitIndexes[i]].transform.localPosition = Vector3.zero;
+                itemList[suitIndexes[i]].tag = suitsParent[i].tag;
             }
         }
 
@@ -474,10 +474,10 @@ namespace kittyswipe
         {
             _random = new System.Random();
             targetList.Clear();
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
-                targetList.Add(a1[i]);
+                targetList.Add(suitIndexes[i]);
             }
 
             return targetList[_random.Next(targetList.Count)];
@@ -491,12 +491,12 @@ namespace kittyswipe
         {
             _random = new System.Random();
             suitList.Clear();
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
-                if (intTargetIndex != a1[i])
+                if (intTargetIndex != suitIndexes[i])
                 {
-                    suitList.Add(a1[i]);
+                    suitList.Add(suitIndexes[i]);
                 }
             }
 
@@ -525,14 +525,14 @@ namespace kittyswipe
         void GenerateItems1()
         {
             intSameSuit = 0;
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
                 suits[i].GetComponentInChildren<Suit>().ChangeToBlack2();
             }
             for (int j = 0; j < 2; j++)
             {
-                suits[a1[j]].GetComponentInChildren<Suit>().ChangeToRed2();
+                suits[suitIndexes[j]].GetComponentInChildren<Suit>().ChangeToRed2();
             }
             colorVal = suits[intTargetIndex].GetComponentInChildren<Suit>().colorValue;
         }
@@ -544,14 +544,14 @@ namespace kittyswipe
         void GenerateItems2()
         {
             intSameSuit = 0;
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
-                suitsParent[a1[i]].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToBlack2();
+                suitsParent[suitIndexes[i]].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToBlack2();
             }
             for (int j = 0; j < 2; j++)
             {
-                suitsParent[a1[j]].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToRed2();
+                suitsParent[suitIndexes[j]].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToRed2();
             }
             colorVal = suits[intTargetIndex].GetComponentInChildren<Suit>().colorValue;
         }
@@ -562,8 +562,8 @@ namespace kittyswipe
         void GenerateItems3()
         {
             intSameSuit = 0;
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
                 suitsParent[i].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToBlack2();
             }
@@ -577,8 +577,8 @@ namespace kittyswipe
         void GenerateItems4()
         {
             intSameSuit = 0;
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            for (int i = 0; i < a1.Length; i++)
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            for (int i = 0; i < suitIndexes.Length; i++)
             {
                 suitsParent[i].transform.GetChild(0).gameObject.GetComponentInChildren<Suit>().ChangeToBlack2();
             }
@@ -596,31 +596,31 @@ namespace kittyswipe
         void GenerateSameSuits(int intSuitIndex, COLOR colorVal)
         {
             Debug.Log(intSuitIndex);
-            int[] a1 = new int[] { 0, 1, 2, 3 };
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
             switch (colorVal)
             {
                 case COLOR.BLACK:
-                    for (int i = 0; i < a1.Length; i++)
+                    for (int i = 0; i < suitIndexes.Length; i++)
                     {
-                        suits[a1[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.BLACK);
-                        suits[a1[i]].GetComponentInChildren<Suit>().ChangeToBad();
+                        suits[suitIndexes[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.BLACK);
+                        suits[suitIndexes[i]].GetComponentInChildren<Suit>().ChangeToBad();
                     }
                     for (int j = 0; j < 2; j++)
                     {
-                        suits[a1[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.RED);
-                        suits[a1[j]].GetComponentInChildren<Suit>().ChangeToBest();
+                        suits[suitIndexes[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.RED);
+                        suits[suitIndexes[j]].GetComponentInChildren<Suit>().ChangeToBest();
                     }
                     break;
                 default:
-                    for (int i = 0; i < a1.Length; i++)
+                    for (int i = 0; i < suitIndexes.Length; i++)
                     {
-                        suits[a1[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.RED);
-                        suits[a1[i]].GetComponentInChildren<Suit>().ChangeToBad();
+                        suits[suitIndexes[i]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.RED);
+                        suits[suitIndexes[i]].GetComponentInChildren<Suit>().ChangeToBad();
                     }
                     for (int j = 0; j < 2; j++)
                     {
-                        suits[a1[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.BLACK);
-                        suits[a1[j]].GetComponentInChildren<Suit>().ChangeToBest();
+                        suits[suitIndexes[j]].GetComponentInChildren<Suit>().ChangeToSameSuit(intSuitIndex, COLOR.BLACK);
+                        suits[suitIndexes[j]].GetComponentInChildren<Suit>().ChangeToBest();
                     }
                     break;
             }
@@ -635,8 +635,8 @@ namespace kittyswipe
         {
             colorVal = suits[intSuitIndex].GetComponentInChildren<Suit>().colorValue;
             int intRandVal = SuitGeneratorColorMatch(intSuitIndex);
-            int[] a1 = new int[] { 0, 1, 2, 3 };
-            int[] suitRandIndex = ShuffleArrayToolInteger(a1);
+            int[] suitIndexes = new int[] { 0, 1, 2, 3 };
+            int[] suitRandIndex = ShuffleArrayToolInteger(suitIndexes);
 
             switch (colorVal)
             {
