@@ -1128,7 +1128,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	private void PowerUpTime(){
 			fltTimer += intTimePowerAdd;
-			imgTimerFiller.fillAmount -= (float)intTimePowerAdd / (float)intStartingTime;
+			imgTimerFiller.fillAmount -= (float)intTimePowerAdd / intStartingTime;
 			
 		}
 
