@@ -545,13 +545,13 @@ public class GameManager : MonoBehaviour {
 		}
 
 		if(appearanceRateList.Count > 0){
-			int random = UnityEngine.Random.Range(0, 101);
-			float current = -1;
+			int intRoll = UnityEngine.Random.Range(0, 101);
+			float prevProb = -1;
 			float nextProb = appearanceRateList[0];
 			CAT pType = powerTypeList[0];
-			Debug.Log("RANDOM: " + random);
+			Debug.Log("RANDOM: " + intRoll);
 			for(int i = 0; i < appearanceRateList.Count; i ++){
-				if(random > current && random <= nextProb){
+				if(intRoll > prevProb && intRoll <= nextProb){
 					hasCat = true;
 					// While a bomb is active, BOMB and EVIL cats are downgraded to GENERIC so a
 					// second bomb effect cannot start.
@@ -569,7 +569,7 @@ public class GameManager : MonoBehaviour {
 					break;
 				}else{
 					hasCat = false;
-					current = nextProb;
+					prevProb = nextProb;
 					if(powerTypeList.IndexOf(powerTypeList[i]) + 1 < powerTypeList.Count){
 						nextProb += appearanceRateList[i + 1];
 						pType = powerTypeList[i + 1];
