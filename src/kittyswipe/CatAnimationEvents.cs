@@ -85,7 +85,7 @@ public class CatAnimationEvents : MonoBehaviour {
 
     public void IceCatFx()
     {
-        GameObject goFx = (GameObject)Instantiate(goIceFx);
+        GameObject goFx = Instantiate(goIceFx);
         goFx.transform.parent = this.gameObject.transform.parent;
         goFx.transform.localPosition = new Vector3(0, 1, 0);
         switch (intCatDirection)
