@@ -269,7 +269,7 @@ namespace kittyswipe
 					goOld.SetActive (true);
 
 					txtLevel.text = cat.level + "/5";
-					sliderLevel.value = (float)cat.levelProgress / 100f;
+					sliderLevel.value = cat.levelProgress / 100f;
 					StartCoroutine (LevelSlider (cat));
 				} else {
 					goNew.SetActive (true);
@@ -342,8 +342,7 @@ namespace kittyswipe
 
 		private void FinishLevelUpTween (object pos)
 		{
-			Vector3 vec = (Vector3)pos;
-			goLevelUp.transform.localPosition = vec;
+			goLevelUp.transform.localPosition = (Vector3)pos;
 			goLevelUp.SetActive (false);
 		}
 
@@ -549,9 +548,8 @@ namespace kittyswipe
 
 		public void Lure ()
 		{
-			int intGem = SaveData.RetrieveGem ();
 			// Only opens the confirmation here; gems are charged later, once the result is known.
-			if (intGem >= intLureCost) {
+			if (SaveData.RetrieveGem () >= intLureCost) {
 				goLureConfirmation.SetActive (true);
 				EventManager.AddListener (OnClickClose);
 			} else {
