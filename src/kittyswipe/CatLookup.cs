@@ -182,26 +182,22 @@ namespace kittyswipe
         /// </summary>
         public static Cats GetCatInfo(int catID )
         {
-            Cats cat = CAT_REFERENCE[catID];
-            return cat;
+            return CAT_REFERENCE[catID];
         }
 
         public static Cats GetPhotoAlbumRef( int catID )
         {
-            Cats cat = PHOTO_ALBUM[catID];
-            return cat;
+            return PHOTO_ALBUM[catID];
         }
 
         public static Cats GetPlaygroundInfo( int catID )
         {
-            Cats cat = CAT_PLAYGROUND_REF[catID];
-            return cat;
+            return CAT_PLAYGROUND_REF[catID];
         }
 
         public static Cats GetMenuInfo( int catID )
         {
-            Cats cat = CAT_MENU_REF[catID];
-            return cat;
+            return CAT_MENU_REF[catID];
         }
 
         /// <summary>
@@ -212,11 +208,9 @@ namespace kittyswipe
         {
             for (int i = 0; i < CAT_REFERENCE.Length; i++)
             {
-                Cats catInfo;
                 if (cat == CAT_REFERENCE[i].catType)
                 {
-                    catInfo = CAT_REFERENCE[i];
-                    return catInfo;
+                    return CAT_REFERENCE[i];
                 }
             }
             return null;
