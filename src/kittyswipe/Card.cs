@@ -214,9 +214,7 @@ namespace kittyswipe
                     listInt.Add(i);
             }
 
-            int intRandom = listInt[random.Next(listInt.Count)];
-
-            return intRandom;
+            return listInt[random.Next(listInt.Count)];
         }
 
         public void GoldCard()
