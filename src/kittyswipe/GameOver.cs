@@ -175,11 +175,9 @@ namespace kittyswipe
         }
 		private void TweenScoreValue()
 		{
-			float val0 = 0.0f;
-
             // All count-ups run for one second less than fltScoreTweenDuration. A setting of 1 or
             // less gives a zero or negative duration.
-            LeanTween.value(gameObject, OnUpdateScoreTween, val0, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
+            LeanTween.value(gameObject, OnUpdateScoreTween, 0.0f, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
 		}
 
 		private void OnUpdateScoreTween(float fltCounterScore)
@@ -209,9 +207,7 @@ namespace kittyswipe
 
         private void TweenGoldValue()
         {
-            float val0 = 0.0f;
-
-            LeanTween.value(gameObject, OnUpdateGoldTween, val0, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
+            LeanTween.value(gameObject, OnUpdateGoldTween, 0.0f, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
         }
 
         private void OnUpdateGoldTween(float fltCounterGold)
@@ -226,9 +222,7 @@ namespace kittyswipe
 
         private void TweenComboValue()
         {
-            float val0 = 0.0f;
-
-            LeanTween.value(gameObject, OnUpdateComboTween, val0, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
+            LeanTween.value(gameObject, OnUpdateComboTween, 0.0f, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
         }
 
         private void OnUpdateComboTween(float fltCounterCombo)

@@ -132,9 +132,7 @@ namespace kittyswipe
 
 		private void TweenScoreValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateScoreTween, val0, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
+			LeanTween.value(gameObject, OnUpdateScoreTween, 0.0f, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
 		}
 
 		private void OnUpdateScoreTween(float fltCounterScore)
@@ -152,9 +150,7 @@ namespace kittyswipe
 
 		private void TweenGoldValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateGoldTween, val0, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
+			LeanTween.value(gameObject, OnUpdateGoldTween, 0.0f, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
 		}
 
 		private void OnUpdateGoldTween(float fltCounterGold)
@@ -169,9 +165,7 @@ namespace kittyswipe
 
 		private void TweenComboValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateComboTween, val0, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
+			LeanTween.value(gameObject, OnUpdateComboTween, 0.0f, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
 		}
 
 		private void OnUpdateComboTween(float fltCounterCombo)
@@ -186,9 +180,7 @@ namespace kittyswipe
 
 		private void TweenGemValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateGemTween, val0, intFinalGem, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGemTween);
+			LeanTween.value(gameObject, OnUpdateGemTween, 0.0f, intFinalGem, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGemTween);
 		}
 
 		private void OnUpdateGemTween(float fltCounterGem)
