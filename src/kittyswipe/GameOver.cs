@@ -122,7 +122,7 @@ namespace kittyswipe
 			// Gold is the score divided by intAmountPerGold, rounded down. For example 2,550 at
 			// 100 per gold gives 25. A zero intAmountPerGold gives infinity in floats, and
 			// FloorToInt turns that into an out-of-range int.
-			goldEarned = Mathf.FloorToInt ((float)intFinalScore / (float)intAmountPerGold);
+			goldEarned = Mathf.FloorToInt ((float)intFinalScore / intAmountPerGold);
             intFinalGold = goldEarned;
             // Gold is saved before the count-up starts, so skipping or leaving the screen early
             // still keeps the reward.

@@ -85,14 +85,14 @@ namespace kittyswipe
 
 			// For example a score of 2,550 at 100 per gold gives 25 gold. A zero divisor gives
 			// infinity in floats.
-			goldEarned = Mathf.FloorToInt ((float)intFinalScore / (float)intAmountPerGold);
+			goldEarned = Mathf.FloorToInt ((float)intFinalScore / intAmountPerGold);
 			intFinalGold = goldEarned;
 			SaveData.SaveGold (intFinalGold);
 
 
 			// Gems are the best combo divided by intComboPerGem, rounded down. For example a combo
 			// of 37 at 10 per gem gives 3.
-			gemEarned = Mathf.FloorToInt ((float)intHighestCombo / (float)intComboPerGem);
+			gemEarned = Mathf.FloorToInt ((float)intHighestCombo / intComboPerGem);
 			intFinalGem = gemEarned;
 			SaveData.SaveGem (intFinalGem);
 
