@@ -130,7 +130,7 @@ namespace kittyswipe
 			for(int i = 0; i < CatLookup.GENERIC_CAT_REFERENCE.Length; i++)
 			{
 				Cats genCat = CatLookup.GetGenericCatById(i);
-				GameObject go = (GameObject)Instantiate(goRefCat);
+				GameObject go = Instantiate(goRefCat);
 				boosterRef = go.GetComponent<BoosterItem>();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString();
@@ -180,7 +180,7 @@ namespace kittyswipe
 			for(int i = 0; i < CatLookup.BOMB_CAT_REFERENCE.Length; i++)
 			{
 				Cats genCat = CatLookup.GetBombCatById(i);
-				GameObject go = (GameObject)Instantiate(goRefCat);
+				GameObject go = Instantiate(goRefCat);
 				boosterRef = go.GetComponent<BoosterItem>();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString();
@@ -213,7 +213,7 @@ namespace kittyswipe
 			for(int i = 0; i < CatLookup.TIME_CAT_REFERENCE.Length; i++)
 			{
 				Cats genCat = CatLookup.GetTimeCatById(i);
-				GameObject go = (GameObject)Instantiate(goRefCat);
+				GameObject go = Instantiate(goRefCat);
 				boosterRef = go.GetComponent<BoosterItem>();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString();
@@ -243,7 +243,7 @@ namespace kittyswipe
 			for(int i = 0; i < CatLookup.ICE_CAT_REFERENCE.Length; i++)
 			{
 				Cats genCat = CatLookup.GetIceCatById(i);
-				GameObject go = (GameObject)Instantiate(goRefCat);
+				GameObject go = Instantiate(goRefCat);
 				boosterRef = go.GetComponent<BoosterItem>();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString();
@@ -273,7 +273,7 @@ namespace kittyswipe
 			for(int i = 0; i < CatLookup.MISC_CAT_REFERENCE.Length; i++)
 			{
 				Cats genCat = CatLookup.GetMisctCatById(i);
-				GameObject go = (GameObject)Instantiate(goRefCat);
+				GameObject go = Instantiate(goRefCat);
 				boosterRef = go.GetComponent<BoosterItem>();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString();

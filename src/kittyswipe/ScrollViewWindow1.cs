@@ -114,7 +114,7 @@ namespace kittyswipe{
 				Cats genCat = CatLookup.GetGenericCatById(i);
 				GameObject go;
 
-				go = (GameObject)Instantiate (goRefCat);
+				go = Instantiate (goRefCat);
 				boosterRef = go.GetComponent<BoosterItem1> ();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString ();
@@ -156,7 +156,7 @@ namespace kittyswipe{
 				Cats genCat = CatLookup.GetBombCatById(i);
 				GameObject go;
 
-				go = (GameObject)Instantiate (goRefCat);
+				go = Instantiate (goRefCat);
 				boosterRef = go.GetComponent<BoosterItem1> ();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString ();
@@ -184,7 +184,7 @@ namespace kittyswipe{
 				Cats genCat = CatLookup.GetTimeCatById(i);
 				GameObject go;
 
-				go = (GameObject)Instantiate (goRefCat);
+				go = Instantiate (goRefCat);
 				boosterRef = go.GetComponent<BoosterItem1> ();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString ();
@@ -211,7 +211,7 @@ namespace kittyswipe{
 				Cats genCat = CatLookup.GetIceCatById(i);
 				GameObject go;
 
-				go = (GameObject)Instantiate (goRefCat);
+				go = Instantiate (goRefCat);
 				boosterRef = go.GetComponent<BoosterItem1> ();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString ();
@@ -239,7 +239,7 @@ namespace kittyswipe{
 				Cats genCat = CatLookup.GetMisctCatById(i);
 				GameObject go;
 
-				go = (GameObject)Instantiate (goRefCat);
+				go = Instantiate (goRefCat);
 				boosterRef = go.GetComponent<BoosterItem1> ();
 				boosterRef.description.text = genCat.description;
 				boosterRef.price.text = genCat.price.ToString ();
