@@ -83,7 +83,7 @@ namespace kittyswipe
 		private int intPlayerGold;
 		private int intPlayerGem;
 
-		private float intPercentRingo;
+		private float fltPercentRingo;
 
 		public Texture2D testSprite;
 
@@ -114,7 +114,7 @@ namespace kittyswipe
 			arrActiveBoosterItems = new BoosterItem[5];
 			// Lives are shown out of 9.
 			txtLife.text = ObscuredPrefs.GetInt("lifeMechanic") + "/9";
-			intPercentRingo = 100.0f;
+			fltPercentRingo = 100.0f;
 
 			StartCoroutine( GenerateGenericCats() );
 			EventManager.AddListener (OnClickClose);
@@ -672,7 +672,7 @@ namespace kittyswipe
 
 		private void UpdateRingoChance()
 		{
-			intPercentRingo = 100.0f;
+			fltPercentRingo = 100.0f;
 			// Starts at 1, so slot 0 is left out. Each other picked cat's appearance rate is taken
 			// from 100 and the remainder is shown on slot 0. Example: two picks of 15% and 10%
 			// leave 75%.
@@ -682,13 +682,13 @@ namespace kittyswipe
 				{
 					Cats cat = CatLookup.GetCatByName(arrActiveBoosterItems[i].catType);
 
-					intPercentRingo -= cat.appearanceRate;
+					fltPercentRingo -= cat.appearanceRate;
 				}
 			}
 
 			// Only the first selected slot's label is overwritten; the other slots keep their own
 			// rates from DisplaySelectedCats.
-			selectedBoosters[0].appearance.text = intPercentRingo.ToString() + "%";
+			selectedBoosters[0].appearance.text = fltPercentRingo.ToString() + "%";
 		}
 
 		public void UpdateTextValues()

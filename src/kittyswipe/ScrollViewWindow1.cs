@@ -68,7 +68,7 @@ namespace kittyswipe{
 		[SerializeField]
 		private GameObject[] scrollbarCats;
 
-		private float intPercentRingo;
+		private float fltPercentRingo;
 
 		public Texture2D testSprite;
 
@@ -97,7 +97,7 @@ namespace kittyswipe{
 
 			// Starts at 100 so the first cat's share is whatever the paid picks in slots 1 to 4
 			// leave over.
-			intPercentRingo = 100f;
+			fltPercentRingo = 100f;
 
 			//display generic cats only
 			StartCoroutine (GenerateGenericCats ());
@@ -580,14 +580,14 @@ namespace kittyswipe{
 		/// 20 and 15 leave 65%. Slot 0 is skipped because it holds that first cat.
 		/// </summary>
 		void UpdateRingoChance(){
-			intPercentRingo = 100f;
+			fltPercentRingo = 100f;
 			for (int i = 1; i < arrActiveBoosterItems.Length; i++) {
 				if (arrActiveBoosterItems [i] != null) {
 					Cats cat = CatLookup.GetCatByName (arrActiveBoosterItems [i].catType);
-					intPercentRingo -= cat.appearanceRate;
+					fltPercentRingo -= cat.appearanceRate;
 				}
 			}
-			selectedBoosters [0].appearance.text = intPercentRingo.ToString () + "%";
+			selectedBoosters [0].appearance.text = fltPercentRingo.ToString () + "%";
 		}
 
         /// <summary>
