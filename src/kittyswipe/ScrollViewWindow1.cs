@@ -290,8 +290,8 @@ namespace kittyswipe{
                             arrActiveBoosterItems[i] = itemRef;
                             itemRef.isActive = true;
                             itemRef.OnActivate();
-                            Cats cats = CatLookup.GetCatByName(itemRef.catType);
-                            cats.isActivated = true;//set activation
+                            Cats cat = CatLookup.GetCatByName(itemRef.catType);
+                            cat.isActivated = true;//set activation
 
                             StartCoroutine(DisplaySelectedCats());
                             UpdateRingoChance();
@@ -318,20 +318,20 @@ namespace kittyswipe{
 			{
 				// Finds the slot by catType rather than by reference, so a card from the lower
 				// panel also clears its pick.
-				for (int t = 0; t < arrActiveBoosterItems.Length; t++) {
-					if (arrActiveBoosterItems [t] != null) {
-						if (arrActiveBoosterItems [t].catType == itemRef.catType) {
-							arrActiveBoosterItems [t].OnDeactivate ();
-							arrActiveBoosterItems [t].isActive = false;
+				for (int i = 0; i < arrActiveBoosterItems.Length; i++) {
+					if (arrActiveBoosterItems [i] != null) {
+						if (arrActiveBoosterItems [i].catType == itemRef.catType) {
+							arrActiveBoosterItems [i].OnDeactivate ();
+							arrActiveBoosterItems [i].isActive = false;
 							// The refund comes from the slot's own price text, so it matches what
 							// was added when the cat was picked.
-							intTotalGoldPrice -= int.Parse (arrActiveBoosterItems [t].price.text.ToString ());
-							arrActiveBoosterItems [t] = null;
+							intTotalGoldPrice -= int.Parse (arrActiveBoosterItems [i].price.text.ToString ());
+							arrActiveBoosterItems [i] = null;
 							itemRef.isActive = false;
 
 							//set active into false
-							Cats cats = CatLookup.GetCatByName(itemRef.catType);
-							cats.isActivated = false;
+							Cats cat = CatLookup.GetCatByName(itemRef.catType);
+							cat.isActivated = false;
 
 							StartCoroutine (DisplaySelectedCats ());
 							UpdateRingoChance ();
@@ -357,25 +357,25 @@ namespace kittyswipe{
 		/// </summary>
 		IEnumerator DisplaySelectedCats(){
 		
-			for (int z = 0; z < arrActiveBoosterItems.Length; z++) {
-				if (arrActiveBoosterItems [z] != null) {
-					selectedBoosters [z].gameObject.SetActive (true);
-					selectedBoosters [z].catType = arrActiveBoosterItems [z].catType;
-					selectedBoosters [z].isActive = true;
+			for (int i = 0; i < arrActiveBoosterItems.Length; i++) {
+				if (arrActiveBoosterItems [i] != null) {
+					selectedBoosters [i].gameObject.SetActive (true);
+					selectedBoosters [i].catType = arrActiveBoosterItems [i].catType;
+					selectedBoosters [i].isActive = true;
 
-					Cats genCat = CatLookup.GetCatByName (arrActiveBoosterItems [z].catType);
+					Cats genCat = CatLookup.GetCatByName (arrActiveBoosterItems [i].catType);
 					Debug.Log (genCat.catType);
 					Texture2D tex = Resources.Load (genCat.imgPath) as Texture2D;
 					// Like the list cards, this assumes every cat texture is at least 256 by 256.
-					selectedBoosters [z].spriteMain.sprite = Sprite.Create (tex, new Rect (0, 0, 256, 256), new Vector2 (0, 0));
+					selectedBoosters [i].spriteMain.sprite = Sprite.Create (tex, new Rect (0, 0, 256, 256), new Vector2 (0, 0));
 
 					//set activation to true
 					genCat.isActivated = true;
 
 					//update percentage
-					selectedBoosters[z].appearance.text = genCat.appearanceRate.ToString() + "%";
+					selectedBoosters[i].appearance.text = genCat.appearanceRate.ToString() + "%";
 				} else {
-					selectedBoosters [z].gameObject.SetActive (false);
+					selectedBoosters [i].gameObject.SetActive (false);
 
 				}
 				yield return null;
