@@ -101,7 +101,7 @@ namespace kittyswipe
 			// Shortens the base refill time by a percentage from power-ups, e.g. a stored 1800
 			// secs with a 10 percent decrease gives 1800 - 180 = 1620 secs. It runs before
 			// SaveData.Load, so any value Load restores for this field is not reduced here.
-			SaveData.Instance.defaultLifeRefreshTimeSecs = SaveData.Instance.defaultLifeRefreshTimeSecsStorage - (int)((float)SaveData.Instance.defaultLifeRefreshTimeSecsStorage * (SaveData.PowerUpLifeTimerDecrease () / 100f));
+			SaveData.Instance.defaultLifeRefreshTimeSecs = SaveData.Instance.defaultLifeRefreshTimeSecsStorage - (int)(SaveData.Instance.defaultLifeRefreshTimeSecsStorage * (SaveData.PowerUpLifeTimerDecrease () / 100f));
 			SaveData.Load();
 			AssignValues();
 			if (SaveData.Instance.lifeMechanic <= 0)
@@ -721,7 +721,7 @@ namespace kittyswipe
 				int.TryParse(GUI.TextField(new Rect(100, 3 * height, 30, 20), addGem.ToString(), 6), out addGem);
 				if (GUI.Button(new Rect(135, 3 * height, width, height), "ADD GEM"))
 				{
-					SaveData.SaveGem((int)addGem);
+					SaveData.SaveGem(addGem);
 					SaveData.Save();
 					UpdateTextValues();
 
@@ -731,7 +731,7 @@ namespace kittyswipe
 				int.TryParse(GUI.TextField(new Rect(100, 4 * height, 30, 20), addGold.ToString(), 6), out addGold);
 				if (GUI.Button(new Rect(135, 4 * height, width, height), "ADD GOLD"))
 				{
-					SaveData.SaveGold((int)addGold);
+					SaveData.SaveGold(addGold);
 					SaveData.Save();
 					UpdateTextValues();
 
