@@ -207,8 +207,7 @@ namespace kittyswipe
             }
             // Mirrors the full in-memory list into one serialized pref before saving through the
             // plugin.
-            var mailboxArr = mailbox.ToArray();
-            ObscuredPrefs.SetString("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData(mailboxArr));
+            ObscuredPrefs.SetString("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData(mailbox.ToArray()));
             FennoNor.Instance.SaveData();
 
             yield return null;
@@ -334,8 +333,7 @@ namespace kittyswipe
                             // A duplicate of an unlocked cat adds 25 to its level progress and
                             // saves it under description + "progress".
                             genCat.UpdateLevel();
-                            string levelString = genCat.description + "progress";
-                            ObscuredPrefs.SetInt(levelString, genCat.levelProgress += 25);
+                            ObscuredPrefs.SetInt(genCat.description + "progress", genCat.levelProgress += 25);
                             genCat.UpdateLevel();
                         }
                         else
@@ -421,8 +419,7 @@ namespace kittyswipe
                 ObscuredPrefs.SetInt("MAIL_COUNT", 0);
             }
 
-            string[] mailboxArr = mailbox.ToArray();
-            ObscuredPrefs.SetString("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData(mailboxArr));
+            ObscuredPrefs.SetString("ALL_MAILBOX_ITEMS", LanteviaSaveDataParams.SerializeSaveData(mailbox.ToArray()));
             FennoNor.Instance.SaveData();
         }
 
