@@ -99,12 +99,12 @@ namespace kittyswipe
         {
             this.ResetStamps();
 
-            int temp = (int)ObscuredPrefs.GetInt("stamps", 0);
+            int stampCount = ObscuredPrefs.GetInt("stamps", 0);
 
             // The count is held at 5, so goStamps needs at least five entries.
-            if(temp >= 5)
+            if(stampCount >= 5)
             {
-                temp = 5;
+                stampCount = 5;
                 ObscuredPrefs.SetInt("stamps", 5);
                 // The cat's drop rate is saved on the first open with five stickers.
                 bool isRewarded = ObscuredPrefs.HasKey(this.strCatName+"drop");
@@ -131,14 +131,14 @@ namespace kittyswipe
                     this.txtSessionObjective.text = "Reach "+intObjectivePoints.ToString("N0")+"+ points to get 1 sticker.";
                 }
 
-                this.txtObjective.text =  "Collect "+(5 - temp)+" stickers to unlock "+this.strCatName+"!";
+                this.txtObjective.text =  "Collect "+(5 - stampCount)+" stickers to unlock "+this.strCatName+"!";
             }
 
             this.imgCat.sprite = this.sprtCat;
             this.txtCatName.text = this.strCatName;
 
             // Shows one sticker per one collected, from the first slot.
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < stampCount; i++)
             {
                 goStamps[i].SetActive(true);
             }
