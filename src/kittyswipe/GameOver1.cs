@@ -85,14 +85,14 @@ namespace kittyswipe
 
 			// For example a score of 2,550 at 100 per gold gives 25 gold. A zero divisor gives
 			// infinity in floats.
-			goldEarned = Mathf.FloorToInt ((float)intFinalScore / (float)intAmountPerGold);
+			goldEarned = Mathf.FloorToInt ((float)intFinalScore / intAmountPerGold);
 			intFinalGold = goldEarned;
 			SaveData.SaveGold (intFinalGold);
 
 
 			// Gems are the best combo divided by intComboPerGem, rounded down. For example a combo
 			// of 37 at 10 per gem gives 3.
-			gemEarned = Mathf.FloorToInt ((float)intHighestCombo / (float)intComboPerGem);
+			gemEarned = Mathf.FloorToInt ((float)intHighestCombo / intComboPerGem);
 			intFinalGem = gemEarned;
 			SaveData.SaveGem (intFinalGem);
 
@@ -132,9 +132,7 @@ namespace kittyswipe
 
 		private void TweenScoreValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateScoreTween, val0, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
+			LeanTween.value(gameObject, OnUpdateScoreTween, 0.0f, intFinalScore, fltScoreTweenDuration - 1).setOnComplete(OnCompleteScoreTween);
 		}
 
 		private void OnUpdateScoreTween(float fltCounterScore)
@@ -152,9 +150,7 @@ namespace kittyswipe
 
 		private void TweenGoldValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateGoldTween, val0, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
+			LeanTween.value(gameObject, OnUpdateGoldTween, 0.0f, intFinalGold, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGoldTween);
 		}
 
 		private void OnUpdateGoldTween(float fltCounterGold)
@@ -169,9 +165,7 @@ namespace kittyswipe
 
 		private void TweenComboValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateComboTween, val0, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
+			LeanTween.value(gameObject, OnUpdateComboTween, 0.0f, intHighestCombo, fltScoreTweenDuration - 1).setOnComplete(OnCompleteComboTween);
 		}
 
 		private void OnUpdateComboTween(float fltCounterCombo)
@@ -186,9 +180,7 @@ namespace kittyswipe
 
 		private void TweenGemValue()
 		{
-			float val0 = 0.0f;
-
-			LeanTween.value(gameObject, OnUpdateGemTween, val0, intFinalGem, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGemTween);
+			LeanTween.value(gameObject, OnUpdateGemTween, 0.0f, intFinalGem, fltScoreTweenDuration - 1).setOnComplete(OnCompleteGemTween);
 		}
 
 		private void OnUpdateGemTween(float fltCounterGem)
