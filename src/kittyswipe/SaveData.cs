@@ -73,7 +73,7 @@ namespace kittyswipe
 			if (instance == null)
 			{
 				instance = new SaveData();
-				instance.defaultLifeRefreshTimeSecs = instance.defaultLifeRefreshTimeSecsStorage - (int)((float)instance.defaultLifeRefreshTimeSecsStorage * (PowerUpLifeTimerDecrease() / 100f));
+				instance.defaultLifeRefreshTimeSecs = instance.defaultLifeRefreshTimeSecsStorage - (int)(instance.defaultLifeRefreshTimeSecsStorage * (PowerUpLifeTimerDecrease() / 100f));
 				instance.ReadPrefs();
 			}
 			return instance;
