@@ -397,7 +397,7 @@ namespace kittyswipe
 
 	        for(int i=0; i<maxPage; i++)
 	        {
-		        shopPagesCat[i] = (GameObject)Instantiate(shopPagesContainer);
+		        shopPagesCat[i] = Instantiate(shopPagesContainer);
 
 		        // Pages are parented to the kitty container and start at its origin; pages after
 		        // the first are moved right once all are filled.
